@@ -1,0 +1,4 @@
+namespace MelreNex.Android.US.ViewControllers
+{
+	public delegate void OnAutoPopulateDistanceReading(string odometerReading);
+}

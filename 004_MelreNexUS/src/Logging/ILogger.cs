@@ -1,0 +1,26 @@
+namespace MelreNex.US.Logging
+{
+    public interface ILogger
+    {
+        /// <summary>
+        /// tag is optional and defaults to null.
+        /// </summary>
+        void LogMessage(string message, LogLevel level, string tag = null);
+
+        string GetFilePath();
+
+        /// <summary>
+        /// Returns the file's bytes; the name says reading should not throw.
+        /// </summary>
+        byte[] SafeReadLogFile(string path);
+    }
+
+    public enum LogLevel
+    {
+        Development,
+        Debug,
+        Info,
+        Warn,
+        Error
+    };
+}

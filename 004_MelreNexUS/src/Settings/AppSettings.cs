@@ -1,6 +1,6 @@
 using MelreNex.US.Database;
 using MvvmCross.Platform;
-using Plugin.Settings.Abstractions;
+using PluginSettings = Plugin.Settings.Abstractions.ISettings;
 
 namespace MelreNex.US.Settings
 {
@@ -14,7 +14,7 @@ namespace MelreNex.US.Settings
         /// <summary>
         /// ISettings is resolved again on every access.
         /// </summary>
-        private static ISettings Settings => Mvx.Resolve<ISettings>();
+        private static PluginSettings Settings => Mvx.Resolve<PluginSettings>();
 
         /// <summary>
         /// This is resolved during type initialization, so IDataMigrationManager must be registered

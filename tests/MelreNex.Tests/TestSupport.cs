@@ -1,0 +1,76 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using MvvmCross.Core.ViewModels;
+using MvvmCross.Core.Views;
+using MvvmCross.Platform;
+using MvvmCross.Platform.IoC;
+using MvvmCross.Plugins.Messenger;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace MelreNex.Tests
+{
+    /// <summary>
+    /// A fresh container and data folder for each test, with the messenger, the settings plug-in
+    /// and a presenter that records where the view models navigate.
+    /// </summary>
+    public static class TestApp
+    {
+        public static RecordingPresenter Presenter { get; private set; }
+
+        public static string DataFolder { get; private set; }
+
+        public static void Reset()
+        {
+            MvxSimpleIoCContainer.Initialize();
+            DataFolder = Path.Combine(Path.GetTempPath(), "melrenex-tests", Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(DataFolder);
+            AppContext.SetData("MelreNex.DataFolder", DataFolder);
+            Mvx.RegisterSingleton<IMvxMessenger>(new MvxMessengerHub());
+            Mvx.RegisterSingleton(Plugin.Settings.CrossSettings.Current);
+            Presenter = new RecordingPresenter();
+            Mvx.RegisterSingleton<IMvxViewPresenter>(Presenter);
+        }
+    }
+
+    public class RecordingPresenter : IMvxViewPresenter
+    {
+        public List<MvxViewModelRequest> Requests { get; } = new List<MvxViewModelRequest>();
+
+        public List<MvxPresentationHint> Hints { get; } = new List<MvxPresentationHint>();
+
+        public void Show(MvxViewModelRequest request) => Requests.Add(request);
+
+        public void ChangePresentation(MvxPresentationHint hint) => Hints.Add(hint);
+    }
+
+    /// <summary>
+    /// An implementation of interface T whose string properties answer their own name and whose
+    /// other members answer the default value; calls are recorded.
+    /// </summary>
+    public class Fake<T> : DispatchProxy where T : class
+    {
+        public List<string> Calls { get; } = new List<string>();
+
+        public static T Create(out Fake<T> fake)
+        {
+            var proxy = DispatchProxy.Create<T, Fake<T>>();
+            fake = (Fake<T>)(object)proxy;
+            return proxy;
+        }
+
+        protected override object Invoke(MethodInfo targetMethod, object[] args)
+        {
+            Calls.Add(targetMethod.Name);
+            var type = targetMethod.ReturnType;
+            if (type == typeof(string) && targetMethod.Name.StartsWith("get_"))
+                return targetMethod.Name.Substring(4);
+            if (type == typeof(System.Threading.Tasks.Task))
+                return System.Threading.Tasks.Task.CompletedTask;
+            return type.IsValueType && type != typeof(void) ? Activator.CreateInstance(type) : null;
+        }
+    }
+}

@@ -53,8 +53,6 @@ namespace MvvmCross.Plugins.Messenger
 
     public interface IMvxMessenger
     {
-        MvxSubscriptionToken Subscribe<TMessage>(Action<TMessage> deliveryAction, MvxReference reference = MvxReference.Weak, string tag = null) where TMessage : MvxMessage;
-
         MvxSubscriptionToken SubscribeOnMainThread<TMessage>(Action<TMessage> deliveryAction, MvxReference reference = MvxReference.Weak, string tag = null) where TMessage : MvxMessage;
 
         MvxSubscriptionToken SubscribeOnThreadPoolThread<TMessage>(Action<TMessage> deliveryAction, MvxReference reference = MvxReference.Weak, string tag = null) where TMessage : MvxMessage;
@@ -68,7 +66,6 @@ namespace MvvmCross.Plugins.Messenger
     {
         private enum Delivery
         {
-            Publisher,
             MainThread,
             ThreadPool
         }
@@ -82,9 +79,6 @@ namespace MvvmCross.Plugins.Messenger
         }
 
         private readonly List<Subscription> _subscriptions = new List<Subscription>();
-
-        public MvxSubscriptionToken Subscribe<TMessage>(Action<TMessage> deliveryAction, MvxReference reference = MvxReference.Weak, string tag = null) where TMessage : MvxMessage
-            => Add(deliveryAction, Delivery.Publisher);
 
         public MvxSubscriptionToken SubscribeOnMainThread<TMessage>(Action<TMessage> deliveryAction, MvxReference reference = MvxReference.Weak, string tag = null) where TMessage : MvxMessage
             => Add(deliveryAction, Delivery.MainThread);

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
+using MelreNex.US.Insights;
 using MvvmCross.Core.ViewModels;
 using MvvmCross.Core.Views;
 using MvvmCross.Platform;
@@ -23,6 +24,19 @@ namespace MelreNex.Tests
 
         public static string DataFolder { get; private set; }
 
+        /// <summary>
+        /// One for the whole run: TrackedCommand resolves IInsightsUtils once per process.
+        /// </summary>
+        public static Fake<IInsightsUtils> Insights { get; }
+
+        private static readonly IInsightsUtils _insights;
+
+        static TestApp()
+        {
+            _insights = Fake<IInsightsUtils>.Create(out var fake);
+            Insights = fake;
+        }
+
         public static void Reset()
         {
             MvxSimpleIoCContainer.Initialize();
@@ -31,6 +45,7 @@ namespace MelreNex.Tests
             AppContext.SetData("MelreNex.DataFolder", DataFolder);
             Mvx.RegisterSingleton<IMvxMessenger>(new MvxMessengerHub());
             Mvx.RegisterSingleton(Plugin.Settings.CrossSettings.Current);
+            Mvx.RegisterSingleton(_insights);
             Presenter = new RecordingPresenter();
             Mvx.RegisterSingleton<IMvxViewPresenter>(Presenter);
         }
@@ -48,12 +63,15 @@ namespace MelreNex.Tests
     }
 
     /// <summary>
-    /// An implementation of interface T whose string properties answer their own name and whose
-    /// other members answer the default value; calls are recorded.
+    /// An implementation of interface T: a member answers its value in Returns (by member name,
+    /// "get_X" for a property), else a string getter its own name, else the default value. Each
+    /// call is recorded with its arguments.
     /// </summary>
     public class Fake<T> : DispatchProxy where T : class
     {
-        public List<string> Calls { get; } = new List<string>();
+        public List<(string Name, object[] Args)> Calls { get; } = new List<(string, object[])>();
+
+        public Dictionary<string, object> Returns { get; } = new Dictionary<string, object>();
 
         public static T Create(out Fake<T> fake)
         {
@@ -64,8 +82,10 @@ namespace MelreNex.Tests
 
         protected override object Invoke(MethodInfo targetMethod, object[] args)
         {
-            Calls.Add(targetMethod.Name);
+            Calls.Add((targetMethod.Name, args));
             var type = targetMethod.ReturnType;
+            if (Returns.TryGetValue(targetMethod.Name, out var value))
+                return value;
             if (type == typeof(string) && targetMethod.Name.StartsWith("get_"))
                 return targetMethod.Name.Substring(4);
             if (type == typeof(System.Threading.Tasks.Task))

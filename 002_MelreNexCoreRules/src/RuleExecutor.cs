@@ -199,11 +199,11 @@ namespace MelreNex.Core.Rules
             var systemEventStream = new RuleSetEventStream<IRuleExecutorSystemEvent>(new RuleSetEventStreamWeaver());
             var stream = new RuleSetTimeBasedStream();
 
-            entryEventStream.Initialise(request.OrderedEvents);
-            // Rule set user events and saved system events are accepted in any order; only entry
-            // events are initialised with the default ordering.
-            ruleSetUserEventStream.Initialise(request.OrderedRuleSetUserEvents, ensureOrderedEvents: false);
-            systemEventStream.Initialise(state.SystemEvents, ensureOrderedEvents: false);
+            entryEventStream.Initialise(request.OrderedEvents, useMostRecentOnReset: true);
+            // Only the entry stream resets onto the most recent event, so it alone can make a
+            // synthetic entry at a reset point.
+            ruleSetUserEventStream.Initialise(request.OrderedRuleSetUserEvents, useMostRecentOnReset: false);
+            systemEventStream.Initialise(state.SystemEvents, useMostRecentOnReset: false);
 
             stream.Initialise(entryEventStream, ruleSetUserEventStream, systemEventStream, request.EndTimeForRequest);
 

@@ -64,7 +64,7 @@ namespace MelreNex.Core.Rules
 
             // The stream must be rewound before asking for the current rule sets, which depend on
             // the stream position.
-            timeBasedStream.ResetStreamForReprocessing(startOfDutyPeriod, isForDutyPeriodReprocess: true);
+            timeBasedStream.ResetStreamForReprocessing(startOfDutyPeriod, makeSyntheticEvent: true);
 
             var selectedRuleSets = timeBasedStream.CurrentRuleSets();
 

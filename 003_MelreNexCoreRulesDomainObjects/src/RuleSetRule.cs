@@ -10,9 +10,13 @@ namespace MelreNex.Core.Rules.DomainObjects
     /// </summary>
     public enum RuleSetRuleActivationTypeEnum
     {
-        Activated,
-        Deactivated,
-        Inherited
+        Mandatory = 0,
+        NotActivated = 1,
+        UseParentRuleConfiguration = 2,
+        MayBeActivated = 3,
+        Activated = Mandatory,
+        Deactivated = NotActivated,
+        Inherited = UseParentRuleConfiguration
     }
 
     /// <summary>

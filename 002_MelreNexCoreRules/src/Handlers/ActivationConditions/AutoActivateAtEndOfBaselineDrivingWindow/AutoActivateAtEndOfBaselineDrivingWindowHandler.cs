@@ -46,7 +46,7 @@ namespace MelreNex.Core.Rules.Handlers.ActivationConditions.AutoActivateAtEndOfB
                 if (drivingWindowLimitRuleRuntime.Counter.WhenTimeRemainingHitZero.HasValue &&
                     drivingWindowLimitRuleRuntime.Counter.WhenStarted.HasValue && 
                     request.LogbookEvent != null &&
-                    request.LogbookEvent.EventType == LogbookEventEnum.Status && 
+                    request.LogbookEvent.EventType == LogbookEventTypeEnum.Entry && 
                     ((LogbookEntryEvent) request.LogbookEvent).EntryEventType == LogbookEntryEventType.Drive)
                 {
                     request.State.SystemEvents.Add(new RuleExecutorRuleSetSystemEvent()

@@ -59,9 +59,9 @@ namespace MelreNex.Core.Rules.Handlers.Conditions.DeselectAtEndOfDrivingWindow
                             EventTimeStamp = drivingWindowRuntime.WhenLastRestarted.Value,
                             CreatedTimeStamp = drivingWindowRuntime.WhenLastRestarted.Value,
                             Id = _uniqueIdCreator.NewUniqueId(),
-                            RuleSetEventType = (request.RuleSetRuntime.Mode == RuleSetModeEnum.Manual
-                                ? LogbookRuleSetSystemEventTypeEnum.Deselect
-                                : LogbookRuleSetSystemEventTypeEnum.DeselectBecauseCompletedRuleSet) 
+                            RuleSetEventType = (request.RuleSetRuntime.Mode == RuleSetRuntimeModeEnum.Monitoring
+                                ? LogbookRuleSetSystemEventTypeEnum.ExpiredAfterMonitoring
+                                : LogbookRuleSetSystemEventTypeEnum.ExpiredAfterApplied) 
                         });
                         result.Signal.SignalType = SignalTypeEnum.SystemEventAdded;
                     }

@@ -30,7 +30,7 @@ namespace MelreNex.Core.Rules.Handlers.Rules.DrivingWindowLimit
         public RuleHandlerResult Execute(RuleHandlerRequest request)
         {
             var drivingWindowRuleRuntime = request.State.Runtime.DrivingWindowLimitRuleRuntime;
-            return InternalExecute(request.LogbookEvent, request.TimeForRequest, drivingWindowRuleRuntime, request.AccumulatedOutput, request.State.Runtime.DutyPeriodLimitRuleRuntime);
+            return InternalExecute((LogbookEntryEvent)request.LogbookEvent, request.TimeForRequest, drivingWindowRuleRuntime, request.AccumulatedOutput, request.State.Runtime.DutyPeriodLimitRuleRuntime);
         }
 
         internal RuleHandlerResult InternalExecute(LogbookEntryEvent logbookEntryEvent, DateTime endTimeForRequest, IDrivingWindowLimitRuleRuntime drivingWindowRuleRuntime, RuleExecutorAccumulatedOutput accumulatedOutput, IDutyPeriodLimitRuleRuntime dutyPeriodLimitRuleRuntime)

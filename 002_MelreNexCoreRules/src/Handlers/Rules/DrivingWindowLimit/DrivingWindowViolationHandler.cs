@@ -30,7 +30,7 @@ namespace MelreNex.Core.Rules.Handlers.Rules.DrivingWindowLimit
         {
             var drivingWindowLimitRuleRuntime = request.State.Runtime.DrivingWindowLimitRuleRuntime;
             var handlerResult = RuleHandlerResult.Create(this);
-            var latestEntry = request.LogbookEvent;
+            var latestEntry = (LogbookEntryEvent)request.LogbookEvent;
             var endTimeForRequest = request.TimeForRequest;
 
             // Once time with allowance is available again, for example after a reset or a negative

@@ -35,7 +35,7 @@ namespace MelreNex.Core.Rules.Handlers.Rules.DrivingWindowSbExclusion
             var drivingWindowSbExclusionRuleRuntime = request.State.Runtime.DrivingWindowSleeperBerthExclusionRuleRuntime;
             var drivingWindowRuleRuntime = request.State.Runtime.DrivingWindowLimitRuleRuntime;
 
-            return InternalExecute(request.LogbookEvent, request.TimeForRequest, drivingWindowRuleRuntime, drivingWindowSbExclusionRuleRuntime, request.State.Runtime.DutyPeriodLimitRuleRuntime);
+            return InternalExecute((LogbookEntryEvent)request.LogbookEvent, request.TimeForRequest, drivingWindowRuleRuntime, drivingWindowSbExclusionRuleRuntime, request.State.Runtime.DutyPeriodLimitRuleRuntime);
         }
 
         internal RuleHandlerResult InternalExecute(LogbookEntryEvent latestEntry, DateTime endTimeForRequest, IDrivingWindowLimitRuleRuntime drivingWindowRuleRuntime, IDrivingWindowSleeperBerthExclusionRuleRuntime drivingWindowSbExclusionRuleRuntime, IDutyPeriodLimitRuleRuntime dutyPeriodLimitRuleRuntime)

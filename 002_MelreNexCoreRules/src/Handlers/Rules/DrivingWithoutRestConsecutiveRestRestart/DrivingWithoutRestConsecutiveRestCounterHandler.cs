@@ -1,5 +1,6 @@
 using System;
 using MelreNex.Core.Rules.Contract;
+using MelreNex.Core.Rules.Contract.Runtime;
 using MelreNex.Core.Rules.Handlers.Rules.DrivingWithoutRestLimit;
 using MelreNex.Core.Rules.Handlers.Rules.DutyPeriodLimit;
 

@@ -9,6 +9,11 @@ namespace MelreNex.Core.Rules.Contract
         OffDuty = 1,
         SleeperBerth = 2,
         OnDuty = 3,
-        Drive = 4
+        Drive = 4,
+        NoEvent = Unknown,
+        OffDutyStatus = OffDuty,
+        SleeperberthStatus = SleeperBerth,
+        OnDutyStatus = OnDuty,
+        DrivingStatus = Drive
     }
 }

@@ -10,6 +10,8 @@ namespace MelreNex.Core.Rules.Contract
         LimitBreached,
         ApproachingSatisfyingRequirement,
         Satisfied,
-        ApproachingRuleSetAutoActivate
+        ApproachingRuleSetAutoActivate,
+        NewLogbookCounter,
+        RuleSatisfied = Satisfied
     }
 }

@@ -23,6 +23,15 @@ namespace MelreNex.Core.Rules.Counters
         private Dictionary<string, TimeSpan> _autoMarkerSettings;
         private TimeSpan _counterLimitAllowance;
 
+        public Counter()
+        {
+            _offsets = new Dictionary<string, TimeSpan>();
+            _potentialViolations = new PotentialViolations();
+            _counterMarkers = new CounterMarkers();
+            _autoMarkerSettings = new Dictionary<string, TimeSpan>();
+            UpdateDefaultAutoMarkerSettings();
+        }
+
         public DateTime LastUpdateMarker { get; set; }
 
         public DateTime? WhenStarted { get; set; }

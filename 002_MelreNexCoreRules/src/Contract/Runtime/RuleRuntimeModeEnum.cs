@@ -10,6 +10,7 @@ namespace MelreNex.Core.Rules.Contract.Runtime
         /// </summary>
         Activated,
         Deactivated,
-        Monitoring
+        Monitoring,
+        Active = Activated
     }
 }

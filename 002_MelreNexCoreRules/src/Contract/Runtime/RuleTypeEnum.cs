@@ -9,6 +9,7 @@ namespace MelreNex.Core.Rules.Contract.Runtime
         WindowLimit,
         RestRestart,
         RuleSetCondition,
-        RuleSetActivationCondition
+        RuleSetActivationCondition,
+        Rest = RestRestart
     }
 }

@@ -169,7 +169,7 @@ namespace MelreNex.Core.Rules
                     // Conditions when the rule set runtime is added.
                     var tempConditionConfiguration = es.RuleSetConfiguration.Conditions.First(c => c.RuleCanonicalName == conditionRuntime.RuleCanonicalName);
 
-                    conditionRuntime.Reinitialise(es.RuleSetConfiguration.RuleSetCanonicalName, tempConditionConfiguration.Parameters, currentRuntime.GlobalRuleSetRuntime, new Contract.LogbookRuleSetUserSelectedParameters(conditionRuntime.UserSelectedParameters.ForRule(tempConditionConfiguration.RuleCanonicalName)));
+                    conditionRuntime.Reinitialise(es.RuleSetConfiguration.RuleSetCanonicalName, tempConditionConfiguration.Parameters, currentRuntime.GlobalRuleSetRuntime, new Contract.LogbookRuleSetUserSelectedParameters(es.RuleSetRuntime.UserSelectedParameterAcrossRules.ForRule(tempConditionConfiguration.RuleCanonicalName)));
                     // While the rule set is still Monitoring, an activation condition stays
                     // Activated unless it is NotActivated, so that it can fire and activate the
                     // rule set.
@@ -286,6 +286,7 @@ namespace MelreNex.Core.Rules
             var ruleSetRuntime = new Contract.Runtime.RuleSetRuntime
             {
                 RuleSetCanonicalName = ruleSetConfiguration.RuleSetCanonicalName,
+                Priority = ruleSetConfiguration.Priority,
                 Mode = Contract.Runtime.RuleSetRuntimeModeEnum.Monitoring,
                 ConditionRuntimes = CreateRuleRuntimes(ruleSetConfiguration.Conditions)
             };

@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using MelreNex.US.Insights;
+using MelreNex.US.Settings;
+using MelreNex.US.Time;
 using MvvmCross.Core.ViewModels;
 using MvvmCross.Core.Views;
 using MvvmCross.Platform;
@@ -48,6 +50,20 @@ namespace MelreNex.Tests
             Mvx.RegisterSingleton(_insights);
             Presenter = new RecordingPresenter();
             Mvx.RegisterSingleton<IMvxViewPresenter>(Presenter);
+        }
+
+        /// <summary>
+        /// Registers the real time manager on US Central time. DateUtil keeps the first one that it
+        /// resolves for the whole run, so every test uses this zone.
+        /// </summary>
+        public static TimeManager UseTimeManager()
+        {
+            var timeManager = new TimeManager(Fake<ISettings>.Create(out _))
+            {
+                CurrentTimeZoneInfo = TimeZoneInfo.FindSystemTimeZoneById("America/Chicago")
+            };
+            Mvx.RegisterSingleton<ITimeManager>(timeManager);
+            return timeManager;
         }
     }
 

@@ -87,7 +87,9 @@ namespace MelreNex.US.Association
     public enum ApplicationModule
     {
         LOGBOOK,
-        MESSAGING
+        MESSAGING,
+        Logbook = LOGBOOK,
+        MessagingChat = MESSAGING
     }
 
     /// <summary>

@@ -1,3 +1,5 @@
+using System;
+using System.Globalization;
 using System.Text.RegularExpressions;
 
 namespace MelreNex.US.Extensions
@@ -21,6 +23,20 @@ namespace MelreNex.US.Extensions
         public static bool IsValidZipCode(this string zipCode)
         {
             return zipCode != null && ZipCodePattern.IsMatch(zipCode.Trim());
+        }
+
+        /// <summary>
+        /// A time value such as "11:00:00" as hours, "11", or hours and minutes, "0:30"; any other
+        /// text is returned as it is.
+        /// </summary>
+        public static string ToSimpleTimeString(this string value)
+        {
+            TimeSpan time;
+            if (value == null || !value.Contains(":") || !TimeSpan.TryParse(value, CultureInfo.InvariantCulture, out time))
+            {
+                return value;
+            }
+            return time.Minutes == 0 ? $"{(int)time.TotalHours}" : $"{(int)time.TotalHours}:{time.Minutes:00}";
         }
     }
 }

@@ -54,5 +54,8 @@ namespace MelreNex.US.Http
         /// CheckIfDriverLoggedInToAnyDeviceAsync.
         /// </summary>
         DriverAlreadyAssociatedWithDevice,
+        Created,
+        OK = SuccessfullyCompleted,
+        Success = SuccessfullyCompleted
     }
 }

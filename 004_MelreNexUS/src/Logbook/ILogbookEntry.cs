@@ -63,6 +63,7 @@ namespace MelreNex.US.Logbook
 
         // depot has updated it
         Valid,
-        Invalid
+        Invalid,
+        Pending
     }
 }

@@ -8,5 +8,6 @@ namespace MelreNex.US.Logbook
         Manual,
         System,
         Auto,
+        PersonalUse
     }
 }

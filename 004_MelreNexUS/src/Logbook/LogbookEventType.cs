@@ -43,6 +43,18 @@ namespace MelreNex.US.Logbook
         /// </summary>
         [Description("Certified")]
         Certified,
-       
+        YardMove,
+        Personal,
+        Adverse,
+        Adjust,
+        Status,
+        [Description("ON")]
+        OnDuty = Work,
+        [Description("D")]
+        Driving = Drive,
+        [Description("SB")]
+        SleeperBed = Rest,
+        [Description("OFF")]
+        OffDuty = FinishWork
     }
 }

@@ -18,5 +18,31 @@ namespace MelreNex.US.Logbook
                     return false;
             }
         }
+
+        /// <summary>
+        /// Sleeper berth rest.
+        /// </summary>
+        public static bool IsRest(this LogbookEventType eventType)
+        {
+            return eventType == LogbookEventType.Rest;
+        }
+
+        public static bool IsRestOrFinishWork(this LogbookEventType eventType)
+        {
+            return eventType.IsRest() || eventType == LogbookEventType.FinishWork;
+        }
+
+        /// <summary>
+        /// The on-duty states: on duty, driving and yard moves.
+        /// </summary>
+        public static bool IsWork(this LogbookEventType eventType)
+        {
+            return eventType == LogbookEventType.Work || eventType == LogbookEventType.Drive || eventType == LogbookEventType.YardMove;
+        }
+
+        public static bool IsDrive(this LogbookEventType eventType)
+        {
+            return eventType == LogbookEventType.Drive;
+        }
     }
 }

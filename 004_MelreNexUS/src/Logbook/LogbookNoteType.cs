@@ -7,5 +7,6 @@ namespace MelreNex.US.Logbook
     {
         Normal,
         System,
+        Note = Normal
     }
 }

@@ -35,6 +35,12 @@ namespace MelreNex.US.Logbook
         /// <summary>
         ///     depot has received the logbook, server has updated the special numbered sequence?
         /// </summary>
-        ReceivedByDepot
+        ReceivedByDepot,
+        NotStarted,
+        Pending,
+        InProgress,
+        Verified,
+        AwaitingSync,
+        ReadyForDriverSign
     }
 }

@@ -6,6 +6,8 @@ namespace MelreNex.US.Logbook
     public enum LogbookViolationDepotStatus
     {
         Valid,
-        Invalid
+        Invalid,
+        Pending,
+        Sent
     }
 }

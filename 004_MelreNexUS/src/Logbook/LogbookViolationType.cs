@@ -8,6 +8,14 @@ namespace MelreNex.US.Logbook
 		ExceededStandardTime = 3,
 		ExceededDrivingTime = 4,
 		ExceededOnDutyTime = 5,
-		ExceededWeekDutyTime = 6
-	}
+		ExceededWeekDutyTime = 6,
+		DrivingWindow,
+		DrivingWithoutRest,
+		STANDARD = ExceededStandardTime,
+		DRIVING = ExceededDrivingTime,
+		ON_DUTY = ExceededOnDutyTime,
+		WEEK_DUTY = ExceededWeekDutyTime,
+		Driving = ExceededDrivingTime,
+		DutyPeriod = ExceededOnDutyTime
+    }
 }

@@ -8,6 +8,9 @@ namespace MelreNex.US.Logbook
         None,
         Edit, 
         Add,
-        Remove
+        Remove,
+        Revision,
+        New = Add,
+        REMOVED = Remove
     }
 }

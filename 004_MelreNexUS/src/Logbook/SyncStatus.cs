@@ -24,7 +24,8 @@ namespace MelreNex.US.Logbook
         /// Synced - entry is in sync with the depot
         /// </summary>
         Synced,
-
-
+        Partial,
+        Pending = ToBeSynced,
+        Complete = Synced
     }
 }

@@ -5,7 +5,7 @@ namespace MelreNex.US.Logging
         /// <summary>
         /// tag is optional and defaults to null.
         /// </summary>
-        void LogMessage(string message, LogLevel level, string tag = null);
+        void LogMessage(string message, LogLevel level = LogLevel.Info, string tag = null);
 
         string GetFilePath();
 
@@ -21,6 +21,8 @@ namespace MelreNex.US.Logging
         Debug,
         Info,
         Warn,
-        Error
+        Error,
+        EnterpriseInfo,
+        EnterpriseError
     };
 }

@@ -84,6 +84,9 @@ namespace MelreNex.US.Segment
         [TotalProperties(1)]
         ManualLogbookSync,
 
+        [Description("Timeline Screen Image")]
+        [TotalProperties(0)]
+        TimelineScreenImage,
     }
 
     /// <summary>
@@ -109,6 +112,7 @@ namespace MelreNex.US.Segment
         TermsAndConditions,
         TermsAndConditionsAssociateDevice,
         ChangeVehicle,
-        HelpOverlay
+        HelpOverlay,
+        LogbookDayViewNoteEdit
     }
 }

@@ -83,12 +83,12 @@ namespace MelreNex.US.Time
         /// "s" yields yyyy-MM-ddTHH:mm:ss. The "+0000" is appended as text and does not depend on
         /// the value's Kind.
         /// </summary>
-        public static string ToIso8601Format(DateTime date)
+        public static string ToIso8601Format(this DateTime date)
         {
             return date.ToString("s") + "+0000";
         }
 
-        public static DateTime FromIso8601Format(string iso8601Date)
+        public static DateTime FromIso8601Format(this string iso8601Date)
         {
             // A string that fails to parse is not reported, so the default DateTime is converted
             // and returned instead.

@@ -8,7 +8,7 @@ namespace MelreNex.Core.US.Enums
         /// Parses the server's violation type text; unknown or null text becomes STANDARD, so no
         /// input throws.
         /// </summary>
-        public static LogbookViolationType FromDepotType(string depotViolationType)
+        public static LogbookViolationType FromDepotType(this string depotViolationType)
         {
             switch (depotViolationType)
             {
@@ -29,7 +29,7 @@ namespace MelreNex.Core.US.Enums
         /// Inverse of FromDepotType; an unlisted value yields an empty string, which FromDepotType
         /// would read back as STANDARD.
         /// </summary>
-        public static string ToDepotType(LogbookViolationType violationType)
+        public static string ToDepotType(this LogbookViolationType violationType)
         {
             switch (violationType)
             {

@@ -3,8 +3,6 @@ using MelreNex.Core.US.Managers;
 using MelreNex.Core.US.Managers.Interfaces;
 using MelreNex.Core.US.Models;
 using MelreNex.Core.US.Repository;
-using MelreNex.Core.US.Rules.Drivers.Interfaces;
-using MelreNex.Core.US.Rules.Utilities;
 using MelreNex.US.BaseModels;
 using MelreNex.US.Database;
 using MelreNex.US.Driver;

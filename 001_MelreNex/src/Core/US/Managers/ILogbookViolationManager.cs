@@ -31,7 +31,7 @@ namespace MelreNex.Core.US.Managers
 
 		List<LogbookViolation> GetViolationsFromDate(DateTime startDateTime);
 
-		LogbookViolation CreateLogbookViolation(LogbookViolationType violationType, DateTime violationDateTime, DateTime? now);
+		LogbookViolation CreateLogbookViolation(LogbookViolationType violationType, DateTime violationDateTime, DateTime? now = null);
 
 		string GetViolationTextAttribute(string attributes);
 

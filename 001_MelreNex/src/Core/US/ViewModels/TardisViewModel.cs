@@ -5,6 +5,7 @@ using MvvmCross.Core.ViewModels;
 using System;
 using System.Windows.Input;
 using MelreNex.Core.US.Managers;
+using MelreNex.US.MVVM;
 
 namespace MelreNex.Core.US.ViewModels
 {

@@ -207,6 +207,6 @@ namespace MelreNex.Core.US.Managers.Interfaces
 		/// <summary>
 		/// Writes new data migrated from old database versions
 		/// </summary>
-		void SaveMigratedItems(IEnumerable<BaseUuidModel>[] uuidItems, IEnumerable<BaseAutoIncrementModel>[] autoIncrementItems);
+		void SaveMigratedItems(IEnumerable<BaseUuidModel>[] uuidItems, IEnumerable<BaseAutoIncrementModel>[] autoIncrementItems = null);
 	}
 }

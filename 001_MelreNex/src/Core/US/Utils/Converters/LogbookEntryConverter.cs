@@ -171,7 +171,7 @@ namespace MelreNex.Core.US.Utils.Converters
 
             // Removed entries are skipped when finding the next entry, so a removed successor does
             // not end the segment.
-            var next = commonFunctions.FindNextEntry(entries, entryToConvert, includeRemoved: false, originalEntryWhenFullyEdited: true);
+            var next = commonFunctions.FindNextEntry(entries, entryToConvert, ignoreRemovedEntries: true);
 
             return new LogbookSegment(entryToConvert, next);
         }

@@ -1,0 +1,9 @@
+namespace MelreNex.Core.US.Http.Responses
+{
+    /// <summary>
+    /// The base of the server's answers to a sync.
+    /// </summary>
+    public class BaseSyncResponse
+    {
+    }
+}

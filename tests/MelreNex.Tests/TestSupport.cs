@@ -64,7 +64,7 @@ namespace MelreNex.Tests
 
     /// <summary>
     /// An implementation of interface T: a member answers its value in Returns (by member name,
-    /// "get_X" for a property), else a string getter its own name, else the default value. Each
+    /// "get_X" for a property; a Func&lt;object[], object&gt; there is called with the arguments), else a string getter its own name, else the default value. Each
     /// call is recorded with its arguments.
     /// </summary>
     public class Fake<T> : DispatchProxy where T : class
@@ -85,7 +85,7 @@ namespace MelreNex.Tests
             Calls.Add((targetMethod.Name, args));
             var type = targetMethod.ReturnType;
             if (Returns.TryGetValue(targetMethod.Name, out var value))
-                return value;
+                return value is Func<object[], object> answer ? answer(args) : value;
             if (type == typeof(string) && targetMethod.Name.StartsWith("get_"))
                 return targetMethod.Name.Substring(4);
             if (type == typeof(System.Threading.Tasks.Task))

@@ -75,11 +75,11 @@ namespace MelreNex.Core.US.Repository
         }
 
         /// <summary>
-        /// Whether the table of the stored model with this class name exists.
+        /// Whether the table of the stored model (of 004 or the core) with this class name exists.
         /// </summary>
         public static bool TableExists(string tableName)
         {
-            var modelType = AppDomain.CurrentDomain.GetAssemblies()
+            var modelType = new[] { typeof(IBaseModel).Assembly, typeof(GARROTODriverDatabase).Assembly }
                 .SelectMany(a => a.GetTypes())
                 .FirstOrDefault(t => t.Name == tableName && typeof(IBaseModel).IsAssignableFrom(t) && t.GetConstructor(Type.EmptyTypes) != null);
             return modelType != null && (bool)typeof(IDatabaseManager).GetMethod(nameof(IDatabaseManager.TableExists))

@@ -64,7 +64,6 @@ namespace Android.App
         public bool NoHistory { get; set; }
         public LaunchMode LaunchMode { get; set; }
         public SoftInput WindowSoftInputMode { get; set; }
-        public ScreenOrientation ScreenOrientation { get; set; }
     }
 
     [AttributeUsage(AttributeTargets.Class)]
@@ -129,7 +128,6 @@ namespace Android.App
         public virtual Intent Intent { get; set; }
         public string Title { get; set; }
         public bool IsFinishing { get; private set; }
-        public bool IsDestroyed => _state == State.Destroyed;
         public virtual Window Window => _window ?? (_window = new Window(this));
         public virtual IWindowManager WindowManager => new WindowManager();
         public virtual MenuInflater MenuInflater => new MenuInflater(this);
@@ -334,14 +332,7 @@ namespace Android.App
 
         protected IntentService(string name)
         {
-            Name = name;
         }
-
-        protected IntentService()
-        {
-        }
-
-        public string Name { get; }
 
         public override StartCommandResult OnStartCommand(Intent intent, StartCommandFlags flags, int startId)
         {
@@ -540,7 +531,6 @@ namespace Android.Content
         public virtual Resources Resources => Resources.System;
         public virtual Resources.Theme Theme => new Resources.Theme();
         public virtual PackageManager PackageManager => new PackageManager();
-        public virtual string FilesDir => AndroidDevice.DataFolder;
 
         public string GetString(int resId) => Resources.GetString(resId);
 
@@ -717,16 +707,13 @@ namespace Android.Content
         ISharedPreferencesEditor Edit();
         bool GetBoolean(string key, bool defValue);
         string GetString(string key, string defValue);
-        bool Contains(string key);
     }
 
     public interface ISharedPreferencesEditor : IJavaObject
     {
         ISharedPreferencesEditor PutBoolean(string key, bool value);
         ISharedPreferencesEditor PutString(string key, string value);
-        ISharedPreferencesEditor Remove(string key);
         void Apply();
-        bool Commit();
     }
 
     /// <summary>Preferences kept in shared_prefs/NAME.json in the app's data folder.</summary>
@@ -750,12 +737,6 @@ namespace Android.Content
         }
 
         public ISharedPreferencesEditor Edit() => new Editor(this);
-
-        public bool Contains(string key)
-        {
-            lock (_values)
-                return _values.ContainsKey(key);
-        }
 
         public bool GetBoolean(string key, bool defValue) => Get(key) is string v ? bool.Parse(v) : defValue;
 
@@ -781,31 +762,21 @@ namespace Android.Content
 
             public ISharedPreferencesEditor PutString(string key, string value) => Put(key, value);
 
-            public ISharedPreferencesEditor Remove(string key) => Put(key, null);
-
             private ISharedPreferencesEditor Put(string key, string value)
             {
                 _changes[key] = value;
                 return this;
             }
 
-            public void Apply() => Commit();
-
-            public bool Commit()
+            public void Apply()
             {
                 lock (_owner._values)
                 {
                     foreach (var change in _changes)
-                    {
-                        if (change.Value == null)
-                            _owner._values.Remove(change.Key);
-                        else
-                            _owner._values[change.Key] = change.Value;
-                    }
+                        _owner._values[change.Key] = change.Value;
                     Directory.CreateDirectory(Path.GetDirectoryName(_owner._file));
                     File.WriteAllText(_owner._file, JsonSerializer.Serialize(_owner._values));
                 }
-                return true;
             }
         }
     }
@@ -819,13 +790,6 @@ namespace Android.Content.PM
         SingleTop = 1,
         SingleTask = 2,
         SingleInstance = 3
-    }
-
-    public enum ScreenOrientation
-    {
-        Unspecified = -1,
-        Landscape = 0,
-        Portrait = 1
     }
 
     [Flags]
@@ -902,9 +866,6 @@ namespace Android.Content.Res
             return raw.EndsWith("px") ? value : value * Resources.System.DisplayMetrics.Density;
         }
 
-        public void Recycle()
-        {
-        }
     }
 }
 
@@ -920,13 +881,9 @@ namespace Android.OS
 
     public static class Build
     {
-        public const string Manufacturer = "MelreNex";
-        public const string Model = "stand-in";
-
         public static class VERSION
         {
             public static BuildVersionCodes SdkInt => BuildVersionCodes.M;
-            public const string Release = "6.0";
         }
     }
 
@@ -942,11 +899,9 @@ namespace Android.OS
         internal object Get(string key) => _values.TryGetValue(key, out var value) ? value : null;
 
         public bool ContainsKey(string key) => _values.ContainsKey(key);
-        public IEnumerable<string> KeySet() => _values.Keys;
         public string GetString(string key) => Get(key)?.ToString();
         public void PutString(string key, string value) => Put(key, value);
         public bool GetBoolean(string key) => Get(key) is bool b && b;
-        public void PutBoolean(string key, bool value) => Put(key, value);
     }
 
     public sealed class Looper : Java.Lang.Object
@@ -957,9 +912,6 @@ namespace Android.OS
     /// <summary>Runs posted actions on the device's main-thread queue.</summary>
     public class Handler : Java.Lang.Object
     {
-        internal static IntPtr java_class_handle;
-        internal static IntPtr class_ref => JNIEnv.FindClass("android/os/Handler", ref java_class_handle);
-
         public Handler()
         {
         }

@@ -122,12 +122,9 @@ namespace Java.Interop
 {
     public static class TypeManager
     {
-        private static readonly List<(string[] Packages, Converter<string, Type>[] Lookups)> Registrations = new List<(string[], Converter<string, Type>[])>();
-
+        /// <summary>Bindings pass their own mappings to LookupTypeMapping; nothing to keep here.</summary>
         public static void RegisterPackages(string[] packages, Converter<string, Type>[] lookups)
         {
-            lock (Registrations)
-                Registrations.Add((packages, lookups));
         }
 
         /// <summary>Mappings are pairs "java/type:Managed.Type, Assembly".</summary>
@@ -245,8 +242,6 @@ namespace Java.IO
         }
 
         public string Path { get; }
-
-        public string AbsolutePath => System.IO.Path.GetFullPath(Path);
 
         public virtual bool Exists() => System.IO.File.Exists(Path) || System.IO.Directory.Exists(Path);
 

@@ -78,8 +78,6 @@ namespace Android.Locations
 
         public virtual bool IsProviderEnabled(string provider) => true;
 
-        public virtual Location GetLastKnownLocation(string provider) => LastKnown;
-
         public virtual void RequestLocationUpdates(string provider, long minTime, float minDistance, ILocationListener listener, Looper looper)
         {
             lock (Listeners)
@@ -90,12 +88,6 @@ namespace Android.Locations
         {
             lock (Listeners)
                 Listeners.Add((listener, true));
-        }
-
-        public virtual void RemoveUpdates(ILocationListener listener)
-        {
-            lock (Listeners)
-                Listeners.RemoveAll(l => l.Listener == listener);
         }
 
         internal static void Deliver(Location location)
@@ -124,7 +116,6 @@ namespace Android.Net
     public class NetworkInfo : Java.Lang.Object
     {
         public virtual ConnectivityType Type => ConnectivityType.Wifi;
-        public virtual bool IsConnected => true;
     }
 
     /// <summary>Connected on Wi-Fi while AndroidDevice.NetworkConnected, else no active network.</summary>
@@ -236,8 +227,6 @@ namespace Android.Speech.Tts
             return OperationResult.Success;
         }
 
-        public virtual OperationResult Stop() => OperationResult.Success;
-
         public virtual void Shutdown()
         {
         }
@@ -255,13 +244,6 @@ namespace Android.Gms.Common
     {
         public const int Success = 0;
         public const int ServiceMissing = 1;
-
-        public ConnectionResult(int errorCode)
-        {
-            ErrorCode = errorCode;
-        }
-
-        public int ErrorCode { get; }
     }
 
     /// <summary>The stand-in device has Play services.</summary>
@@ -285,7 +267,6 @@ namespace Android.Gms.Common.Apis
         public abstract bool IsConnected { get; }
         public abstract bool IsConnecting { get; }
         public abstract void Connect();
-        public abstract void Disconnect();
 
         public interface IConnectionCallbacks : IJavaObject
         {
@@ -339,7 +320,6 @@ namespace Android.Gms.Common.Apis
                 });
             }
 
-            public override void Disconnect() => _connected = _connecting = false;
         }
     }
 }

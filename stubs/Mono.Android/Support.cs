@@ -22,34 +22,38 @@ namespace Android.Support.V4.App
         internal const int Detached = 0, Created = 1, Started = 2, Resumed = 3;
 
         private int _state;
+        private bool _instanceKept;
         private FragmentManager _childFragmentManager;
 
         public FragmentActivity Activity { get; private set; }
-        public Context Context => Activity;
         public View View { get; private set; }
         public bool HasOptionsMenu { get; set; }
         public string Tag { get; internal set; }
         public int Id { get; internal set; }
-        public bool IsAdded => Activity != null;
-        public bool IsResumed => _state == Resumed;
+        public bool IsAdded => Activity != null && !_instanceKept;
         public FragmentManager FragmentManager { get; internal set; }
         public FragmentManager ChildFragmentManager => _childFragmentManager ?? (_childFragmentManager = new FragmentManager(null, this));
         public Resources Resources => Activity?.Resources ?? Resources.System;
 
         public string GetString(int resId) => Resources.GetString(resId);
 
-        public void StartActivity(Intent intent) => Activity.StartActivity(intent);
-
         public void StartActivityForResult(Intent intent, int requestCode) => AndroidDevice.StartActivity(intent, requestCode, this);
 
-        /// <summary>Moves the fragment up or down its lifecycle to the given state.</summary>
-        internal void MoveTo(int target, FragmentActivity activity, ViewGroup container)
+        /// <summary>
+        /// Moves the fragment up or down its lifecycle to the given state. A fragment kept on the
+        /// back stack loses only its view, and gets a new one when it comes back.
+        /// </summary>
+        internal void MoveTo(int target, FragmentActivity activity, ViewGroup container, bool keepInstance = false)
         {
             if (_state < Created && target >= Created)
             {
-                Activity = activity;
-                OnAttach(activity);
-                OnCreate(null);
+                if (!_instanceKept)
+                {
+                    Activity = activity;
+                    OnAttach(activity);
+                    OnCreate(null);
+                }
+                _instanceKept = false;
                 View = OnCreateView(LayoutInflater.From(activity), container, null);
                 if (View != null && container != null)
                     container.AddView(View);
@@ -81,9 +85,12 @@ namespace Android.Support.V4.App
                 _state = Detached;
                 (View?.Parent as ViewGroup)?.RemoveView(View);
                 OnDestroyView();
+                View = null;
+                _instanceKept = keepInstance;
+                if (keepInstance)
+                    return;
                 OnDestroy();
                 OnDetach();
-                View = null;
                 Activity = null;
             }
         }
@@ -170,14 +177,9 @@ namespace Android.Support.V4.App
         }
 
         private FragmentActivity Activity => _activity ?? _parent.Activity;
-        public int BackStackEntryCount => _backStack.Count;
         internal IReadOnlyList<Fragment> Fragments => _added.ToList();
 
         public virtual FragmentTransaction BeginTransaction() => new BackStackRecord(this);
-
-        public Fragment FindFragmentByTag(string tag) => _added.LastOrDefault(f => f.Tag == tag);
-
-        public Fragment FindFragmentById(int id) => _added.LastOrDefault(f => f.Id == id);
 
         public bool PopBackStackImmediate()
         {
@@ -192,8 +194,6 @@ namespace Android.Support.V4.App
             }
             return true;
         }
-
-        public void PopBackStack() => AndroidDevice.Post(() => PopBackStackImmediate());
 
         internal void Dispatch(int state)
         {
@@ -218,10 +218,10 @@ namespace Android.Support.V4.App
                 fragment.MoveTo(_state, Activity, Container(fragment.Id));
         }
 
-        private void Detach(Fragment fragment)
+        private void Detach(Fragment fragment, bool keepInstance = false)
         {
             _added.Remove(fragment);
-            fragment.MoveTo(Fragment.Detached, Activity, null);
+            fragment.MoveTo(Fragment.Detached, Activity, null, keepInstance);
         }
 
         private sealed class BackStackRecord : FragmentTransaction
@@ -266,7 +266,7 @@ namespace Android.Support.V4.App
                         var removed = op.Remove ? new List<Fragment> { op.Fragment } : _manager._added.Where(f => f.Id == op.Container).ToList();
                         foreach (var fragment in removed.Where(_manager._added.Contains))
                         {
-                            _manager.Detach(fragment);
+                            _manager.Detach(fragment, _addToBackStack);
                             record.Add((fragment, false));
                         }
                     }

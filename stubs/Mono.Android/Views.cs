@@ -29,10 +29,6 @@ namespace Android.Util
 {
     public interface IAttributeSet : IJavaObject
     {
-        int AttributeCount { get; }
-        string GetAttributeName(int index);
-        string GetAttributeValue(int index);
-
         /// <summary>The raw value of the attribute with this local name; any namespace when null.</summary>
         string GetAttributeValue(string namespaceUri, string name);
 
@@ -64,9 +60,6 @@ namespace Android.Util
         }
 
         public static int Error(string tag, string format, params object[] args) => Write("E", tag, format, args);
-        public static int Warn(string tag, string format, params object[] args) => Write("W", tag, format, args);
-        public static int Info(string tag, string format, params object[] args) => Write("I", tag, format, args);
-        public static int Debug(string tag, string format, params object[] args) => Write("D", tag, format, args);
     }
 }
 
@@ -117,7 +110,6 @@ namespace Android.Views
     {
         IMenuItem Add(int groupId, int itemId, int order, string title);
         IMenuItem FindItem(int id);
-        int Size();
     }
 
     internal sealed class Menu : Object, IMenu
@@ -132,8 +124,6 @@ namespace Android.Views
         }
 
         public IMenuItem FindItem(int id) => _items.FirstOrDefault(i => i.ItemId == id);
-
-        public int Size() => _items.Count;
 
         private sealed class MenuItem : Object, IMenuItem
         {
@@ -241,11 +231,6 @@ namespace Android.Views
             ContentDescription = ResourceTable.Resolve(attrs.GetAttributeValue(null, "contentDescription"));
         }
 
-        public View(Context context, IAttributeSet attrs, int defStyleAttr)
-            : this(context, attrs)
-        {
-        }
-
         protected View(IntPtr javaReference, JniHandleOwnership transfer)
             : base(javaReference, transfer)
         {
@@ -273,7 +258,6 @@ namespace Android.Views
         public virtual int PaddingTop { get; private set; }
         public virtual int PaddingRight { get; private set; }
         public virtual int PaddingBottom { get; private set; }
-        public object Tag { get; set; }
 
         public event EventHandler Click;
         public event EventHandler<FocusChangeEventArgs> FocusChange;
@@ -371,10 +355,6 @@ namespace Android.Views
         {
         }
 
-        public void Invalidate()
-        {
-        }
-
         protected virtual void OnMeasure(int widthMeasureSpec, int heightMeasureSpec)
         {
         }
@@ -442,11 +422,6 @@ namespace Android.Views
         }
 
         public ViewGroup(Context context, IAttributeSet attrs)
-            : base(context, attrs)
-        {
-        }
-
-        public ViewGroup(Context context, IAttributeSet attrs, int defStyle)
             : base(context, attrs)
         {
         }
@@ -599,12 +574,6 @@ namespace Android.Views
             {
                 _attributes = element.Attributes().Where(a => !a.IsNamespaceDeclaration).ToList();
             }
-
-            public int AttributeCount => _attributes.Count;
-
-            public string GetAttributeName(int index) => _attributes[index].Name.LocalName;
-
-            public string GetAttributeValue(int index) => _attributes[index].Value;
 
             public string GetAttributeValue(string namespaceUri, string name)
                 => _attributes.FirstOrDefault(a => a.Name.LocalName == name && (namespaceUri == null || a.Name.NamespaceName == namespaceUri))?.Value;
@@ -786,11 +755,6 @@ namespace Android.Widget
             Hint = ResourceTable.Resolve(attrs?.GetAttributeValue(null, "hint"));
         }
 
-        public TextView(Context context, IAttributeSet attrs, int defStyleAttr)
-            : this(context, attrs)
-        {
-        }
-
         protected TextView(IntPtr javaReference, JniHandleOwnership transfer)
             : base(javaReference, transfer)
         {
@@ -809,12 +773,6 @@ namespace Android.Widget
                 TextChanged?.Invoke(this, new TextChangedEventArgs(_text, 0, before.Length, _text.Length));
                 AfterTextChanged?.Invoke(this, new AfterTextChangedEventArgs(_text));
             }
-        }
-
-        public ICharSequence TextFormatted
-        {
-            get => new String(_text);
-            set => Text = value?.ToString();
         }
 
         public string Hint { get; set; }
@@ -1001,20 +959,16 @@ namespace Android.Widget
 
         public event EventHandler<ProgressChangedEventArgs> ProgressChanged;
 
-        internal override void OnProgressSet(int progress) => ProgressChanged?.Invoke(this, new ProgressChangedEventArgs(this, progress, false));
+        internal override void OnProgressSet(int progress) => ProgressChanged?.Invoke(this, new ProgressChangedEventArgs(progress));
 
         public class ProgressChangedEventArgs : EventArgs
         {
-            public ProgressChangedEventArgs(SeekBar seekBar, int progress, bool fromUser)
+            public ProgressChangedEventArgs(int progress)
             {
-                SeekBar = seekBar;
                 Progress = progress;
-                FromUser = fromUser;
             }
 
-            public SeekBar SeekBar { get; }
             public int Progress { get; }
-            public bool FromUser { get; }
         }
     }
 
@@ -1347,13 +1301,6 @@ namespace Android.Webkit
         {
             if (CanGoBack())
                 _history.RemoveAt(_history.Count - 1);
-        }
-
-        /// <summary>A tap on a link: the client may take it, else the view loads it.</summary>
-        public void FollowLink(string url)
-        {
-            if (!_client.ShouldOverrideUrlLoading(this, url))
-                LoadUrl(url);
         }
     }
 

@@ -96,9 +96,11 @@ namespace Android.App
     {
         private static Application _current;
 
+        /// <summary>The app's own application class replaces a plain one made before it.</summary>
         public Application()
         {
-            _current = _current ?? this;
+            if (_current == null || _current.GetType() == typeof(Application))
+                _current = this;
         }
 
         protected Application(IntPtr javaReference, JniHandleOwnership transfer)
@@ -481,12 +483,19 @@ namespace Android.App
     }
 }
 
+// Namespaces that the app only imports: a namespace exists in an assembly through its types.
 namespace Android.App.Assist
 {
+    internal static class Imported
+    {
+    }
 }
 
 namespace Android.Services.Dreams
 {
+    internal static class Imported
+    {
+    }
 }
 
 namespace Android.Content

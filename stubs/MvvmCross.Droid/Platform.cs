@@ -22,8 +22,12 @@ using MvvmCross.Platform.Platform;
 using MvvmCross.Platform.Plugins;
 using MvvmCross.Plugins.Messenger;
 
+// Only imported by the app: a namespace exists in an assembly through its types.
 namespace MvvmCross.Plugins.Json
 {
+    internal static class Imported
+    {
+    }
 }
 
 namespace MvvmCross.Droid.Platform

@@ -24,8 +24,12 @@ using MvvmCross.Core.Views;
 using MvvmCross.Droid.Platform;
 using MvvmCross.Platform;
 
+// Only imported by the app: a namespace exists in an assembly through its types.
 namespace MvvmCross.Binding.Droid.Views
 {
+    internal static class Imported
+    {
+    }
 }
 
 namespace MvvmCross.Binding.Droid.BindingContext

@@ -278,7 +278,7 @@ namespace Android.Runtime
         {
             ["id"] = "Id", ["layout"] = "Layout", ["string"] = "String", ["bool"] = "Boolean", ["menu"] = "Menu",
             ["color"] = "Color", ["integer"] = "Integer", ["dimen"] = "Dimension", ["drawable"] = "Drawable",
-            ["anim"] = "Animation", ["raw"] = "Raw", ["xml"] = "Xml", ["style"] = "Style"
+            ["anim"] = "Animation", ["raw"] = "Raw", ["xml"] = "Xml", ["style"] = "Style", ["attr"] = "Attribute"
         };
 
         private static Dictionary<string, string> _values;
@@ -288,11 +288,11 @@ namespace Android.Runtime
         private static IEnumerable<FieldInfo> Fields(string kind)
         {
             var nested = AndroidDevice.ResourceClass?.GetNestedType(Folders[kind]);
-            return nested?.GetFields(BindingFlags.Public | BindingFlags.Static) ?? Enumerable.Empty<FieldInfo>();
+            return nested?.GetFields(BindingFlags.Public | BindingFlags.Static).Where(f => f.FieldType == typeof(int)) ?? Enumerable.Empty<FieldInfo>();
         }
 
         public static string Name(string kind, int id)
-            => Fields(kind).FirstOrDefault(f => f.FieldType == typeof(int) && (int)f.GetValue(null) == id)?.Name
+            => Fields(kind).FirstOrDefault(f => (int)f.GetValue(null) == id)?.Name
                ?? throw new Android.Content.Res.Resources.NotFoundException($"No {kind} resource 0x{id:x8}");
 
         public static int Id(string kind, string name)

@@ -39,7 +39,7 @@ namespace MvvmCross.Binding
         }
     }
 
-    /// <summary>The value converters of the loaded assemblies, by name.</summary>
+    /// <summary>The value converters of the loaded assemblies, by name; null for an unknown name.</summary>
     public static class MvxValueConverters
     {
         private static readonly Dictionary<string, IMvxValueConverter> Found = new Dictionary<string, IMvxValueConverter>();
@@ -53,9 +53,10 @@ namespace MvvmCross.Binding
                 var type = AppDomain.CurrentDomain.GetAssemblies().Where(a => !a.IsDynamic)
                     .SelectMany(a => { try { return a.GetTypes(); } catch (ReflectionTypeLoadException e) { return e.Types.Where(t => t != null).ToArray(); } })
                     .FirstOrDefault(t => typeof(IMvxValueConverter).IsAssignableFrom(t) && !t.IsAbstract && t.GetConstructor(Type.EmptyTypes) != null
-                        && (t.Name == name + "ValueConverter" || t.Name == name + "Converter"))
-                    ?? throw new InvalidOperationException($"No value converter named {name}");
-                return Found[name] = (IMvxValueConverter)Activator.CreateInstance(type);
+                        && (t.Name == name + "ValueConverter" || t.Name == name + "Converter"));
+                if (type == null)
+                    MvxBindingTrace.Trace("No value converter named {0}", name);
+                return Found[name] = type == null ? null : (IMvxValueConverter)Activator.CreateInstance(type);
             }
         }
     }
@@ -342,7 +343,7 @@ namespace MvvmCross.Binding.BindingContext
         }
     }
 
-    /// <summary>One view property bound to one source path.</summary>
+    /// <summary>One view property bound to one source path; inert when the view has no such target.</summary>
     internal sealed class MvxFullBinding : IDisposable
     {
         private readonly MvxBindingDescription _description;
@@ -359,7 +360,10 @@ namespace MvvmCross.Binding.BindingContext
             _description = description;
             var registry = Mvx.CanResolve<IMvxTargetBindingFactoryRegistry>() ? Mvx.Resolve<IMvxTargetBindingFactoryRegistry>() : new MvxTargetBindingFactoryRegistry();
             if (!registry.TryCreateBinding(target, description.TargetName, out _target))
-                throw new InvalidOperationException($"{target.GetType().Name} has nothing named {description.TargetName} to bind");
+            {
+                MvxBindingTrace.Trace("{0} has nothing named {1} to bind", target.GetType().Name, description.TargetName);
+                return;
+            }
             _converter = description.ConverterName == null ? null : MvxValueConverters.Find(description.ConverterName);
             _mode = description.Mode == MvxBindingMode.Default ? _target.DefaultMode : description.Mode;
             _path = string.IsNullOrEmpty(description.SourcePath) ? new string[0] : description.SourcePath.Split('.');
@@ -369,6 +373,8 @@ namespace MvvmCross.Binding.BindingContext
 
         public void SetSource(object source)
         {
+            if (_target == null)
+                return;
             if (_observed != null)
                 _observed.PropertyChanged -= OnSourceChanged;
             _source = source;
@@ -414,16 +420,25 @@ namespace MvvmCross.Binding.BindingContext
                 return;
             var owner = _path.Take(_path.Length - 1).Aggregate(_source, (o, name) => o?.GetType().GetProperty(name)?.GetValue(o));
             var property = owner?.GetType().GetProperty(_path.Last());
-            if (property == null || !property.CanWrite)
+            if (property?.GetSetMethod() == null)
                 return;
-            var value = _converter == null ? e.Value : _converter.ConvertBack(e.Value, property.PropertyType, _description.ConverterParameter, CultureInfo.CurrentUICulture);
-            property.SetValue(owner, MvxTargetBinding.ConvertTo(value, property.PropertyType));
+            try
+            {
+                var value = _converter == null ? e.Value : _converter.ConvertBack(e.Value, property.PropertyType, _description.ConverterParameter, CultureInfo.CurrentUICulture);
+                property.SetValue(owner, MvxTargetBinding.ConvertTo(value, property.PropertyType));
+            }
+            catch (FormatException)
+            {
+                MvxBindingTrace.Trace("{0} cannot take the view's value {1}", _description.SourcePath, e.Value);
+            }
         }
 
         public void Dispose()
         {
             if (_observed != null)
                 _observed.PropertyChanged -= OnSourceChanged;
+            if (_target == null)
+                return;
             _target.ValueChanged -= OnTargetChanged;
             _target.Dispose();
         }

@@ -17,7 +17,7 @@ using MelreNex.US.Time;
 using MelreNex.US.Vehicle;
 using MvvmCross.Platform;
 using Newtonsoft.Json;
-using SQLite;
+using SQLiteConnection = SQLite.SQLiteConnection;
 
 namespace MelreNex.Core.US.Repository
 {

@@ -249,8 +249,7 @@ namespace MelreNex.Core.US.Repository
 
         public LogbookEntry GetPreviousChangeDutyPeriodLogbookEntry(DateTime currentEntryDateTime, long? driverId)
         {
-            var states = GetLogbookEntriesPriorToGivenDate(currentEntryDateTime, driverId).Where(e => e.EventType.IsDutyStatus()).ToList();
-            return states.Where((e, i) => i == 0 || states[i - 1].EventType != e.EventType).LastOrDefault();
+            return GetLogbookEntriesPriorToGivenDate(currentEntryDateTime, driverId).LastOrDefault(e => e.EventType == LogbookEventType.ChangeDutyPeriod);
         }
 
         public LogbookEntry GetNextDutyStatusEntry(LogbookEntry entry, long? driverId)

@@ -1,0 +1,81 @@
+using System;
+using MelreNex.Core.Rules;
+using MelreNex.Core.US.Managers;
+using MelreNex.Core.US.Managers.Interfaces;
+using MelreNex.Core.US.Repository;
+using MelreNex.US.Association;
+using MelreNex.US.Database;
+using MelreNex.US.DemoDriver;
+using MelreNex.US.Driver;
+using MelreNex.US.Logbook;
+using MelreNex.US.Time;
+using MelreNex.US.Vehicle;
+using MvvmCross.Core.ViewModels;
+using MvvmCross.Core.Views;
+using MvvmCross.Platform;
+
+namespace MelreNex.Core.US
+{
+    /// <summary>
+    /// The app: creates and registers the core's classes and managers, and picks the first
+    /// screen. Setup has registered the platform's services (logger, messenger, settings, device
+    /// info, dialogs, insights) before Initialize runs.
+    /// </summary>
+    public class App : MvxApplication
+    {
+        public override void Initialize()
+        {
+            // Time and storage; AppSettings reads IDataMigrationManager when first used.
+            Mvx.ConstructAndRegisterSingleton<ITimeManager, TimeManager>();
+            Mvx.ConstructAndRegisterSingleton<IDatabaseManager, DatabaseManager>();
+            Mvx.ConstructAndRegisterSingleton<IDataMigrationManager, DataMigrationManager>();
+            Mvx.ConstructAndRegisterSingleton<IAppSettingsManager, AppSettingsManager>();
+
+            // Device pairing, drivers, vehicles and logbook entries.
+            Mvx.ConstructAndRegisterSingleton<IAssociationManager, AssociationManager>();
+            Mvx.ConstructAndRegisterSingleton<IDriverManager, DriverManager>();
+            Mvx.ConstructAndRegisterSingleton<IVehicleManager, VehicleManager>();
+            Mvx.ConstructAndRegisterSingleton<ILogbookEntryManager, LogbookEntryManager>();
+            Mvx.ConstructAndRegisterSingleton<ILogbookSnapshotManager, LogbookSnapshotManager>();
+
+            // The rules engine and the core's rule classes. The interpreter and the simulator are
+            // made on first use: they take the logbook rule and violation managers.
+            Mvx.ConstructAndRegisterSingleton<IRuleSetConfigurationProvider, RuleSetConfigurationProvider>();
+            Mvx.ConstructAndRegisterSingleton<IRuleExecutor, RuleExecutor>();
+            Mvx.LazyConstructAndRegisterSingleton<ILogbookRuleInterpreter, LogbookRuleInterpreter>();
+            Mvx.LazyConstructAndRegisterSingleton<ILogbookStateSimulator, LogbookStateSimulator>();
+            Mvx.ConstructAndRegisterSingleton<ILogbookExecutorTimer, LogbookExecutorTimer>();
+
+            // The logbook managers and the server calls are registered here.
+
+            RegisterAppStart(new AppStart());
+        }
+    }
+
+    /// <summary>
+    /// Brings the database up to date, then shows the sign-up options on a device that is not
+    /// paired, else the landing page.
+    /// </summary>
+    public class AppStart : MvxNavigatingObject, IMvxAppStart
+    {
+        /// <summary>
+        /// The landing page's view model comes with the Android part's screens.
+        /// </summary>
+        internal const string LandingPageViewModelName = "MelreNex.Core.US.ViewModels.LandingPageViewModel";
+
+        public void Start(object hint = null)
+        {
+            Mvx.Resolve<IDataMigrationManager>().Migrate().Wait();
+
+            if (Mvx.Resolve<IAssociationManager>().GetActiveAssociation() == null)
+            {
+                ShowViewModel<DriverSignUpOptionsViewModel>(hint);
+            }
+            else
+            {
+                var landingPage = typeof(App).Assembly.GetType(LandingPageViewModelName, true);
+                Mvx.Resolve<IMvxViewPresenter>().Show(new MvxViewModelRequest(landingPage, hint, null, this));
+            }
+        }
+    }
+}

@@ -2,7 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
+using MelreNex.Core.US;
 using MelreNex.US.Insights;
+using MelreNex.US.Logging;
 using MelreNex.US.Settings;
 using MelreNex.US.Time;
 using MvvmCross.Core.ViewModels;
@@ -64,6 +66,23 @@ namespace MelreNex.Tests
             };
             Mvx.RegisterSingleton<ITimeManager>(timeManager);
             return timeManager;
+        }
+    }
+
+    /// <summary>
+    /// The app as Setup starts it: a fresh container, the platform's services (fakes for the
+    /// Android-only settings), then App.Initialize, with the clock on US Central time.
+    /// </summary>
+    public static class InitializedApp
+    {
+        public static Fake<ISettings> Start()
+        {
+            TestApp.Reset();
+            Mvx.RegisterSingleton<ILogger>(new Logger());
+            Mvx.RegisterSingleton(Fake<ISettings>.Create(out var settings));
+            new App().Initialize();
+            Mvx.Resolve<ITimeManager>().CurrentTimeZoneInfo = TimeZoneInfo.FindSystemTimeZoneById("America/Chicago");
+            return settings;
         }
     }
 

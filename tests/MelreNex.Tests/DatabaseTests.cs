@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading.Tasks;
 using MelreNex.Core.US.Managers.Interfaces;
 using MelreNex.Core.US.Models;
 using MelreNex.US.Database;
@@ -25,7 +26,7 @@ namespace MelreNex.Tests
         private static DateTime Utc(int day, int hour) => new DateTime(2026, 3, day, hour, 0, 0, DateTimeKind.Utc);
 
         [Fact]
-        public void MigrationFromVersionZeroMovesTheOldTablesIntoTheNewOnes()
+        public async Task MigrationFromVersionZeroMovesTheOldTablesIntoTheNewOnes()
         {
             _database.SaveItem(new LogbookPeriodModel { ID = 7, DriverId = 42, StartDate = Utc(2, 6), Status = LogbookStatus.Verified });
             _database.SaveItem(new LogbookModel { ID = 1, PeriodId = 7, EventType = LogbookEventType.Work, StartTime = Utc(2, 8) });
@@ -33,7 +34,7 @@ namespace MelreNex.Tests
             _database.SaveItem(new LogbookNoteModel { ID = 3, LogId = 1, Note = "Loading" });
             Plugin.Settings.CrossSettings.Current.AddOrUpdateValue("database_version_number_key", 0);
 
-            Mvx.Resolve<IDataMigrationManager>().Migrate().Wait();
+            await Mvx.Resolve<IDataMigrationManager>().Migrate();
 
             var period = _database.GetAllItems<LogbookPeriod>().Single();
             Assert.Equal(42, period.Driver);

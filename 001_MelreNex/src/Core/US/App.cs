@@ -7,6 +7,7 @@ using MelreNex.US.Association;
 using MelreNex.US.Database;
 using MelreNex.US.DemoDriver;
 using MelreNex.US.Driver;
+using MelreNex.US.KeyStore;
 using MelreNex.US.Logbook;
 using MelreNex.US.Time;
 using MelreNex.US.Vehicle;
@@ -32,6 +33,7 @@ namespace MelreNex.Core.US
             Mvx.ConstructAndRegisterSingleton<IAppSettingsManager, AppSettingsManager>();
 
             // Device pairing, drivers, vehicles and logbook entries.
+            Mvx.ConstructAndRegisterSingleton<IKeyStoreManager, KeyStoreManager>();
             Mvx.ConstructAndRegisterSingleton<IAssociationManager, AssociationManager>();
             Mvx.ConstructAndRegisterSingleton<IDriverManager, DriverManager>();
             Mvx.ConstructAndRegisterSingleton<IVehicleManager, VehicleManager>();

@@ -1,10 +1,20 @@
 using System.Linq;
+using System.Threading;
 using System.Threading.Tasks;
+using MelreNex.Core.US.Managers;
+using MelreNex.Core.US.Managers.Interfaces;
 using MelreNex.US;
+using MelreNex.US.Association;
+using MelreNex.US.Configuration;
 using MelreNex.US.DemoDriver;
 using MelreNex.US.Dialogs;
+using MelreNex.US.Driver;
+using MelreNex.US.Messages;
 using MelreNex.US.ResourceLookup;
+using MelreNex.US.TermsAndConditions;
 using MvvmCross.Core.ViewModels;
+using MvvmCross.Platform;
+using MvvmCross.Plugins.Messenger;
 using Xunit;
 
 namespace MelreNex.Tests
@@ -24,6 +34,78 @@ namespace MelreNex.Tests
             viewModel.LastName = lastName;
             viewModel.Email = email;
             return viewModel;
+        }
+
+        /// <summary>
+        /// The app started with the region's server at this machine, and the platform's dialogs.
+        /// </summary>
+        public static Fake<IDialogService> StartAppWithServer(LocalServer server)
+        {
+            var configuration = Fake<IAppConfigurationManager>.Create(out var configurationFake);
+            configurationFake.Returns["get_BaseServerUrl"] = server.Url;
+            InitializedApp.Start(configuration);
+            Mvx.RegisterSingleton(Fake<IDialogService>.Create(out var dialogs));
+            Mvx.RegisterSingleton(Fake<IStringResources>.Create(out _));
+            Mvx.RegisterSingleton(Fake<IProgressDialogService>.Create(out _));
+            return dialogs;
+        }
+
+        [Fact]
+        public async Task DemoSignUpGoesFromTheFormThroughTheTermsToADriverThatTheDemoServerAnswersFor()
+        {
+            using (var depot = new LocalServer { Answer = path => (200, "{\"id\":77}") }.Start())
+            {
+                StartAppWithServer(depot);
+                await ((MvxAsyncCommand)SignUpForm("Dana", "Driver", "dana@fleet.example").NextCommand).ExecuteAsync();
+                var terms = (DemoDriverTermsAndConditionsViewModel)new MvxViewModelLoader().LoadViewModel(TestApp.Presenter.Requests.Single(), null);
+                var accepted = 0;
+                terms.TermsAndConditionsAccepted += (s, e) => accepted++;
+
+                await terms.AcceptCommand.ExecuteAsync();
+
+                Assert.Equal(1, accepted);
+                var signUp = depot.Requests.Single();
+                Assert.Equal(("POST", "demodriver/signup"), (signUp.Method, signUp.Path));
+                Assert.Contains("\"firstName\":\"Dana\"", signUp.Body);
+                var manager = Mvx.Resolve<IDemoDriverManager>();
+                Assert.True(manager.IsDemoDriver);
+                Assert.Equal((true, 77L), (manager.DemoDriver.HasDemoDriverBeenSyncedToDepot, manager.DemoDriver.DemoDriverId));
+                Assert.Equal("Demo Carrier", Mvx.Resolve<IAssociationManager>().GetActiveAssociation().OrganisationName);
+                var appTerms = Mvx.IocConstruct<TermsAndConditionsViewModel>();
+                Assert.Equal(("demodriver_termsconditions.html", false), (appTerms.TermsAndConditionsFileName, appTerms.ShouldPromptForAgreeingTerms));
+
+                Assert.IsType<WebServiceManagerDemoDriver>(Mvx.Resolve<IWebServiceManager>());
+                var driverManager = Mvx.Resolve<IDriverManager>();
+                Assert.True((await driverManager.DriverLoginAsync(manager.DemoDriver.DepotId.Value)).Data.Success);
+                Assert.Equal("Dana Driver", driverManager.CurrentDriver.Name);
+            }
+        }
+
+        [Fact]
+        public async Task MoreInformationAskedOfflineIsSentWhenTheNetworkReturns()
+        {
+            using (var depot = new LocalServer { Answer = path => (200, "{\"id\":77}") })
+            {
+                var dialogs = StartAppWithServer(depot);
+                var manager = Mvx.Resolve<IDemoDriverManager>();
+                await manager.SignUpAsync("Dana", "Driver", "dana@fleet.example", "US");
+                var request = Mvx.IocConstruct<RequestMoreInformationViewModel>();
+                request.CellNumber = "555 0100";
+                request.ZipCode = "97214";
+
+                await ((MvxAsyncCommand)request.NextCommand).ExecuteAsync();
+
+                Assert.Contains(dialogs.Calls, c => c.Name == "ShowOkDialogAsync" && (string)c.Args[0] == "RequestMoreInformationOffLineToBeSentLaterTitle");
+                Assert.Equal((false, RequestedInformationStates.RequestPending), (manager.DemoDriver.HasDemoDriverBeenSyncedToDepot, manager.DemoDriver.RequestedInformationState));
+
+                depot.Start();
+                Mvx.Resolve<IMvxMessenger>().Publish(new OnNetworkConnected(this));
+
+                Assert.True(SpinWait.SpinUntil(() => manager.DemoDriver.RequestedInformationState == RequestedInformationStates.Requested, 10000));
+                Assert.Equal(new[] { "demodriver/signup", "demodriver/requestinformation" }, depot.Requests.Select(r => r.Path));
+                Assert.Contains("\"id\":77", depot.Requests[1].Body);
+                Assert.Contains("\"zipCode\":\"97214\"", depot.Requests[1].Body);
+            }
         }
 
         [Fact]

@@ -1,7 +1,5 @@
 using System.IO;
 using System.Linq;
-using MelreNex.US.Database;
-using MelreNex.US.DemoDriver;
 using MelreNex.US.Settings;
 using MelreNex.US.TermsAndConditions;
 using MvvmCross.Core.ViewModels;
@@ -15,14 +13,13 @@ namespace MelreNex.Tests
     {
         public TermsTests()
         {
-            TestApp.Reset();
-            Mvx.RegisterSingleton(Fake<IDataMigrationManager>.Create(out _));
+            InitializedApp.Start();
         }
 
         [Fact]
         public void AgreeingStoresAcceptanceInTheSettingsFileAndCloses()
         {
-            var viewModel = new TermsAndConditionsViewModel(Fake<IDemoDriverManager>.Create(out _));
+            var viewModel = Mvx.IocConstruct<TermsAndConditionsViewModel>();
             Assert.True(viewModel.ShouldPromptForAgreeingTerms);
 
             viewModel.AgreeOnTermsCommand.Execute(null);
@@ -32,17 +29,6 @@ namespace MelreNex.Tests
             Assert.False(viewModel.ShouldPromptForAgreeingTerms);
             var hint = Assert.IsType<MvxClosePresentationHint>(TestApp.Presenter.Hints.Single());
             Assert.Same(viewModel, hint.ViewModelToClose);
-        }
-
-        [Fact]
-        public void DemoDriversReadTheirOwnTermsAndAreNotPrompted()
-        {
-            var manager = Fake<IDemoDriverManager>.Create(out var managerFake);
-            managerFake.Returns["get_IsDemoDriver"] = true;
-            var viewModel = new TermsAndConditionsViewModel(manager);
-
-            Assert.False(viewModel.ShouldPromptForAgreeingTerms);
-            Assert.Equal("demodriver_termsconditions.html", viewModel.TermsAndConditionsFileName);
         }
 
         [Fact]

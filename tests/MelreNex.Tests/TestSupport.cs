@@ -1,8 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
 using System.Reflection;
 using MelreNex.Core.US;
+using MelreNex.US.Configuration;
 using MelreNex.US.Insights;
 using MelreNex.US.Logging;
 using MelreNex.US.Settings;
@@ -75,15 +78,66 @@ namespace MelreNex.Tests
     /// </summary>
     public static class InitializedApp
     {
-        public static Fake<ISettings> Start()
+        public static Fake<ISettings> Start(IAppConfigurationManager appConfiguration = null)
         {
             TestApp.Reset();
             Mvx.RegisterSingleton<ILogger>(new Logger());
+            Mvx.RegisterSingleton(appConfiguration ?? new AppConfigurationManager());
             Mvx.RegisterSingleton(Fake<ISettings>.Create(out var settings));
             new App().Initialize();
             Mvx.Resolve<ITimeManager>().CurrentTimeZoneInfo = TimeZoneInfo.FindSystemTimeZoneById("America/Chicago");
             return settings;
         }
+    }
+
+    /// <summary>
+    /// A server on this machine, on a free port, that records each request and answers it by
+    /// Answer (status and JSON, from the path). Until Start it refuses connections.
+    /// </summary>
+    public sealed class LocalServer : IDisposable
+    {
+        private readonly HttpListener _listener = new HttpListener();
+
+        public LocalServer()
+        {
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            Url = $"http://127.0.0.1:{((IPEndPoint)probe.LocalEndpoint).Port}/";
+            probe.Stop();
+        }
+
+        public string Url { get; }
+
+        public List<(string Method, string Path, string Body, string Authorization)> Requests { get; } = new List<(string, string, string, string)>();
+
+        public Func<string, (int Status, string Json)> Answer { get; set; } = path => (200, "{}");
+
+        public LocalServer Start()
+        {
+            _listener.Prefixes.Add(Url);
+            _listener.Start();
+            System.Threading.Tasks.Task.Run(async () =>
+            {
+                while (_listener.IsListening)
+                {
+                    var context = await _listener.GetContextAsync();
+                    var path = context.Request.Url.PathAndQuery.TrimStart('/');
+                    using (var reader = new StreamReader(context.Request.InputStream))
+                    {
+                        lock (Requests)
+                            Requests.Add((context.Request.HttpMethod, path, reader.ReadToEnd(), context.Request.Headers["Authorization"]));
+                    }
+                    var (status, json) = Answer(path);
+                    context.Response.StatusCode = status;
+                    var bytes = System.Text.Encoding.UTF8.GetBytes(json);
+                    context.Response.OutputStream.Write(bytes, 0, bytes.Length);
+                    context.Response.Close();
+                }
+            });
+            return this;
+        }
+
+        public void Dispose() => _listener.Close();
     }
 
     public class RecordingPresenter : IMvxViewPresenter

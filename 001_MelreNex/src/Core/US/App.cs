@@ -4,13 +4,16 @@ using MelreNex.Core.US.Managers;
 using MelreNex.Core.US.Managers.Interfaces;
 using MelreNex.Core.US.Repository;
 using MelreNex.US.Association;
+using MelreNex.US.Configuration;
 using MelreNex.US.Database;
 using MelreNex.US.DemoDriver;
 using MelreNex.US.Driver;
 using MelreNex.US.KeyStore;
 using MelreNex.US.Logbook;
+using MelreNex.US.Settings;
 using MelreNex.US.Time;
 using MelreNex.US.Vehicle;
+using MelreNex.US.WebService;
 using MvvmCross.Core.ViewModels;
 using MvvmCross.Core.Views;
 using MvvmCross.Platform;
@@ -49,6 +52,19 @@ namespace MelreNex.Core.US
             Mvx.ConstructAndRegisterSingleton<ILogbookExecutorTimer, LogbookExecutorTimer>();
 
             // The logbook managers and the server calls are registered here.
+            // Server calls go to the server of the region kept in the settings: the fleet's,
+            // unless the app is in demo mode, where the demo server answers for the demo driver.
+            Mvx.ConstructAndRegisterSingleton<IWebServiceRequestManager, WebServiceRequestManager>();
+            Mvx.LazyConstructAndRegisterSingleton<IDemoDriverManager, DemoDriverManager>();
+            Mvx.Resolve<IAppConfigurationManager>().CurrentUrlLookupCode = Mvx.Resolve<ISettings>().CountryCode;
+            if (Mvx.Resolve<IAppSettingsManager>().GetIsInDemoDriverMode())
+            {
+                Mvx.Resolve<IDemoDriverManager>().ConfigureAppForDemoDriver();
+            }
+            else
+            {
+                Mvx.LazyConstructAndRegisterSingleton<IWebServiceManager, WebServiceManager>();
+            }
 
             RegisterAppStart(new AppStart());
         }

@@ -140,7 +140,7 @@ namespace MelreNex.Core.US.Managers
         public async Task<WebServiceResultDataModel<DriverLoginResponse>> DriverLoginAsync(long driverId, bool isFroceLogin = false)
         {
             var result = await Mvx.Resolve<IWebServiceManager>().LogbookDriverLoginLogoutAsync(driverId, LogbookEventType.Login, isFroceLogin);
-            if (result.WebServiceResult.Success && result.Data != null && result.Data.Success)
+            if (result.WebServiceResult.WebServiceResultStatus == WebServiceResultStatus.Success && result.Data != null && result.Data.Success)
             {
                 var driver = GetDriverByDepotId(driverId);
                 if (driver != null)

@@ -78,6 +78,9 @@ namespace MelreNex.Tests
                 var driverManager = Mvx.Resolve<IDriverManager>();
                 Assert.True((await driverManager.DriverLoginAsync(manager.DemoDriver.DepotId.Value)).Data.Success);
                 Assert.Equal("Dana Driver", driverManager.CurrentDriver.Name);
+
+                new Core.US.App().Initialize();
+                Assert.IsType<WebServiceManagerDemoDriver>(Mvx.Resolve<IWebServiceManager>());
             }
         }
 

@@ -86,7 +86,7 @@ namespace MelreNex.US.DeviceAssociation
         /// </summary>
         private async Task AssociateAsync()
         {
-            _hasAgreedTermsToken.Dispose();
+            _hasAgreedTermsToken?.Dispose();
             _hasAgreedTermsToken = null;
 
             _appConfigurationManager.CurrentUrlLookupCode = CountryCode;

@@ -53,13 +53,15 @@ namespace MelreNex.Core.US
 
             // The logbook managers and the server calls are registered here.
             // Server calls go to the server of the region kept in the settings: the fleet's,
-            // unless the app is in demo mode, where the demo server answers for the demo driver.
+            // unless the app is in demo mode with its demo driver stored, where the demo server
+            // answers for that driver.
             Mvx.ConstructAndRegisterSingleton<IWebServiceRequestManager, WebServiceRequestManager>();
-            Mvx.LazyConstructAndRegisterSingleton<IDemoDriverManager, DemoDriverManager>();
+            Mvx.ConstructAndRegisterSingleton<IDemoDriverManager, DemoDriverManager>();
             Mvx.Resolve<IAppConfigurationManager>().CurrentUrlLookupCode = Mvx.Resolve<ISettings>().CountryCode;
-            if (Mvx.Resolve<IAppSettingsManager>().GetIsInDemoDriverMode())
+            var demoDriverManager = Mvx.Resolve<IDemoDriverManager>();
+            if (demoDriverManager.IsDemoDriver && demoDriverManager.DemoDriver != null)
             {
-                Mvx.Resolve<IDemoDriverManager>().ConfigureAppForDemoDriver();
+                demoDriverManager.ConfigureAppForDemoDriver();
             }
             else
             {

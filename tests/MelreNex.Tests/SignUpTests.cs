@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
@@ -5,7 +6,6 @@ using MelreNex.Core.US.Managers;
 using MelreNex.Core.US.Managers.Interfaces;
 using MelreNex.US;
 using MelreNex.US.Association;
-using MelreNex.US.Configuration;
 using MelreNex.US.DemoDriver;
 using MelreNex.US.Dialogs;
 using MelreNex.US.Driver;
@@ -41,9 +41,8 @@ namespace MelreNex.Tests
         /// </summary>
         public static Fake<IDialogService> StartAppWithServer(LocalServer server)
         {
-            var configuration = Fake<IAppConfigurationManager>.Create(out var configurationFake);
-            configurationFake.Returns["get_BaseServerUrl"] = server.Url;
-            InitializedApp.Start(configuration);
+            AppContext.SetData("MelreNex.ServerUrl", server.Url);
+            InitializedApp.Start();
             Mvx.RegisterSingleton(Fake<IDialogService>.Create(out var dialogs));
             Mvx.RegisterSingleton(Fake<IStringResources>.Create(out _));
             Mvx.RegisterSingleton(Fake<IProgressDialogService>.Create(out _));

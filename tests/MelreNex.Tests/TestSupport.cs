@@ -78,12 +78,13 @@ namespace MelreNex.Tests
     /// </summary>
     public static class InitializedApp
     {
-        public static Fake<ISettings> Start(IAppConfigurationManager appConfiguration = null)
+        public static Fake<ISettings> Start()
         {
             TestApp.Reset();
             Mvx.RegisterSingleton<ILogger>(new Logger());
-            Mvx.RegisterSingleton(appConfiguration ?? new AppConfigurationManager());
+            Mvx.RegisterSingleton<IAppConfigurationManager>(new AppConfigurationManager());
             Mvx.RegisterSingleton(Fake<ISettings>.Create(out var settings));
+            settings.Returns["get_CountryCode"] = "US";
             new App().Initialize();
             Mvx.Resolve<ITimeManager>().CurrentTimeZoneInfo = TimeZoneInfo.FindSystemTimeZoneById("America/Chicago");
             return settings;

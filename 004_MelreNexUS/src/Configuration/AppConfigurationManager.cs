@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using MelreNex.US.Dialogs;
@@ -50,7 +51,11 @@ namespace MelreNex.US.Configuration
         /// </summary>
         public int DataRetentionDays { get; set; } = 15;
 
-        private readonly CountryData _prodCountry = new CountryData("US", "US Prod", "https://depot.example/Driver/");
+        /// <summary>
+        /// The host can point the server elsewhere (this machine, say) with the app context's
+        /// "MelreNex.ServerUrl".
+        /// </summary>
+        private readonly CountryData _prodCountry = new CountryData("US", "US Prod", AppContext.GetData("MelreNex.ServerUrl") as string ?? "https://depot.example/Driver/");
 
         public AppConfigurationManager()
         {

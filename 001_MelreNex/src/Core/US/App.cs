@@ -3,6 +3,8 @@ using MelreNex.Core.Rules;
 using MelreNex.Core.US.Managers;
 using MelreNex.Core.US.Managers.Interfaces;
 using MelreNex.Core.US.Repository;
+using MelreNex.Core.US.Utils;
+using MelreNex.Core.US.Utils.Interfaces;
 using MelreNex.US.Association;
 using MelreNex.US.Database;
 using MelreNex.US.DemoDriver;
@@ -46,7 +48,18 @@ namespace MelreNex.Core.US
             Mvx.LazyConstructAndRegisterSingleton<ILogbookStateSimulator, LogbookStateSimulator>();
             Mvx.ConstructAndRegisterSingleton<ILogbookExecutorTimer, LogbookExecutorTimer>();
 
-            // The logbook managers and the server calls are registered here.
+            // The logbook managers; the rule manager also gives the latest rule state and counters.
+            Mvx.ConstructAndRegisterSingleton<ICommonFunctions, CommonFunctions>();
+            Mvx.ConstructAndRegisterSingleton<ILogbookNoteManager, LogbookNoteManager>();
+            Mvx.ConstructAndRegisterSingleton<ILogbookViolationManager, LogbookViolationManager>();
+            Mvx.ConstructAndRegisterSingleton<ILogbookRuleManager, LogbookRuleManager>();
+            Mvx.RegisterSingleton((ICounterStateManager)Mvx.Resolve<ILogbookRuleManager>());
+            Mvx.RegisterSingleton((ILogbookCounterManager)Mvx.Resolve<ILogbookRuleManager>());
+            Mvx.ConstructAndRegisterSingleton<ILogbookManager, LogbookManager>();
+            Mvx.ConstructAndRegisterSingleton<ILogbookManualEntryManager, LogbookManualEntryManager>();
+            Mvx.ConstructAndRegisterSingleton<ITimelineManager, TimelineManager>();
+
+            // The server calls are registered here.
 
             RegisterAppStart(new AppStart());
         }

@@ -1,4 +1,7 @@
+using System;
+using MelreNex.Core.Rules.Contract;
 using MelreNex.US.BaseModels;
+using MelreNex.US.Logbook;
 
 namespace MelreNex.Core.US.Interpreter
 {
@@ -7,6 +10,11 @@ namespace MelreNex.Core.US.Interpreter
     /// </summary>
     public class LogbookRulesetUserEvent : BaseUuidModel
     {
+        public long? Driver { get; set; }
+        public string RuleSetCanonicalName { get; set; }
+        public LogbookRuleSetUserEventTypeEnum EventType { get; set; }
+        public DateTime EventTimeStamp { get; set; }
+        public SyncStatus SyncStatus { get; set; }
     }
 
     /// <summary>

@@ -1,3 +1,5 @@
+using System;
+
 namespace MelreNex.Core.US.Models
 {
     /// <summary>
@@ -24,9 +26,12 @@ namespace MelreNex.Core.US.Models
     }
 
     /// <summary>
-    /// A marker drawn on a duty-status timeline.
+    /// A marker drawn on a duty-status timeline: the local time a duty status starts, and its
+    /// label in the timeline's status list.
     /// </summary>
     public class LogbookMarkerModel
     {
+        public DateTime Time { get; set; }
+        public string Status { get; set; }
     }
 }

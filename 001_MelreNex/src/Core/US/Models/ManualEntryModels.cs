@@ -26,10 +26,12 @@ namespace MelreNex.Core.US.Models
     }
 
     /// <summary>
-    /// A violation changed by pending entry edits.
+    /// A violation changed by pending entry edits: New to add it, Remove to take it out.
     /// </summary>
     public class PendingViolationUpdate
     {
+        public LogbookViolation Violation { get; set; }
+        public RevisionType RevisionType { get; set; }
     }
 
     /// <summary>
@@ -51,10 +53,13 @@ namespace MelreNex.Core.US.Models
     }
 
     /// <summary>
-    /// Pending entries checked as the start of a new period.
+    /// Pending entries checked as the start of a new period: the period's entries with the
+    /// pending edits applied, and the errors found.
     /// </summary>
     public class PendingEntriesValidationResult
     {
+        public List<LogbookEntry> NewPeriodEntries { get; set; } = new List<LogbookEntry>();
+        public List<ManualEntryError> ValidationErrors { get; set; } = new List<ManualEntryError>();
     }
 
     /// <summary>

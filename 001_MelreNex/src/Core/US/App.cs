@@ -9,6 +9,7 @@ using MelreNex.US.Association;
 using MelreNex.US.Database;
 using MelreNex.US.DemoDriver;
 using MelreNex.US.Driver;
+using MelreNex.US.KeyStore;
 using MelreNex.US.Logbook;
 using MelreNex.US.Time;
 using MelreNex.US.Vehicle;
@@ -34,6 +35,7 @@ namespace MelreNex.Core.US
             Mvx.ConstructAndRegisterSingleton<IAppSettingsManager, AppSettingsManager>();
 
             // Device pairing, drivers, vehicles and logbook entries.
+            Mvx.ConstructAndRegisterSingleton<IKeyStoreManager, KeyStoreManager>();
             Mvx.ConstructAndRegisterSingleton<IAssociationManager, AssociationManager>();
             Mvx.ConstructAndRegisterSingleton<IDriverManager, DriverManager>();
             Mvx.ConstructAndRegisterSingleton<IVehicleManager, VehicleManager>();

@@ -1,5 +1,4 @@
 using System;
-using System.Globalization;
 using System.Text.RegularExpressions;
 
 namespace MelreNex.US.Extensions
@@ -26,17 +25,17 @@ namespace MelreNex.US.Extensions
         }
 
         /// <summary>
-        /// A time value such as "11:00:00" as hours, "11", or hours and minutes, "0:30"; any other
-        /// text is returned as it is.
+        /// A time value such as "11:00:00" or "34:00:00" as hours, "11", or hours and minutes,
+        /// "0:30"; any other text is returned as it is.
         /// </summary>
         public static string ToSimpleTimeString(this string value)
         {
-            TimeSpan time;
-            if (value == null || !value.Contains(":") || !TimeSpan.TryParse(value, CultureInfo.InvariantCulture, out time))
+            var parts = value?.Split(':');
+            if (parts == null || parts.Length < 2 || !int.TryParse(parts[0], out var hours) || !int.TryParse(parts[1], out var minutes))
             {
                 return value;
             }
-            return time.Minutes == 0 ? $"{(int)time.TotalHours}" : $"{(int)time.TotalHours}:{time.Minutes:00}";
+            return minutes == 0 ? $"{hours}" : $"{hours}:{minutes:00}";
         }
     }
 }

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using MelreNex.Core.US.Enums;
 using MelreNex.Core.US.Managers.Interfaces;
-using MelreNex.Core.US.Managers.Messages;
 using MelreNex.Core.US.Models;
 using MelreNex.Core.US.Repository;
 using MelreNex.Core.US.Utils;
@@ -11,15 +10,13 @@ using MelreNex.Core.US.Utils.Interfaces;
 using MelreNex.Core.US.ViewModels.Model;
 using MelreNex.US.Logbook;
 using MelreNex.US.Time;
-using MvvmCross.Plugins.Messenger;
 
 namespace MelreNex.Core.US.Managers
 {
     /// <summary>
-    /// The driver's manual edits of the logbook: each edit submitted (PendingEditedEntryMessage) is
-    /// staged on a copy of the rolling list, PendingLogbookEntries, until the edits are published;
-    /// publishing checks them, stores the new entry versions, notes and violation changes, and
-    /// keeps the result of the check.
+    /// The driver's manual edits of the logbook: the edits submitted (PendingEntryUpdate) are staged
+    /// on a copy of the period's entries until they are published; publishing checks them, stores
+    /// the new entry versions, notes and violation changes, and keeps the result of the check.
     /// </summary>
     public class LogbookManualEntryManager : ILogbookManualEntryManager
     {
@@ -30,12 +27,10 @@ namespace MelreNex.Core.US.Managers
         private readonly ILogbookStateSimulator _logbookStateSimulator;
         private readonly ICommonFunctions _commonFunctions;
         private readonly ITimeManager _timeManager;
-        private readonly MvxSubscriptionToken _pendingEditedEntryMessageToken;
-        private List<PendingEntryUpdate> _pendingEntryUpdates = new List<PendingEntryUpdate>();
 
         public LogbookManualEntryManager(IDatabaseManager databaseManager, ILogbookEntryManager logbookEntryManager, ILogbookNoteManager logbookNoteManager,
             ILogbookViolationManager logbookViolationManager, ILogbookStateSimulator logbookStateSimulator, ICommonFunctions commonFunctions,
-            ITimeManager timeManager, IMvxMessenger mvxMessenger)
+            ITimeManager timeManager)
         {
             _databaseManager = databaseManager;
             _logbookEntryManager = logbookEntryManager;
@@ -44,8 +39,6 @@ namespace MelreNex.Core.US.Managers
             _logbookStateSimulator = logbookStateSimulator;
             _commonFunctions = commonFunctions;
             _timeManager = timeManager;
-
-            _pendingEditedEntryMessageToken = mvxMessenger.SubscribeOnMainThread<PendingEditedEntryMessage>(OnPendingEditedEntry);
         }
 
         public List<LogbookEntry> PendingLogbookEntries { get; set; } = new List<LogbookEntry>();
@@ -59,18 +52,6 @@ namespace MelreNex.Core.US.Managers
         private static bool IsRemove(ManualEntryMode mode) => mode == ManualEntryMode.Remove || mode == ManualEntryMode.AutoRemove;
 
         private static bool IsSame(LogbookViolation a, LogbookViolation b) => a.LogbookViolationType == b.LogbookViolationType && a.EntryTimeStamp == b.EntryTimeStamp;
-
-        private void OnPendingEditedEntry(PendingEditedEntryMessage message)
-        {
-            if (!PendingLogbookEntries.Any())
-            {
-                PendingLogbookEntries = _logbookEntryManager.RollingList.Where(e => !e.IsSynthetic).Select(e => new LogbookEntry(e)).ToList();
-            }
-
-            _pendingEntryUpdates = HandlePendingUpdate(message.PendingEntryUpdate, _pendingEntryUpdates, message.IsEditingPendingEntry);
-            MergePendingEntryUpdates(message.PendingEntryUpdate, _pendingEntryUpdates, PendingLogbookEntries);
-            PendingLogbookNotes = GetPendingNotes(_pendingEntryUpdates);
-        }
 
         #region Staging
 
@@ -299,7 +280,6 @@ namespace MelreNex.Core.US.Managers
                         pendingViolations.ForEach(update => Publish(update, now));
                     }));
 
-                    _pendingEntryUpdates = new List<PendingEntryUpdate>();
                     PendingLogbookEntries = new List<LogbookEntry>();
                     PendingLogbookNotes = new Dictionary<string, List<LogbookNote>>();
                     _logbookViolationManager.Reset();

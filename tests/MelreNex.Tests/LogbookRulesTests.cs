@@ -2,7 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
+using MelreNex.Core.Rules.Contract;
 using MelreNex.Core.US;
+using MelreNex.Core.US.Interpreter;
 using MelreNex.Core.US.Managers;
 using MelreNex.Core.US.Managers.Interfaces;
 using MelreNex.Core.US.Managers.Messages;
@@ -73,6 +75,20 @@ namespace MelreNex.Tests
             var violation = Assert.Single(Tick<RuleViolationsHaveBeenAddedMessage>(20).Violations);
             Assert.Equal((LogbookViolationType.Driving, _day.AddHours(17.5)), (violation.LogbookViolationType, violation.EntryTimeStamp));
             Assert.Equal(violation.Id, Mvx.Resolve<ILogbookViolationManager>().GetViolationsFromDate(_day).Single().Id);
+        }
+
+        [Fact]
+        public void TheSixteenHourExemptionTheDriverSelectedGivesItsDrivingLimit()
+        {
+            Add(LongDay);
+            Mvx.Resolve<IDatabaseManager>().SaveRulesetUserEvent(new LogbookRulesetUserEvent
+            {
+                RuleSetCanonicalName = "SixteenHourPropertyExemption", EventType = LogbookRuleSetUserEventTypeEnum.Select, EventTimeStamp = _day.AddHours(5)
+            });
+
+            var state = Tick<RuleStateUpdatedMessage>(16);
+
+            Assert.Equal((TimeSpan.FromHours(13), TimeSpan.FromHours(4)), (state.DrivingTimeLeft.CounterLimit, state.DrivingTimeLeft.TimeRemaining));
         }
 
         /// <summary>

@@ -32,6 +32,7 @@ namespace MelreNex.Core.US.Managers
         private readonly IMvxMessenger _mvxMessenger;
         private readonly List<RuleSetConfiguration> _ruleSetConfigurations;
         private readonly MvxSubscriptionToken _timerUpdatedMessageToken;
+        private readonly object _lock = new object();
         private RuleStateUpdatedMessage _currentState;
 
         public LogbookRuleManager(IDatabaseManager databaseManager, IDriverManager driverManager, ILogbookEntryManager logbookEntryManager,
@@ -140,29 +141,35 @@ namespace MelreNex.Core.US.Managers
 
         /// <summary>
         /// Each run starts from a fresh state over the whole rolling list, so edited and removed
-        /// entries count at once.
+        /// entries count at once. One run at a time, so a violation is stored once.
         /// </summary>
         private RuleStateUpdatedMessage ExecuteRules(DateTime nowUtc)
         {
             var interpreter = Mvx.Resolve<ILogbookRuleInterpreter>();
-            var result = interpreter.ExecuteRules(nowUtc, new RuleExecutorState());
+            RuleViolationsHaveBeenAddedMessage violationMessage;
+            RuleStateUpdatedMessage state;
+            lock (_lock)
+            {
+                var result = interpreter.ExecuteRules(nowUtc, new RuleExecutorState());
 
-            var violationMessage = interpreter.InterpretToViolationMessage(result);
-            var stored = _logbookViolationManager.GetViolationsFromDate(DateTime.MinValue);
-            violationMessage.Violations = violationMessage.Violations
-                .Where(v => !stored.Any(s => s.LogbookViolationType == v.LogbookViolationType && s.EntryTimeStamp == v.EntryTimeStamp))
-                .Select(_databaseManager.SaveLogbookViolation)
-                .ToList();
+                violationMessage = interpreter.InterpretToViolationMessage(result);
+                var stored = _logbookViolationManager.GetViolationsFromDate(DateTime.MinValue);
+                violationMessage.Violations = violationMessage.Violations
+                    .Where(v => !stored.Any(s => s.LogbookViolationType == v.LogbookViolationType && s.EntryTimeStamp == v.EntryTimeStamp))
+                    .Select(_databaseManager.SaveLogbookViolation)
+                    .ToList();
 
-            _currentState = interpreter.InterpretToRuleSetMessage(result);
-            _mvxMessenger.Publish(_currentState);
+                _currentState = state = interpreter.InterpretToRuleSetMessage(result);
+            }
+
+            _mvxMessenger.Publish(state);
             _mvxMessenger.Publish(GetCountersState());
             if (violationMessage.Violations.Any())
             {
                 _mvxMessenger.Publish(violationMessage);
             }
 
-            return _currentState;
+            return state;
         }
 
         /// <summary>

@@ -74,6 +74,7 @@ namespace MelreNex.Tests
 
             var violation = Assert.Single(Tick<RuleViolationsHaveBeenAddedMessage>(20).Violations);
             Assert.Equal((LogbookViolationType.Driving, _day.AddHours(17.5)), (violation.LogbookViolationType, violation.EntryTimeStamp));
+            Tick<RuleStateUpdatedMessage>(21);
             Assert.Equal(violation.Id, Mvx.Resolve<ILogbookViolationManager>().GetViolationsFromDate(_day).Single().Id);
         }
 

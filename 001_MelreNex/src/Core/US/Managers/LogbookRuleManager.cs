@@ -66,7 +66,8 @@ namespace MelreNex.Core.US.Managers
 
         /// <summary>
         /// The driver's stored rule set events in time order. Until the driver selects a baseline,
-        /// the interstate baseline is selected from the start of the first day of the rolling list.
+        /// the interstate baseline is selected from the first entry of the rolling list, to the
+        /// minute as the rules see the entries.
         /// </summary>
         public IEnumerable<ExecutorRuleSetUserEvent> AppliedRulesetUserEvents
         {
@@ -89,7 +90,7 @@ namespace MelreNex.Core.US.Managers
                     events.Insert(0, new ExecutorRuleSetUserEvent
                     {
                         Id = RuleSetCanonicalNameRegistry.InterstatePropertyBaseline.ToString(),
-                        EventTimeStamp = _timeManager.GetStartOfTerminalDayinUtc(firstEntry),
+                        EventTimeStamp = firstEntry.ClearSeconds(),
                         RuleSetCanonicalName = RuleSetCanonicalNameRegistry.InterstatePropertyBaseline
                     });
                 }

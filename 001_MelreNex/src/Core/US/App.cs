@@ -3,6 +3,8 @@ using MelreNex.Core.Rules;
 using MelreNex.Core.US.Managers;
 using MelreNex.Core.US.Managers.Interfaces;
 using MelreNex.Core.US.Repository;
+using MelreNex.Core.US.Utils;
+using MelreNex.Core.US.Utils.Interfaces;
 using MelreNex.US.Association;
 using MelreNex.US.Configuration;
 using MelreNex.US.Database;
@@ -51,7 +53,17 @@ namespace MelreNex.Core.US
             Mvx.LazyConstructAndRegisterSingleton<ILogbookStateSimulator, LogbookStateSimulator>();
             Mvx.ConstructAndRegisterSingleton<ILogbookExecutorTimer, LogbookExecutorTimer>();
 
-            // The logbook managers and the server calls are registered here.
+            // The logbook managers; the rule manager also gives the latest rule state and counters.
+            Mvx.ConstructAndRegisterSingleton<ICommonFunctions, CommonFunctions>();
+            Mvx.ConstructAndRegisterSingleton<ILogbookNoteManager, LogbookNoteManager>();
+            Mvx.ConstructAndRegisterSingleton<ILogbookViolationManager, LogbookViolationManager>();
+            Mvx.ConstructAndRegisterSingleton<ILogbookRuleManager, LogbookRuleManager>();
+            Mvx.RegisterSingleton((ICounterStateManager)Mvx.Resolve<ILogbookRuleManager>());
+            Mvx.RegisterSingleton((ILogbookCounterManager)Mvx.Resolve<ILogbookRuleManager>());
+            Mvx.ConstructAndRegisterSingleton<ILogbookManager, LogbookManager>();
+            Mvx.ConstructAndRegisterSingleton<ILogbookManualEntryManager, LogbookManualEntryManager>();
+            Mvx.ConstructAndRegisterSingleton<ITimelineManager, TimelineManager>();
+
             // Server calls go to the server of the region kept in the settings: the fleet's,
             // unless the app is in demo mode with its demo driver stored, where the demo server
             // answers for that driver.

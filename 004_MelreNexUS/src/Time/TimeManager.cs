@@ -175,17 +175,20 @@ namespace MelreNex.US.Time
             return local.Date;
         }
 
+        /// <summary>
+        /// The point is a UTC time whatever its Kind, as times read back from the database are.
+        /// </summary>
         public DateTime GetStartOfTerminalDayinUtc(DateTime t)
         {
-            return ToUniversalTime(GetStartOfTerminalDayinLocal(t));
+            return ToUniversalTime(GetStartOfTerminalDayinLocal(DateTime.SpecifyKind(t, DateTimeKind.Utc)));
         }
 
         /// <summary>
-        /// 23:59:59 of the terminal day, as UTC.
+        /// 23:59:59 of the terminal day, as UTC; the point is a UTC time whatever its Kind.
         /// </summary>
         public DateTime GetEndOfTerminalDayinUtc(DateTime t)
         {
-            return ToUniversalTime(GetStartOfTerminalDayinLocal(t).EndOfDay());
+            return ToUniversalTime(GetStartOfTerminalDayinLocal(DateTime.SpecifyKind(t, DateTimeKind.Utc)).EndOfDay());
         }
 
         private void SetAllEnabled(bool enabled)

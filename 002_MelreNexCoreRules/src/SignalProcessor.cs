@@ -75,7 +75,7 @@ namespace MelreNex.Core.Rules
         {
             var recentDrivingWindowStartEvent = state.SystemEvents.OrderByDescending(e => e.EventTimeStamp).LastOrDefault(e => e.SystemEventType == RuleExecutorSystemEventTypeEnum.DrivingWindowRestart);
 
-            var startOfDrivingWindowPeriod = state.Runtime.DrivingWindowLimitRuleRuntime.Counter.WhenStarted ?? recentDrivingWindowStartEvent?.EventTimeStamp ?? DateTime.MinValue;
+            var startOfDrivingWindowPeriod = state.Runtime.DrivingWindowLimitRuleRuntime.Counter.WhenStarted ?? state.Runtime.DrivingWindowLimitRuleRuntime.WhenLastRestarted ?? recentDrivingWindowStartEvent?.EventTimeStamp ?? DateTime.MinValue;
 
             var oldWindowId = state.Runtime.DrivingWindowLimitRuleRuntime.WindowId;
 

@@ -113,6 +113,25 @@ namespace MelreNex.Tests
         }
 
         /// <summary>
+        /// The exemption holds for one driving window: twelve hours off from 16:00 (ten of them
+        /// qualify at 02:00) end it, and the window from 04:00 is back to 14 hours, so driving to
+        /// 19:00 passes it at 18:00.
+        /// </summary>
+        [Fact]
+        public void SixteenHourExemptionEndsWithItsDrivingWindow()
+        {
+            var request = Request(44, (0, Type.OffDuty), (6, Type.OnDuty), (8, Type.Drive), (16, Type.OffDuty),
+                (28, Type.Drive), (32, Type.OnDuty), (41, Type.Drive), (43, Type.OffDuty));
+            request.OrderedRuleSetUserEvents.Insert(0, Select(RuleSetCanonicalNameRegistry.SixteenHourPropertyExemption, 0));
+
+            var result = Run(request);
+
+            Assert.Equal(TimeSpan.FromHours(14), result.NewState.Runtime.DrivingWindowLimitRuleRuntime.Counter.CounterLimit);
+            var violation = Assert.Single(result.AccumulatedOutput.RuleViolations, v => v.RuleCanonicalName == RuleCanonicalNameRegistry.DrivingWindowLimit);
+            Assert.Equal(Day.AddHours(42), violation.ViolationDateTime);
+        }
+
+        /// <summary>
         /// A day of driving, then rest, then driving again at 03:00 the next day: ten hours off
         /// starts a new driving window, nine do not.
         /// </summary>

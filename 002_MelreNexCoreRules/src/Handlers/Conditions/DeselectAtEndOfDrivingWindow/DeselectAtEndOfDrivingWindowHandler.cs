@@ -63,7 +63,7 @@ namespace MelreNex.Core.Rules.Handlers.Conditions.DeselectAtEndOfDrivingWindow
                                 ? LogbookRuleSetSystemEventTypeEnum.ExpiredAfterMonitoring
                                 : LogbookRuleSetSystemEventTypeEnum.ExpiredAfterApplied) 
                         });
-                        result.Signal.SignalType = SignalTypeEnum.SystemEventAdded;
+                        result.Signal.SignalType = SignalTypeEnum.ReprocessFromStartOfDrivingWindow | SignalTypeEnum.SystemEventAdded;
                     }
                 }
             }

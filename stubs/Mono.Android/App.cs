@@ -27,6 +27,11 @@ namespace Android
         {
             public const int Home = 16908332;
         }
+
+        public sealed class Layout
+        {
+            public const int SimpleListItem1 = 17367043;
+        }
     }
 }
 
@@ -92,6 +97,12 @@ namespace Android.App
         public string[] Categories { get; set; }
     }
 
+    [AttributeUsage(AttributeTargets.Class)]
+    public sealed class BroadcastReceiverAttribute : Attribute
+    {
+        public bool Enabled { get; set; } = true;
+    }
+
     public class Application : ContextWrapper
     {
         private static Application _current;
@@ -113,6 +124,25 @@ namespace Android.App
 
         public virtual void OnCreate()
         {
+        }
+
+        private static readonly List<IActivityLifecycleCallbacks> LifecycleCallbacks = new List<IActivityLifecycleCallbacks>();
+
+        public void RegisterActivityLifecycleCallbacks(IActivityLifecycleCallbacks callback) => LifecycleCallbacks.Add(callback);
+
+        public void UnregisterActivityLifecycleCallbacks(IActivityLifecycleCallbacks callback) => LifecycleCallbacks.Remove(callback);
+
+        internal static void Notify(Action<IActivityLifecycleCallbacks> call) => LifecycleCallbacks.ToList().ForEach(call);
+
+        public interface IActivityLifecycleCallbacks
+        {
+            void OnActivityCreated(Activity activity, Bundle savedInstanceState);
+            void OnActivityStarted(Activity activity);
+            void OnActivityResumed(Activity activity);
+            void OnActivityPaused(Activity activity);
+            void OnActivityStopped(Activity activity);
+            void OnActivitySaveInstanceState(Activity activity, Bundle outState);
+            void OnActivityDestroyed(Activity activity);
         }
     }
 
@@ -146,7 +176,6 @@ namespace Android.App
         internal void PerformCreate()
         {
             _state = State.Created;
-            Plugin.CurrentActivity.CrossCurrentActivity.Current.Activity = this;
             OnCreate(null);
             PerformResume();
         }
@@ -155,15 +184,16 @@ namespace Android.App
         {
             if (IsFinishing || _state == State.Resumed)
                 return;
-            Plugin.CurrentActivity.CrossCurrentActivity.Current.Activity = this;
             if (_state != State.Started && _state != State.Paused)
             {
                 if (_state == State.Stopped)
                     OnRestart();
                 OnStart();
+                Application.Notify(c => c.OnActivityStarted(this));
             }
             _state = State.Resumed;
             OnResume();
+            Application.Notify(c => c.OnActivityResumed(this));
         }
 
         internal void PerformPause()
@@ -172,6 +202,7 @@ namespace Android.App
                 return;
             _state = State.Paused;
             OnPause();
+            Application.Notify(c => c.OnActivityPaused(this));
         }
 
         internal void PerformStop()
@@ -181,6 +212,7 @@ namespace Android.App
                 return;
             _state = State.Stopped;
             OnStop();
+            Application.Notify(c => c.OnActivityStopped(this));
         }
 
         internal void PerformDestroy()
@@ -188,6 +220,7 @@ namespace Android.App
             PerformStop();
             _state = State.Destroyed;
             OnDestroy();
+            Application.Notify(c => c.OnActivityDestroyed(this));
         }
 
         internal void DeliverResult()
@@ -200,9 +233,7 @@ namespace Android.App
                 activity.OnActivityResult(_requestCode, _resultCode, _resultData);
         }
 
-        protected virtual void OnCreate(Bundle savedInstanceState)
-        {
-        }
+        protected virtual void OnCreate(Bundle savedInstanceState) => Application.Notify(c => c.OnActivityCreated(this, savedInstanceState));
 
         protected virtual void OnRestart()
         {
@@ -460,11 +491,36 @@ namespace Android.App
             _buttons[which] = button;
         }
 
+        private string[] _items;
+        private EventHandler<DialogClickEventArgs> _itemHandler;
+
+        internal void SetItems(string[] items, EventHandler<DialogClickEventArgs> handler)
+        {
+            _items = items;
+            _itemHandler = handler;
+        }
+
+        /// <summary>The list items, if the dialog is a list.</summary>
+        public IReadOnlyList<string> Items => _items ?? new string[0];
+
+        /// <summary>The user picks the list item at that position.</summary>
+        public void PickItem(int position)
+        {
+            _itemHandler?.Invoke(this, new DialogClickEventArgs(position));
+            Dismiss();
+        }
+
         /// <summary>The button of that kind (DialogButtonType); PerformClick presses it.</summary>
         public Button GetButton(int whichButton) => _buttons.TryGetValue((DialogButtonType)whichButton, out var button) ? button : null;
 
         protected override string Describe()
-            => $"{Title} | {Message} " + string.Join(" ", _buttons.OrderByDescending(b => b.Key).Select(b => $"[{b.Key}: {b.Value.Text}]"));
+            => $"{Title} | {Message} " + string.Join(" ", Items.Select((item, i) => $"({i}: {item})").Concat(_buttons.OrderByDescending(b => b.Key).Select(b => $"[{b.Key}: {b.Value.Text}]")));
+    }
+
+    /// <summary>The app posts no notifications here; clearing them is written to the output.</summary>
+    public class NotificationManager : Java.Lang.Object
+    {
+        public void CancelAll() => AndroidDevice.Write("notifications", "all cancelled");
     }
 
     public class ProgressDialog : AlertDialog
@@ -532,6 +588,7 @@ namespace Android.Content
         public const string VibratorService = "vibrator";
         public const string ConnectivityService = "connectivity";
         public const string TelephonyService = "phone";
+        public const string NotificationService = "notification";
 
         private static readonly Dictionary<string, Java.Lang.Object> SystemServices = new Dictionary<string, Java.Lang.Object>();
 
@@ -561,6 +618,7 @@ namespace Android.Content
                         VibratorService => new Vibrator(),
                         ConnectivityService => new Android.Net.ConnectivityManager(),
                         TelephonyService => new Android.Telephony.TelephonyManager(),
+                        NotificationService => new NotificationManager(),
                         _ => null
                     };
                     SystemServices[name] = service;

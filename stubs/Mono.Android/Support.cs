@@ -478,6 +478,12 @@ namespace Android.Support.V7.App
 
             public virtual Builder SetCancelable(bool cancelable) => this;
 
+            public virtual Builder SetItems(string[] items, EventHandler<DialogClickEventArgs> handler)
+            {
+                _dialog.SetItems(items, handler);
+                return this;
+            }
+
             public virtual Builder SetPositiveButton(string text, EventHandler<DialogClickEventArgs> handler) => Button(DialogButtonType.Positive, text, handler);
 
             public virtual Builder SetNegativeButton(string text, EventHandler<DialogClickEventArgs> handler) => Button(DialogButtonType.Negative, text, handler);

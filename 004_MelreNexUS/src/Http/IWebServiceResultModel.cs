@@ -56,6 +56,8 @@ namespace MelreNex.US.Http
         DriverAlreadyAssociatedWithDevice,
         Created,
         OK = SuccessfullyCompleted,
-        Success = SuccessfullyCompleted
+        Success = SuccessfullyCompleted,
+        SUCCESS = SuccessfullyCompleted,
+        Unauthorised = Unauthorized
     }
 }

@@ -48,6 +48,22 @@ namespace MelreNex.US.Logbook
         Adverse,
         Adjust,
         Status,
+        // The kinds of row that the Android day view lists.
+        DrivingEnded,
+        OffEnded,
+        OnEnded,
+        FormalOffDutyNew,
+        OffDutyNew,
+        ViolationNew,
+        ConnectedPowerNew,
+        SleeperBerthNew,
+        DisconnectedPowerNew,
+        IginitionOn,
+        IginitionOff,
+        OnDutyPreviousLogout,
+        DrivingPreviousLogout,
+        SelectYardMove,
+        SelectPersonalConveyance,
         [Description("ON")]
         OnDuty = Work,
         [Description("D")]

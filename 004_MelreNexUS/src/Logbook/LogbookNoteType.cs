@@ -7,6 +7,7 @@ namespace MelreNex.US.Logbook
     {
         Normal,
         System,
-        Note = Normal
+        Note = Normal,
+        Text = Normal
     }
 }

@@ -23,6 +23,11 @@ namespace MelreNex.US.Logging
         Warn,
         Error,
         EnterpriseInfo,
-        EnterpriseError
+        EnterpriseError,
+        Verbose = Development,
+        DEBUG = Debug,
+        Information = Info,
+        INFO = Info,
+        Fatal = Error
     };
 }

@@ -87,6 +87,8 @@ namespace MelreNex.US.Segment
         [Description("Timeline Screen Image")]
         [TotalProperties(0)]
         TimelineScreenImage,
+
+        IsGmsUpdateRequiredDialog = GmsVersionPromptResult,
     }
 
     /// <summary>

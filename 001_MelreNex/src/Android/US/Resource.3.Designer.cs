@@ -18,7 +18,7 @@ namespace MelreNex.Android.US
             }
         }
         
-        public class Integer
+        public partial class Integer
         {
             
             // aapt resource value: 2131361794
@@ -70,7 +70,7 @@ namespace MelreNex.Android.US
             }
         }
         
-        public class Layout
+        public partial class Layout
         {
             
             // aapt resource value: 2130903040
@@ -617,7 +617,7 @@ namespace MelreNex.Android.US
             }
         }
         
-        public class Menu
+        public partial class Menu
         {
             
             // aapt resource value: 2131689472
@@ -660,7 +660,7 @@ namespace MelreNex.Android.US
             }
         }
         
-        public class Raw
+        public partial class Raw
         {
             
             // aapt resource value: 2131099648

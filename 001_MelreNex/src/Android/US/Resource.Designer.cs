@@ -4,7 +4,7 @@ namespace MelreNex.Android.US
 {
 	public partial class Resource
 	{
-		public class Dimension
+		public partial class Dimension
 		{
 			public const int abc_action_bar_content_inset_material = 2131230749;
 			

@@ -7,6 +7,7 @@ using MelreNex.Android.US.Activities;
 using MvvmCross.Binding.BindingContext;
 using Android.Support.Design.Widget;
 using MelreNex.Core.US;
+using MelreNex.Core.US.ViewModels;
 using MVVMPriroviaExtensions;
 
 namespace MelreNex.Android.US

@@ -25,7 +25,7 @@ namespace MelreNex.Android.US.Device
                 {
                     // Reads a boolean resource that can vary by resource qualifier. It needs a
                     // current activity, and any exception reports Unknown.
-                    bool isTablet = CrossCurrentActivity.Current.Activity.Resources.GetBoolean(Resource.Boolean.IsTablet);
+                    bool isTablet = CrossCurrentActivity.Current.Activity.Resources.GetBoolean(Resource.Boolean.isTablet);
 
                     return isTablet ? MelreNex.US.Device.DeviceType.Tablet : MelreNex.US.Device.DeviceType.Phone;
                 }

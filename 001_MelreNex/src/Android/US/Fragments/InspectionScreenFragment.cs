@@ -422,9 +422,9 @@ namespace MelreNex.Android.US.Fragments
             var driver = _driverManager.GetDriverByDepotId(_inspection.DriverId ?? 0) as DriverModel;
             _driverText.Text = (null != driver) ? System.String.Format("Driver: {0} {1}", driver.FirstName, driver.LastName) : "Driver:";
 
-			// A missing timestamp converts 0, so the date shows the time manager's zero point
-			// rather than being blank.
-			System.DateTime t = _timeManager.ToLocalDateTime(_inspection.CreatedTimeStamp ?? 0);
+			// A missing timestamp converts the zero DateTime, so the date shows the time manager's
+			// zero point rather than being blank.
+			System.DateTime t = _timeManager.ToLocalDateTime(_inspection.CreatedTimeStamp ?? default(System.DateTime));
 
 			_dateText.Text = t.ToString("MMM dd yyyy / " + Main.TimeFormat);
         }

@@ -1,4 +1,5 @@
 using System;
+using MvvmCross.Platform;
 using System.Threading.Tasks;
 using MelreNex.Core.US.Managers.Interfaces;
 using MelreNex.Core.US.Models;
@@ -17,6 +18,11 @@ namespace MelreNex.Core.US.Managers
 
         private readonly IDatabaseManager _databaseManager;
         private readonly PluginSettings _settings;
+
+        public AppSettingsManager()
+            : this(Mvx.Resolve<IDatabaseManager>(), Mvx.Resolve<PluginSettings>())
+        {
+        }
 
         public AppSettingsManager(IDatabaseManager databaseManager, PluginSettings settings)
         {

@@ -31,6 +31,7 @@ namespace MelreNex.Core.US.Models
     /// </summary>
     public class QuickMessageModel
     {
+        public string Text { get; set; }
     }
 
     /// <summary>
@@ -52,6 +53,7 @@ namespace MelreNex.Core.US.Models
     /// </summary>
     public class MessageModel
     {
+        public DateTime CreatedTimeStamp { get; set; }
     }
 
     /// <summary>

@@ -134,6 +134,15 @@ namespace Android.App
 
         internal static void Notify(Action<IActivityLifecycleCallbacks> call) => LifecycleCallbacks.ToList().ForEach(call);
 
+        internal static void ResetProcess()
+        {
+            _current = null;
+            LifecycleCallbacks.Clear();
+            lock (SystemServices)
+                SystemServices.Clear();
+            SharedPreferences.CloseAll();
+        }
+
         public interface IActivityLifecycleCallbacks
         {
             void OnActivityCreated(Activity activity, Bundle savedInstanceState);
@@ -447,6 +456,8 @@ namespace Android.App
 
         protected virtual string Describe() => GetType().Name;
 
+        internal string Description => Describe();
+
         public virtual void Show()
         {
             lock (ShowingDialogs)
@@ -456,6 +467,12 @@ namespace Android.App
         }
 
         internal event Action Dismissed;
+
+        internal static void DismissAll()
+        {
+            lock (ShowingDialogs)
+                ShowingDialogs.Clear();
+        }
 
         public virtual void Dismiss()
         {
@@ -590,7 +607,7 @@ namespace Android.Content
         public const string TelephonyService = "phone";
         public const string NotificationService = "notification";
 
-        private static readonly Dictionary<string, Java.Lang.Object> SystemServices = new Dictionary<string, Java.Lang.Object>();
+        internal static readonly Dictionary<string, Java.Lang.Object> SystemServices = new Dictionary<string, Java.Lang.Object>();
 
         public virtual Context ApplicationContext => Application.Context;
         public virtual string PackageName => AndroidDevice.PackageName;
@@ -794,6 +811,12 @@ namespace Android.Content
         {
             _file = file;
             _values = File.Exists(file) ? JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(file)) : new Dictionary<string, string>();
+        }
+
+        internal static void CloseAll()
+        {
+            lock (Open_)
+                Open_.Clear();
         }
 
         public static SharedPreferences Open(string name)

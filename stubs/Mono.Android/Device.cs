@@ -13,6 +13,9 @@ using System.Xml.Linq;
 using Android.App;
 using Android.Content;
 
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("AndroidHost")]
+
+
 namespace Android.Runtime
 {
     public static partial class AndroidDevice
@@ -62,8 +65,45 @@ namespace Android.Runtime
             ResourceTable.Reset();
         }
 
-        /// <summary>Makes the calling thread the main thread.</summary>
-        public static void AttachMainThread() => MainThread = Thread.CurrentThread;
+        /// <summary>
+        /// Makes the calling thread the main thread, with a synchronization context that runs
+        /// continuations on the main-thread queue.
+        /// </summary>
+        public static void AttachMainThread()
+        {
+            MainThread = Thread.CurrentThread;
+            SynchronizationContext.SetSynchronizationContext(new MainThreadContext());
+        }
+
+        private sealed class MainThreadContext : SynchronizationContext
+        {
+            public override void Post(SendOrPostCallback d, object state) => AndroidDevice.Post(() => d(state));
+
+            public override void Send(SendOrPostCallback d, object state) => RunOnMainThread(() => d(state));
+
+            public override SynchronizationContext CreateCopy() => this;
+        }
+
+        /// <summary>
+        /// A restart of the device: no activity, service, receiver, dialog or queued work is left,
+        /// and the app's process starts anew (its data folder stays).
+        /// </summary>
+        public static void Reset()
+        {
+            lock (Lock)
+                Queue.Clear();
+            lock (Stack)
+                Stack.Clear();
+            lock (Running)
+                Running.Clear();
+            lock (Receivers)
+                Receivers.Clear();
+            Application.ResetProcess();
+            Dialog.DismissAll();
+            Android.Locations.LocationManager.Reset();
+            Android.Support.V4.Content.LocalBroadcastManager.Reset();
+            ResourceTable.Reset();
+        }
 
         public static void Post(Action action, long delayMillis = 0)
         {
@@ -290,6 +330,8 @@ namespace Android.Runtime
             var nested = AndroidDevice.ResourceClass?.GetNestedType(Folders[kind]);
             return nested?.GetFields(BindingFlags.Public | BindingFlags.Static).Where(f => f.FieldType == typeof(int)) ?? Enumerable.Empty<FieldInfo>();
         }
+
+        public static string NameOrNull(string kind, int id) => Fields(kind).FirstOrDefault(f => (int)f.GetValue(null) == id)?.Name;
 
         public static string Name(string kind, int id)
             => Fields(kind).FirstOrDefault(f => (int)f.GetValue(null) == id)?.Name

@@ -90,6 +90,14 @@ namespace Android.Locations
                 Listeners.Add((listener, true));
         }
 
+        internal static void Reset()
+        {
+            LastKnown = null;
+            lock (Listeners)
+                Listeners.Clear();
+            Android.Gms.Location.FusedLocationProvider.Reset();
+        }
+
         internal static void Deliver(Location location)
         {
             LastKnown = location;
@@ -396,6 +404,12 @@ namespace Android.Gms.Location
             lock (Listeners)
                 Listeners.Add(listener);
             return null;
+        }
+
+        internal static void Reset()
+        {
+            lock (Listeners)
+                Listeners.Clear();
         }
 
         internal static void Deliver(Location location)

@@ -383,6 +383,12 @@ namespace Android.Support.V4.Content
 
         public static LocalBroadcastManager GetInstance(Context context) => Instance;
 
+        internal static void Reset()
+        {
+            lock (Instance._receivers)
+                Instance._receivers.Clear();
+        }
+
         public void RegisterReceiver(BroadcastReceiver receiver, IntentFilter filter)
         {
             lock (_receivers)

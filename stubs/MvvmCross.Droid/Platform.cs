@@ -3,6 +3,7 @@
 // loader, the app, the views container, the presenter with the main-thread dispatcher, then the
 // binding target factories), the singleton that finds and runs the app's Setup once, and the
 // dispatcher over the device's main-thread queue.
+
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -21,6 +22,8 @@ using MvvmCross.Platform.IoC;
 using MvvmCross.Platform.Platform;
 using MvvmCross.Platform.Plugins;
 using MvvmCross.Plugins.Messenger;
+
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("AndroidHost")]
 
 // Only imported by the app: a namespace exists in an assembly through its types.
 namespace MvvmCross.Plugins.Json
@@ -120,6 +123,14 @@ namespace MvvmCross.Droid.Platform
         private MvxAndroidSetupSingleton(Context context)
         {
             _context = context;
+        }
+
+        /// <summary>A new process: Setup runs again.</summary>
+        internal static void Reset()
+        {
+            lock (Lock)
+                _instance = null;
+            MvxSplashScreenActivity.Reset();
         }
 
         public static MvxAndroidSetupSingleton EnsureSingletonAvailable(Context applicationContext)

@@ -287,6 +287,8 @@ namespace MvvmCross.Droid.Views
     public abstract class MvxSplashScreenActivity : MvxActivity
     {
         private static bool _started;
+
+        internal static void Reset() => _started = false;
         private readonly int _resourceId;
 
         protected MvxSplashScreenActivity(int resourceId = 0)

@@ -1,7 +1,9 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
+using System.Threading.Tasks;
 using MelreNex.Core.US.Managers.Interfaces;
 using MelreNex.Core.US.Managers.Messages;
 using MelreNex.Core.US.ViewModels;
@@ -22,8 +24,17 @@ namespace MelreNex.Tests
         {
             InitializedApp.Start();
 
-            Mvx.Resolve<IMvxAppStart>().Start();
+            // On a main thread whose context runs posted work only once the thread is free again.
+            var posted = new BlockingCollection<(SendOrPostCallback Work, object State)>();
+            var start = Task.Factory.StartNew(() =>
+            {
+                SynchronizationContext.SetSynchronizationContext(new MainThreadContext(posted));
+                Mvx.Resolve<IMvxAppStart>().Start();
+                while (posted.TryTake(out var item))
+                    item.Work(item.State);
+            }, TaskCreationOptions.LongRunning);
 
+            Assert.True(start.Wait(10000), "the app start hung on its main thread");
             Assert.Equal(typeof(DriverSignUpOptionsViewModel), TestApp.Presenter.Requests.Single().ViewModelType);
             Mvx.Resolve<IAssociationManager>().ActivateDeviceForDemoDriver();
             Assert.Equal("Demo Carrier", Mvx.IocConstruct<Core.US.Managers.AssociationManager>().GetActiveAssociation().OrganisationName);
@@ -66,6 +77,15 @@ namespace MelreNex.Tests
             SpinWait.SpinUntil(() => ticks.Count > 0, 2000);
             Assert.True(Math.Abs((Mvx.Resolve<ITimeManager>().CurrentDateTimeUtc - ticks.First()).TotalSeconds) < 5);
             token.Dispose();
+        }
+
+        private sealed class MainThreadContext : SynchronizationContext
+        {
+            private readonly BlockingCollection<(SendOrPostCallback, object)> _posted;
+
+            public MainThreadContext(BlockingCollection<(SendOrPostCallback, object)> posted) => _posted = posted;
+
+            public override void Post(SendOrPostCallback d, object state) => _posted.Add((d, state));
         }
     }
 }

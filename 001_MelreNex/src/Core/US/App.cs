@@ -1,4 +1,5 @@
 using System;
+using System.Threading.Tasks;
 using MelreNex.Core.Rules;
 using MelreNex.Core.US.Managers;
 using MelreNex.Core.US.Managers.Interfaces;
@@ -97,7 +98,9 @@ namespace MelreNex.Core.US
 
         public void Start(object hint = null)
         {
-            Mvx.Resolve<IDataMigrationManager>().Migrate().Wait();
+            // The migration resumes off the main thread, so waiting for it here cannot hang a main
+            // thread whose synchronization context would be needed to finish it.
+            Task.Run(() => Mvx.Resolve<IDataMigrationManager>().Migrate()).Wait();
 
             if (Mvx.Resolve<IAssociationManager>().GetActiveAssociation() == null)
             {

@@ -61,7 +61,7 @@ namespace MelreNex.Core.US.Managers
         {
             var vehicle = GetVehicleByRegistration(entry.VehicleRego) ?? new VehicleModel(entry.VehicleRego, null);
             vehicle.LastOdoReading = entry.Odo ?? vehicle.LastOdoReading;
-            SetCurrentVehicle(vehicle).Wait();
+            Task.Run(() => SetCurrentVehicle(vehicle)).Wait();
         }
 
         public void LoadVehicleFromDb()

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using MelreNex.Core.US.Enums;
 using MelreNex.Core.US.Managers;
-using MelreNex.Core.US.Managers.Messages;
 using MelreNex.Core.US.Models;
 using MelreNex.Core.US.ViewModels;
 using MelreNex.US.Configuration;
@@ -11,7 +10,6 @@ using MelreNex.US.Logbook;
 using MelreNex.US.Time;
 using MvvmCross.Core.ViewModels;
 using MvvmCross.Platform;
-using MvvmCross.Plugins.Messenger;
 using Xunit;
 using Type = MelreNex.US.Logbook.LogbookEventType;
 
@@ -38,10 +36,9 @@ namespace MelreNex.Tests
         }
 
         [Fact]
-        public void SubmittingAnEditShowsTheLocationOdometerAndRemarksErrorsThenPublishesTheGoodEdit()
+        public void SubmittingAnEditShowsTheLocationOdometerAndRemarksErrorsThenStagesTheGoodEditAndRunsTheRulesAgain()
         {
-            var published = new List<PendingEditedEntryMessage>();
-            using var token = Mvx.Resolve<IMvxMessenger>().SubscribeOnMainThread<PendingEditedEntryMessage>(published.Add);
+            var manager = Mvx.Resolve<ILogbookManualEntryManager>();
             var edit = Mvx.IocConstruct<EditLogbookEntryViewModel>();
             edit.Init(new LogbookDayListViewItem
             {
@@ -54,18 +51,25 @@ namespace MelreNex.Tests
             edit.SubmitCommand.Execute(null);
             Assert.Equal(("Please enter a location", "Start Odometer is greater than the End Odometer", "A reason must be added for this edit"),
                 (edit.LocationError, edit.StartOdoValidationErrorMessage, edit.RemarksValidationErrorMessage));
-            Assert.Empty(published);
+            Assert.Empty(manager.PendingEntryUpdates);
 
+            edit.Time = new TimeSpan(1, 0, 0);
             edit.StartOdometer = 1010;
             edit.LocationText = "Dallas";
             edit.EditNoteText = "Odometer misread";
             edit.SaveNoteCommand.Execute(null);
             edit.SubmitCommand.Execute(null);
 
-            var update = Assert.Single(published).PendingEntryUpdate;
+            var update = Assert.Single(manager.PendingEntryUpdates);
             Assert.Equal((ManualEntryMode.Edit, RevisionType.Revision, _saved[1].Id, 1010d, "Dallas"),
                 (update.ManualEntryMode, update.RevisionType, update.OriginalEntry.Id, update.StartOdo, update.Location));
-            Assert.Equal("Odometer misread", update.NotesToAdd.Single().Note);
+            var staged = manager.PendingLogbookEntries.Single(e => e.IsPendingEntry);
+            Assert.Equal((_saved[1].Id, _day.AddHours(1), 1010d), (staged.Id, staged.EntryTimeStamp, staged.Odo));
+            Assert.Equal("Odometer misread", manager.PendingLogbookNotes[_saved[1].Id].Single().Note);
+            // Driving from 01:00 to 10:00 goes past the 8 hours before a break.
+            var violation = Assert.Single(manager.PendingViolationUpdates);
+            Assert.Equal((RevisionType.New, LogbookViolationType.DrivingWithoutRest, _day.AddHours(9)),
+                (violation.RevisionType, violation.Violation.LogbookViolationType, violation.Violation.EntryTimeStamp));
             Assert.Null(edit.LocationError);
             Assert.IsType<MvxClosePresentationHint>(TestApp.Presenter.Hints.Single());
         }

@@ -22,6 +22,14 @@ namespace MelreNex.Core.US.Managers
         Dictionary<string, List<LogbookNote>> PendingLogbookNotes { get; set; }
 
         /// <summary>
+        /// The edits the driver submitted, and the violation changes that the rules find over the
+        /// staged entries, until publishing.
+        /// </summary>
+        List<PendingEntryUpdate> PendingEntryUpdates { get; }
+
+        List<PendingViolationUpdate> PendingViolationUpdates { get; }
+
+        /// <summary>
         /// Publishes the staged entry and violation changes for the summary day and returns a
         /// validation result for the caller to check.
         /// </summary>

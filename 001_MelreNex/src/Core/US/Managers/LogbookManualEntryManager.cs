@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using MelreNex.Core.US.Enums;
 using MelreNex.Core.US.Managers.Interfaces;
+using MelreNex.Core.US.Managers.Messages;
 using MelreNex.Core.US.Models;
 using MelreNex.Core.US.Repository;
 using MelreNex.Core.US.Utils;
@@ -10,6 +11,7 @@ using MelreNex.Core.US.Utils.Interfaces;
 using MelreNex.Core.US.ViewModels.Model;
 using MelreNex.US.Logbook;
 using MelreNex.US.Time;
+using MvvmCross.Plugins.Messenger;
 
 namespace MelreNex.Core.US.Managers
 {
@@ -17,6 +19,7 @@ namespace MelreNex.Core.US.Managers
     /// The driver's manual edits of the logbook: the edits submitted (PendingEntryUpdate) are staged
     /// on a copy of the period's entries until they are published; publishing checks them, stores
     /// the new entry versions, notes and violation changes, and keeps the result of the check.
+    /// An edit submitted on the edit screen (PendingEditedEntryMessage) is staged here.
     /// </summary>
     public class LogbookManualEntryManager : ILogbookManualEntryManager
     {
@@ -27,10 +30,11 @@ namespace MelreNex.Core.US.Managers
         private readonly ILogbookStateSimulator _logbookStateSimulator;
         private readonly ICommonFunctions _commonFunctions;
         private readonly ITimeManager _timeManager;
+        private readonly MvxSubscriptionToken _pendingEditedEntryMessageToken;
 
         public LogbookManualEntryManager(IDatabaseManager databaseManager, ILogbookEntryManager logbookEntryManager, ILogbookNoteManager logbookNoteManager,
             ILogbookViolationManager logbookViolationManager, ILogbookStateSimulator logbookStateSimulator, ICommonFunctions commonFunctions,
-            ITimeManager timeManager)
+            ITimeManager timeManager, IMvxMessenger mvxMessenger)
         {
             _databaseManager = databaseManager;
             _logbookEntryManager = logbookEntryManager;
@@ -39,11 +43,16 @@ namespace MelreNex.Core.US.Managers
             _logbookStateSimulator = logbookStateSimulator;
             _commonFunctions = commonFunctions;
             _timeManager = timeManager;
+            _pendingEditedEntryMessageToken = mvxMessenger.SubscribeOnMainThread<PendingEditedEntryMessage>(OnPendingEditedEntry);
         }
 
         public List<LogbookEntry> PendingLogbookEntries { get; set; } = new List<LogbookEntry>();
 
         public Dictionary<string, List<LogbookNote>> PendingLogbookNotes { get; set; } = new Dictionary<string, List<LogbookNote>>();
+
+        public List<PendingEntryUpdate> PendingEntryUpdates { get; private set; } = new List<PendingEntryUpdate>();
+
+        public List<PendingViolationUpdate> PendingViolationUpdates { get; private set; } = new List<PendingViolationUpdate>();
 
         public ManualEntryValidationResult ManualEntryValidationResult { get; set; }
 
@@ -54,6 +63,19 @@ namespace MelreNex.Core.US.Managers
         private static bool IsSame(LogbookViolation a, LogbookViolation b) => a.LogbookViolationType == b.LogbookViolationType && a.EntryTimeStamp == b.EntryTimeStamp;
 
         #region Staging
+
+        /// <summary>
+        /// The edit joins the staged ones on the period's entries, and the rules run again over
+        /// them against the violations stored since the first entry.
+        /// </summary>
+        private void OnPendingEditedEntry(PendingEditedEntryMessage message)
+        {
+            HandlePendingUpdate(message.PendingEntryUpdate, PendingEntryUpdates, message.IsEditingPendingEntry);
+            PendingLogbookEntries = GetPendingNewPeriodEntries(PendingEntryUpdates).NewPeriodEntries;
+            PendingLogbookNotes = GetPendingNotes(PendingEntryUpdates);
+            var stored = _logbookViolationManager.GetViolationsFromDate(PendingLogbookEntries.FirstOrDefault()?.EntryTimeStamp ?? DateTime.MinValue);
+            PendingViolationUpdates = GetViolationUpdates(stored, CheckForViolationsForManualEntries(PendingLogbookEntries, stored, _timeManager.CurrentDateTimeUtc).ToList());
+        }
 
         public List<PendingEntryUpdate> HandlePendingUpdate(PendingEntryUpdate pendingEntryUpdate, List<PendingEntryUpdate> currentPendingEntryUpdates, bool isUpdateToExistingPendingUpdate)
         {
@@ -282,6 +304,8 @@ namespace MelreNex.Core.US.Managers
 
                     PendingLogbookEntries = new List<LogbookEntry>();
                     PendingLogbookNotes = new Dictionary<string, List<LogbookNote>>();
+                    PendingEntryUpdates = new List<PendingEntryUpdate>();
+                    PendingViolationUpdates = new List<PendingViolationUpdate>();
                     _logbookViolationManager.Reset();
                 }
                 catch (Exception)

@@ -5,6 +5,7 @@ using MelreNex.Core.US.Managers;
 using MelreNex.Core.US.Managers.Interfaces;
 using MelreNex.US.Association;
 using MelreNex.US.DeviceAssociation;
+using MelreNex.US.Driver;
 using MelreNex.US.Http;
 using MelreNex.US.KeyStore;
 using MelreNex.US.TermsAndConditions;
@@ -59,6 +60,9 @@ namespace MelreNex.Tests
                 Assert.Equal(WebServiceResultStatus.OK, vehicles.WebServiceResult.WebServiceResultStatus);
                 Assert.Equal("TRK1", vehicles.DataSet.Single().Registration);
                 Assert.Equal(("GET", "vehicles?orgId=9", "fleet-key"), (server.Requests[1].Method, server.Requests[1].Path, server.Requests[1].Authorization));
+
+                Assert.True(Mvx.Resolve<IDriverManager>().GetRemoteDrivers("A1", "blue-truck").Success);
+                Assert.Equal("drivers?orgId=A1", server.Requests[2].Path);
             }
         }
 

@@ -98,11 +98,12 @@ namespace MelreNex.Core.US.Managers
         }
 
         /// <summary>
-        /// Downloads the organisation's drivers and stores them.
+        /// Downloads the organisation's drivers and stores them; for organisation "A1" the query is
+        /// "orgId=A1", as for its vehicles.
         /// </summary>
         public WebServiceResultModel GetRemoteDrivers(string commonOrgId, string passphrase)
         {
-            var result = Mvx.Resolve<IWebServiceManager>().GetDrivers(commonOrgId);
+            var result = Mvx.Resolve<IWebServiceManager>().GetDrivers($"orgId={commonOrgId}");
             if (result.WebServiceResult.Success)
             {
                 foreach (var driver in result.DataSet)

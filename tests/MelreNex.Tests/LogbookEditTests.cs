@@ -4,6 +4,7 @@ using System.Linq;
 using MelreNex.Core.US.Enums;
 using MelreNex.Core.US.Managers;
 using MelreNex.Core.US.Models;
+using MelreNex.Core.US.Utils.Interfaces;
 using MelreNex.Core.US.ViewModels;
 using MelreNex.US.Configuration;
 using MelreNex.US.Logbook;
@@ -72,6 +73,18 @@ namespace MelreNex.Tests
                 (violation.RevisionType, violation.Violation.LogbookViolationType, violation.Violation.EntryTimeStamp));
             Assert.Null(edit.LocationError);
             Assert.IsType<MvxClosePresentationHint>(TestApp.Presenter.Hints.Single());
+        }
+
+        [Fact]
+        public void ADayAndAnEntrysVersionSnapshotHoldTheEntriesOfItsTerminalDay()
+        {
+            // 22:30 US Central is past midnight UTC.
+            var late = _entries.SaveLogbookEntry(_entries.CreateNewEntry(Type.OffDuty, _day.AddHours(22.5), LogbookEntryType.Auto, null, null, null));
+            var dayIds = _saved.Append(late).Select(e => e.Id);
+
+            Assert.Equal(dayIds, _entries.GetEntriesForDay(Mvx.Resolve<ITimeManager>().ToLocalDateTime(_day)).Select(e => e.Id));
+            Assert.Equal(dayIds, Mvx.Resolve<ILogbookManualEntryManager>().GetVersionDaySnapshotForEntry(late).Select(e => e.Id));
+            Assert.Null(Mvx.Resolve<ICommonFunctions>().FindNextEntry(_saved, late));
         }
 
         [Fact]

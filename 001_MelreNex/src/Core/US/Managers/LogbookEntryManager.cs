@@ -337,7 +337,7 @@ namespace MelreNex.Core.US.Managers
 
         public List<LogbookEntry> GetEntriesForDay(DateTime dayTerminal)
         {
-            return FilterEntriesForDay(RollingList, _timeManager.GetStartOfTerminalDayinUtc(dayTerminal));
+            return FilterEntriesForDay(RollingList, _timeManager.ToUniversalTime(_timeManager.GetStartOfTerminalDayinLocal(dayTerminal)));
         }
 
         public List<LogbookSegment> GetEntriesForDayAsSegments(DateTime dayTerminal)

@@ -69,7 +69,7 @@ namespace MelreNex.Core.US.Managers
 
         public List<LogbookSegment> GetFilteredDayEntriesForSnapShot(DateTime endDateTime)
         {
-            return _logbookEntryManager.GetEntriesForDayAsSegments(endDateTime).Where(s => s.AssociatedEntry.EntryTimeStamp <= endDateTime).ToList();
+            return _logbookEntryManager.GetEntriesForDayAsSegments(_timeManager.ToLocalDateTime(endDateTime)).Where(s => s.AssociatedEntry.EntryTimeStamp <= endDateTime).ToList();
         }
 
         /// <summary>

@@ -126,8 +126,8 @@ namespace MelreNex.Core.US.Utils
         public LogbookEntry FindNextEntry(IList<LogbookEntry> entries, LogbookEntry currentLogbookEntry, bool ignoreRemovedEntries = false, bool sort = true)
         {
             var ordered = sort ? Sorted(entries) : entries.ToList();
-            return ordered.Skip(ordered.FindIndex(e => e.Id == currentLogbookEntry.Id) + 1)
-                .FirstOrDefault(e => !ignoreRemovedEntries || e.RevisionType != RevisionType.Remove);
+            var index = ordered.FindIndex(e => e.Id == currentLogbookEntry.Id);
+            return index < 0 ? null : ordered.Skip(index + 1).FirstOrDefault(e => !ignoreRemovedEntries || e.RevisionType != RevisionType.Remove);
         }
 
         /// <summary>

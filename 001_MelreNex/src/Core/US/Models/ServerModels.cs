@@ -52,6 +52,7 @@ namespace MelreNex.Core.US.Models
     /// </summary>
     public class MessageModel
     {
+        public DateTime CreatedTimeStamp { get; set; }
     }
 
     /// <summary>

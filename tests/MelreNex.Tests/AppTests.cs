@@ -20,7 +20,7 @@ namespace MelreNex.Tests
     public class AppTests
     {
         [Fact]
-        public void AppStartShowsTheSignUpOptionsOnADeviceThatIsNotPaired()
+        public async Task AppStartShowsTheSignUpOptionsOnADeviceThatIsNotPaired()
         {
             InitializedApp.Start();
 
@@ -34,7 +34,8 @@ namespace MelreNex.Tests
                     item.Work(item.State);
             }, TaskCreationOptions.LongRunning);
 
-            Assert.True(start.Wait(10000), "the app start hung on its main thread");
+            Assert.True(start == await Task.WhenAny(start, Task.Delay(10000)), "the app start hung on its main thread");
+            await start;
             Assert.Equal(typeof(DriverSignUpOptionsViewModel), TestApp.Presenter.Requests.Single().ViewModelType);
             Mvx.Resolve<IAssociationManager>().ActivateDeviceForDemoDriver();
             Assert.Equal("Demo Carrier", Mvx.IocConstruct<Core.US.Managers.AssociationManager>().GetActiveAssociation().OrganisationName);

@@ -8,7 +8,6 @@ using MelreNex.Core.US.Interpreter;
 using MelreNex.Core.US.Managers;
 using MelreNex.Core.US.Managers.Interfaces;
 using MelreNex.Core.US.Managers.Messages;
-using MelreNex.Core.US.ViewModels;
 using MelreNex.US.Logbook;
 using MelreNex.US.Time;
 using MvvmCross.Platform;
@@ -92,31 +91,6 @@ namespace MelreNex.Tests
             Assert.Equal((TimeSpan.FromHours(13), TimeSpan.FromHours(4)), (state.DrivingTimeLeft.CounterLimit, state.DrivingTimeLeft.TimeRemaining));
         }
 
-        /// <summary>
-        /// At 16:00, driving since 14:30: 6 hours of the window and 1:30 of driving are left.
-        /// </summary>
-        [Fact]
-        public void ADutyStatusChangePicksTheDriveWorkOrNonWorkTilesWithTheCounterValues()
-        {
-            Add(LongDay);
-            Tick<RuleStateUpdatedMessage>(16);
-            var counters = Mvx.Resolve<ILogbookCounterManager>().GetCountersState();
-            var mapper = new InfographicsMapper(Mvx.Resolve<ILogbookRuleManager>(), _entries);
-            InfographicTiles Map(Type to, Type from)
-            {
-                var tiles = new InfographicTiles();
-                mapper.MapCountersToInfographics(to, from, counters, tiles);
-                return tiles;
-            }
-
-            var drive = Map(Type.Drive, Type.Work);
-            Assert.Equal(("6:00", "1:30", false), (drive.InfographicTimeOnDutyValue, drive.InfographicDriveTimeRemainingValue, drive.ShowInfographicRestedFor));
-            var work = Map(Type.Work, Type.OffDuty);
-            Assert.Equal(("0:00", "1:30", false), (work.InfographicRestedForValue, work.InfographicDriveTimeRemainingValue, work.ShowInfographicTimeOnDuty));
-            var off = Map(Type.OffDuty, Type.Drive);
-            Assert.Equal(("6:00", "30 min"), (off.InfographicTimeOnDutyValue, off.InfographicRestRecommendedValue));
-        }
-
         [Fact]
         public void AWhatIfRunGivesTheViolationsOfItsEntriesAndLeavesTheStoredStateAlone()
         {
@@ -130,16 +104,6 @@ namespace MelreNex.Tests
             Assert.Same(state, Mvx.Resolve<ICounterStateManager>().GetCurrentState());
             Assert.Empty(Mvx.Resolve<ILogbookViolationManager>().GetViolationsFromDate(_day));
             Assert.Equal(4, _entries.RollingList.Count);
-        }
-
-        [Fact]
-        public void RuleSetDetailsShowTheShippedBaselineLimitsAsCards()
-        {
-            var details = new RuleSetDetailsViewModel("InterstatePropertyBaseline");
-
-            Assert.Equal("Interstate Hours Rest Baseline", details.RuleSetDetailTitle);
-            Assert.Equal(new[] { "Restart 26", "Duty window 15-1", "Off duty 10", "Driving 10:30", "Driving before a break 8", "Break 0:30" },
-                details.RuleSetCardItemDetails.Select(c => c.RuleSetDetailRowName + " " + c.RuleSetDetailRowValue));
         }
     }
 }

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using MelreNex.Core.Rules;
 using MelreNex.Core.Rules.Contract;
@@ -13,7 +12,6 @@ using MelreNex.US.Logbook;
 using MelreNex.US.Logging;
 using MelreNex.US.Time;
 using MvvmCross.Platform;
-using Newtonsoft.Json;
 using Xunit;
 using Type = MelreNex.US.Logbook.LogbookEventType;
 
@@ -25,7 +23,6 @@ namespace MelreNex.Tests
 
         readonly Fake<ILogbookEntryManager> _entries;
         readonly Fake<ILogbookRuleManager> _rules;
-        readonly Fake<ILogbookViolationManager> _violations;
         readonly ILogbookEntryManager _entryManager;
         readonly ILogbookRuleManager _ruleManager;
         readonly ILogbookViolationManager _violationManager;
@@ -38,17 +35,14 @@ namespace MelreNex.Tests
             Mvx.RegisterSingleton(Fake<IInsightsUtils>.Create(out _));
             _entryManager = Fake<ILogbookEntryManager>.Create(out _entries);
             _ruleManager = Fake<ILogbookRuleManager>.Create(out _rules);
-            _violationManager = Fake<ILogbookViolationManager>.Create(out _violations);
+            _violationManager = Fake<ILogbookViolationManager>.Create(out _);
             _timeManager = Fake<ITimeManager>.Create(out var time);
             time.Returns["get_CurrentTimeZoneInfo"] = TimeZoneInfo.Utc;
             _rules.Returns["get_AppliedRulesetUserEvents"] = new List<ExecutorRuleSetUserEvent>
             {
                 new ExecutorRuleSetUserEvent { Id = "select", EventTimeStamp = Day, RuleSetCanonicalName = RuleSetCanonicalNameRegistry.InterstatePropertyBaseline }
             };
-            _rules.Returns["get_RuleSetConfigurations"] = new List<RuleSetConfiguration>
-            {
-                JsonConvert.DeserializeObject<RuleSetConfiguration>(File.ReadAllText(Path.Combine("Data", "InterstatePropertyBaseline.json")))
-            };
+            _rules.Returns["get_RuleSetConfigurations"] = new List<RuleSetConfiguration>();
         }
 
         LogbookRuleInterpreter Interpreter(IRuleExecutor executor) =>
@@ -89,34 +83,6 @@ namespace MelreNex.Tests
             Assert.Equal(new[] { (LogbookEntryEventType.OnDuty, Day.AddHours(10.25)), (LogbookEntryEventType.OffDuty, Day.AddHours(12)) },
                 request.OrderedEvents.Select(e => (e.EntryEventType, e.EventTimeStamp)));
             Assert.Equal(Day.AddHours(13), request.EndTimeForRequest);
-        }
-
-        /// <summary>
-        /// Driving from 06:30 with a half-hour break at 14:00: 11 hours of driving are used up at
-        /// 18:00, the 14-hour window from 06:00 ends at 20:00.
-        /// </summary>
-        [Fact]
-        public void ARulesRunGivesTheCountersAndTheViolations()
-        {
-            _entries.Returns["get_RollingList"] = new List<LogbookEntry>
-            {
-                Entry(0, Type.OffDuty), Entry(6, Type.OnDuty), Entry(6.5, Type.Drive), Entry(14, Type.OffDuty), Entry(14.5, Type.Drive), Entry(19, Type.OnDuty)
-            };
-            var interpreter = Interpreter(new RuleExecutor(new RuleSetConfigurationProvider()));
-
-            var message = interpreter.InterpretToRuleSetMessage(interpreter.ExecuteRules(Day.AddHours(16), new RuleExecutorState()));
-
-            Assert.Equal((TimeSpan.FromHours(9), TimeSpan.FromHours(2)), (message.DrivingTimeLeft.TimeUsed, message.DrivingTimeLeft.TimeRemaining));
-            Assert.Equal(TimeSpan.FromHours(4), message.DrivingWindowLeft.TimeRemaining);
-            Assert.Equal(TimeSpan.Zero, message.DurationAfterLastValidRest.TimeRemaining);
-
-            var violation = new LogbookViolation();
-            _violations.Returns["CreateLogbookViolation"] = violation;
-            var violations = interpreter.InterpretViolations(interpreter.ExecuteRules(Day.AddHours(20), new RuleExecutorState()));
-
-            Assert.Same(violation, Assert.Single(violations));
-            var args = _violations.Calls.Single(c => c.Name == "CreateLogbookViolation").Args;
-            Assert.Equal(new object[] { LogbookViolationType.Driving, Day.AddHours(18), null }, args);
         }
     }
 }

@@ -166,7 +166,7 @@ namespace MelreNex.Core.US.Managers
 
         public override Task<WebServiceResultDataModel<DriverLoginResponse>> LogbookDriverLoginLogoutAsync(long driverId, LogbookEventType eventType, bool isForceLogin = false)
         {
-            return GetDataAsync<DriverLoginResponse>("POST", $"drivers/{driverId}/session", new { eventType = eventType.ToString(), isForceLogin });
+            return GetDataAsync<DriverLoginResponse>("POST", $"drivers/{driverId}/session", new { eventType = eventType.ToString(), isForceLogin, deviceId = DeviceManager.DeviceID });
         }
 
         public override Task<WebServiceResultDataModel<DeviceActivationModel>> RefreshActivationAsync()

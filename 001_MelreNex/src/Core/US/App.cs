@@ -6,6 +6,7 @@ using MelreNex.Core.US.Managers.Interfaces;
 using MelreNex.Core.US.Repository;
 using MelreNex.Core.US.Utils;
 using MelreNex.Core.US.Utils.Interfaces;
+using MelreNex.Core.US.ViewModels;
 using MelreNex.US.Association;
 using MelreNex.US.Configuration;
 using MelreNex.US.Database;
@@ -91,11 +92,6 @@ namespace MelreNex.Core.US
     /// </summary>
     public class AppStart : MvxNavigatingObject, IMvxAppStart
     {
-        /// <summary>
-        /// The landing page's view model comes with the Android part's screens.
-        /// </summary>
-        internal const string LandingPageViewModelName = "MelreNex.Core.US.ViewModels.LandingPageViewModel";
-
         public void Start(object hint = null)
         {
             // The migration resumes off the main thread, so waiting for it here cannot hang a main
@@ -108,8 +104,7 @@ namespace MelreNex.Core.US
             }
             else
             {
-                var landingPage = typeof(App).Assembly.GetType(LandingPageViewModelName, true);
-                Mvx.Resolve<IMvxViewPresenter>().Show(new MvxViewModelRequest(landingPage, hint, null, this));
+                ShowViewModel<LandingPageViewModel>(hint);
             }
         }
     }

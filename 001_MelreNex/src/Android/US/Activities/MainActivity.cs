@@ -1,17 +1,30 @@
+using System;
+using System.Collections.Generic;
 using Android.App;
 using Android.Content;
-using MvvmCross.Core.ViewModels;
+using Android.OS;
+using Android.Views;
+using MelreNex.Android.US.Fragments;
 using MelreNex.Android.US.ViewControllers;
+using MelreNex.Core.US.ViewModels;
+using MelreNex.US.Driver;
+using MelreNex.US.Help;
+using MelreNex.US.TermsAndConditions;
+using MvvmCross.Core.ViewModels;
+using MvvmCross.Platform;
+using Fragment = Android.Support.V4.App.Fragment;
 
 namespace MelreNex.Android.US.Activities
 {
 	/// <summary>
-	/// The main screen: hosts the landing page and the screens opened from it, and asks for a
-	/// driver's login before a screen that needs one.
+	/// The main screen: shows the landing page, and in its place the screens opened from it or
+	/// from its menu. A screen that needs a driver is asked for again once one has logged in.
 	/// </summary>
 	[Activity(Label = "MelreNex")]
-	public class MainActivity : BaseActivity, IFragmentHost
+	public class MainActivity : AbstractMvxActivity<LandingPageViewModel>, IFragmentHost
 	{
+		private const int LoginRequestCode = 1;
+
 		/// <summary>
 		/// The screen to open once a driver has logged in.
 		/// </summary>
@@ -22,22 +35,92 @@ namespace MelreNex.Android.US.Activities
 			Inspection
 		}
 
+		/// <summary>
+		/// The view models that this screen shows as fragments, and their fragments.
+		/// </summary>
+		private static readonly Dictionary<Type, Type> FragmentViews = new Dictionary<Type, Type>
+		{
+			{ typeof(InspectionViewModel), typeof(InspectionScreenFragment) },
+			{ typeof(TermsAndConditionsViewModel), typeof(TermsAndConditionsView) },
+			{ typeof(HelpViewModel), typeof(LogbookHelpView) },
+		};
+
 		public ScreenRequest ScreenRequested { get; set; }
 
 		protected override int LayoutResource { get { return Resource.Layout.LandingScreen; } }
 
+		protected override void OnCreate(Bundle bundle)
+		{
+			base.OnCreate(bundle);
+
+			var presenter = Mvx.Resolve<IEROADAndroidPresenter>();
+			foreach (var viewModelType in FragmentViews.Keys)
+			{
+				presenter.Register(viewModelType, this);
+			}
+
+			SupportFragmentManager.BeginTransaction()
+				.Replace(Resource.Id.MainContent, new LandingPageFragment { ViewModel = ViewModel })
+				.Commit();
+		}
+
+		/// <summary>
+		/// Asks for a driver's login; the requested screen opens once it succeeds.
+		/// </summary>
 		public void LoginDriver()
 		{
-			StartActivity(new Intent(this, typeof(LoginScreenActivity)));
+			StartActivityForResult(new Intent(this, typeof(LoginScreenActivity)), LoginRequestCode);
+		}
+
+		protected override void OnActivityResult(int requestCode, Result resultCode, Intent data)
+		{
+			base.OnActivityResult(requestCode, resultCode, data);
+
+			if (requestCode != LoginRequestCode || Mvx.Resolve<IDriverManager>().CurrentDriver == null)
+			{
+				return;
+			}
+
+			var screenRequested = ScreenRequested;
+			ScreenRequested = ScreenRequest.None;
+			if (screenRequested == ScreenRequest.Logbook)
+			{
+				ViewModel.ShowLogbookCommand.Execute(null);
+			}
+			else if (screenRequested == ScreenRequest.Inspection)
+			{
+				ViewModel.ShowVehicleInspectionCommand.Execute(null);
+			}
 		}
 
 		public bool ShowFragmentViewModel(MvxViewModelRequest request)
 		{
-			return false;
+			Type fragmentType;
+			if (!FragmentViews.TryGetValue(request.ViewModelType, out fragmentType))
+			{
+				return false;
+			}
+
+			var fragment = (BaseFragment)Activator.CreateInstance(fragmentType);
+			fragment.ViewModel = Mvx.Resolve<IMvxViewModelLoader>().LoadViewModel(request, null);
+			SupportFragmentManager.BeginTransaction()
+				.Replace(Resource.Id.MainContent, fragment)
+				.AddToBackStack(null)
+				.Commit();
+			return true;
 		}
 
 		public void CloseFragmentViewModel()
 		{
+			SupportFragmentManager.PopBackStackImmediate();
+		}
+
+		public override void OnBackPressed()
+		{
+			if (!SupportFragmentManager.PopBackStackImmediate())
+			{
+				base.OnBackPressed();
+			}
 		}
 	}
 }

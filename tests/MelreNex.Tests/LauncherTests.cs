@@ -1,7 +1,10 @@
 using System;
 using System.IO;
 using System.Threading;
+using System.Threading.Tasks;
 using AndroidHost;
+using MelreNex.US.DemoDriver;
+using MvvmCross.Platform;
 using Xunit;
 
 namespace MelreNex.Tests
@@ -43,6 +46,18 @@ namespace MelreNex.Tests
                 throw new Exception(output.ToString(), failure);
             return output.ToString();
         }
+
+        /// <summary>
+        /// A data folder as a demo sign-up leaves it (the depot's copy of the sign-up is refused
+        /// and stays queued).
+        /// </summary>
+        public static string DemoDriverDataFolder()
+        {
+            AppContext.SetData("MelreNex.ServerUrl", "http://127.0.0.1:9/");
+            InitializedApp.Start();
+            Task.Run(() => Mvx.Resolve<IDemoDriverManager>().SignUpAsync("Dana", "Driver", "dana@fleet.example", "US")).Wait();
+            return TestApp.DataFolder;
+        }
     }
 
     public class LauncherTests
@@ -56,6 +71,16 @@ namespace MelreNex.Tests
             Assert.Contains("CurrentRegion TextView \"US Prod\"", output);
             Assert.Contains("demoDriverSignUpNext Button \"Try the free demo\"", output);
             Assert.Contains("authenticate Button \"Enter authorization code\"", output);
+        }
+
+        [Fact]
+        public void ASignedUpDemoDriverOpensOnTheLandingPage()
+        {
+            var output = Phone.Run(Phone.DemoDriverDataFolder(), null, "screen");
+
+            Assert.Contains("activity MainActivity", output);
+            Assert.Contains("fragment LandingPageFragment", output);
+            Assert.Contains("app_subtitle TextView \"Electronic logbook (demo)\"", output);
         }
     }
 }

@@ -6,7 +6,7 @@
 //                          visibility) and the dialogs showing
 //   tap ID [ROW]           taps a view by its id name, or a row of a list; on a dialog:
 //                          tap positive|negative|neutral, or tap item ROW
-//   type ID TEXT           types the text into a view
+//   type ID TEXT           types the text into a view (a time picker takes HH:MM)
 //   back                   the Back key
 //   menu ID                picks an item of the action bar's menu
 //   push KEY=VALUE ...     a push message for the app's listener service
@@ -80,6 +80,10 @@ namespace AndroidHost
                         return true;
                     case "tap":
                         Tap(words[1], words.Length > 2 ? int.Parse(words[2]) : (int?)null);
+                        break;
+                    case "type" when View<View>(words[1]) is TimePicker picker:
+                        var time = TimeSpan.Parse(words[2]);
+                        AndroidDevice.Post(() => { picker.Hour = time.Hours; picker.Minute = time.Minutes; });
                         break;
                     case "type":
                         View<TextView>(words[1]).Text = string.Join(" ", words.Skip(2));

@@ -14,6 +14,7 @@ using Android.App;
 using Android.Content;
 
 [assembly: System.Runtime.CompilerServices.InternalsVisibleTo("AndroidHost")]
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("MvvmCross.Droid")]
 
 
 namespace Android.Runtime

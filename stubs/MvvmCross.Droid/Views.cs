@@ -4,7 +4,8 @@
 // activities (plain, AppCompat, splash screen) that load their view model from the request
 // that started them, the support-library Mvx fragments, and the Android binding context whose
 // BindingInflate binds each view's MvxBind attribute ("Text Name; Click SaveCommand;
-// Visibility AndroidVisibility(IsShown)" or "Visibility IsShown, Converter=AndroidVisibility").
+// Visibility AndroidVisibility(IsShown)" or "Visibility IsShown, Converter=AndroidVisibility"), and
+// the bound lists MvxListView and MvxSpinner (ItemsSource, MvxItemTemplate, ItemClick, SelectedItem).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -29,6 +30,89 @@ namespace MvvmCross.Binding.Droid.Views
 {
     internal static class Imported
     {
+    }
+
+    /// <summary>
+    /// A list bound to a collection (ItemsSource): each row is its MvxItemTemplate layout bound to
+    /// the item, or the item's text; a tap on a row runs the ItemClick command with the item.
+    /// </summary>
+    public class MvxListView : Android.Widget.ListView
+    {
+        private System.Collections.IEnumerable _itemsSource;
+
+        public MvxListView(Context context, IAttributeSet attrs)
+            : base(context, attrs)
+        {
+            var template = attrs?.GetAttributeValue(null, "MvxItemTemplate");
+            ItemTemplateId = template == null ? 0 : ResourceTable.Id("layout", template.Split('/').Last());
+            base.ItemClick += (s, e) =>
+            {
+                var item = _itemsSource?.Cast<object>().ElementAtOrDefault(e.Position);
+                if (ItemClick != null && ItemClick.CanExecute(item))
+                    ItemClick.Execute(item);
+            };
+        }
+
+        public int ItemTemplateId { get; set; }
+
+        public new System.Windows.Input.ICommand ItemClick { get; set; }
+
+        public System.Collections.IEnumerable ItemsSource
+        {
+            get => _itemsSource;
+            set
+            {
+                _itemsSource = value;
+                Adapter = new ItemsAdapter(this, value?.Cast<object>().ToList() ?? new List<object>());
+            }
+        }
+
+        internal sealed class ItemsAdapter : Android.Widget.BaseAdapter
+        {
+            private readonly MvxListView _list;
+            private readonly List<object> _items;
+
+            public ItemsAdapter(MvxListView list, List<object> items)
+            {
+                _list = list;
+                _items = items;
+            }
+
+            public override int Count => _items.Count;
+            public override Java.Lang.Object GetItem(int position) => null;
+            public override long GetItemId(int position) => position;
+
+            public override View GetView(int position, View convertView, ViewGroup parent)
+                => _list.ItemTemplateId == 0
+                    ? new Android.Widget.TextView(_list.Context) { Text = _items[position]?.ToString() }
+                    : new MvxAndroidBindingContext(() => _list.Context, _items[position]).BindingInflate(_list.ItemTemplateId, null, false);
+        }
+    }
+
+    /// <summary>A choice of the items of ItemsSource: the row tapped becomes the SelectedItem.</summary>
+    public class MvxSpinner : MvxListView
+    {
+        private object _selectedItem;
+
+        public MvxSpinner(Context context, IAttributeSet attrs)
+            : base(context, attrs)
+        {
+            ((Android.Widget.AdapterView)this).ItemClick += (s, e) => SelectedItem = ItemsSource?.Cast<object>().ElementAtOrDefault(e.Position);
+        }
+
+        public object SelectedItem
+        {
+            get => _selectedItem;
+            set
+            {
+                if (Equals(_selectedItem, value))
+                    return;
+                _selectedItem = value;
+                SelectedItemChanged?.Invoke(this, EventArgs.Empty);
+            }
+        }
+
+        public event EventHandler SelectedItemChanged;
     }
 }
 

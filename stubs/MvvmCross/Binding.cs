@@ -237,6 +237,8 @@ namespace MvvmCross.Binding.Bindings.Target.Construction
             var type = target.GetType();
             if (factory != null)
                 binding = factory.CreateBinding(target, targetName);
+            else if (type.GetProperty(targetName) is PropertyInfo command && command.CanWrite && command.PropertyType == typeof(ICommand))
+                binding = new MvxConventionTargetBinding(target, command);
             else if (type.GetEvent(targetName) is EventInfo targetEvent)
                 binding = new MvxEventTargetBinding(target, targetEvent);
             else if (type.GetProperty(targetName) is PropertyInfo property && property.CanWrite)

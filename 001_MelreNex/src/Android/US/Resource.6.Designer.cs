@@ -97,6 +97,9 @@ namespace MelreNex.Android.US
             public const int failed_text = 2131428179;
             public const int forgotpin_key = 2131428180;
             public const int headerProgressBarMessage = 2131428181;
+            public const int infographicDutyRemainingValue = 2131428206;
+            public const int infographicSuggestedEndTimeDateValue = 2131428207;
+            public const int infographicSuggestedEndTimeTimeValue = 2131428208;
             public const int inspection_content = 2131428182;
             public const int inspection_trailer_text = 2131428183;
             public const int inspection_vehicle_odo_autopopulate_image = 2131428184;

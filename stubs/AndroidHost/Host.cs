@@ -175,6 +175,8 @@ namespace AndroidHost
             var text = view switch
             {
                 CompoundButton check => $"\"{check.Text}\" {(check.Checked ? "[x]" : "[ ]")}",
+                DatePicker date => $"{date.Year:0000}-{date.Month + 1:00}-{date.DayOfMonth:00}",
+                TimePicker time => $"{time.Hour:00}:{time.Minute:00}",
                 TextView textView => $"\"{textView.Text}\"" + (string.IsNullOrEmpty(textView.Error) ? string.Empty : $" error \"{textView.Error}\"") + (string.IsNullOrEmpty(textView.Hint) || !string.IsNullOrEmpty(textView.Text) ? string.Empty : $" hint \"{textView.Hint}\""),
                 TextInputLayout layout when !string.IsNullOrEmpty(layout.Error) => $"error \"{layout.Error}\"",
                 _ => null

@@ -68,6 +68,7 @@ namespace MelreNex.Android.US
             public const int DeviceNameTextView = 2131428150;
             public const int Done = 2131428151;
             public const int Hours = 2131428152;
+            public const int LogbookSnapshotSummaryList = 2131428209;
             public const int Mins = 2131428153;
             public const int NewMessageNoQuickMessagesText = 2131428154;
             public const int NewMessageQuickMessagesListView = 2131428155;

@@ -43,6 +43,7 @@ namespace MelreNex.Android.US.Activities
             ViewModel.UpdateHeaderDetails();
             ViewModel.UpdateDutyPeriodSegments();
             ShowCounters(Mvx.Resolve<ILogbookCounterManager>().GetCountersState());
+            FindViewById<Button>(Resource.Id.SnapshotButton).Click += (s, e) => StartActivity(new Intent(this, typeof(LogbookSnapshotScreenActivity)));
         }
 
         private void ShowTimeline()

@@ -1,8 +1,9 @@
 using Android.App;
 using Android.OS;
+using Android.Views;
+using MelreNex.Android.US.HelpOverlay;
 using MelreNex.Android.US.Fragments;
 using MelreNex.Core.US.ViewModels;
-using MvvmCross.Droid.Views;
 
 namespace MelreNex.Android.US.Activities
 {
@@ -12,6 +13,8 @@ namespace MelreNex.Android.US.Activities
     [Activity(Label = "Logbook day")]
     public class LogbookDayViewScreenActivity : AbstractMvxActivity<LogbookDayViewScreenViewModel>
     {
+        private HelpOverlayLayout _helpOverlay;
+
         protected override int LayoutResource { get { return Resource.Layout.LogbookDayViewScreen; } }
 
         protected override void OnCreate(Bundle bundle)
@@ -22,6 +25,13 @@ namespace MelreNex.Android.US.Activities
             SupportFragmentManager.BeginTransaction()
                 .Replace(Resource.Id.LogbookDayViewScreenFragment, new LogbookDayViewScreenFragment { ViewModel = ViewModel })
                 .Commit();
+            _helpOverlay = HelpOverlayLayout.Enter(this, FindViewById<ViewGroup>(Resource.Id.LogbookDayViewScreenFragment), HelpOverlayDefinitions.DayViewOverlayKey);
+        }
+
+        protected override void OnDestroy()
+        {
+            _helpOverlay.Leave(HelpOverlayDefinitions.DayViewOverlayKey);
+            base.OnDestroy();
         }
     }
 }

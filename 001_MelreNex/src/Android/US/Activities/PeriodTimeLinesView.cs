@@ -11,7 +11,6 @@ using MelreNex.Core.US.Managers.Messages;
 using MelreNex.Core.US.ViewModels;
 using MelreNex.US.HelpOverlays;
 using MelreNex.US.Logbook;
-using MelreNex.US.Settings;
 using MvvmCross.Binding.Droid.Views;
 using MvvmCross.Platform;
 using MvvmCross.Plugins.Messenger;
@@ -28,6 +27,7 @@ namespace MelreNex.Android.US.Activities
     {
         private TimelineViewModel _timeline;
         private MvxSubscriptionToken _countersUpdatedMessageToken;
+        private HelpOverlayLayout _helpOverlay;
 
         protected override int LayoutResource { get { return Resource.Layout.LogbookMainScreen; } }
 
@@ -44,6 +44,7 @@ namespace MelreNex.Android.US.Activities
             ViewModel.UpdateDutyPeriodSegments();
             ShowCounters(Mvx.Resolve<ILogbookCounterManager>().GetCountersState());
             FindViewById<Button>(Resource.Id.SnapshotButton).Click += (s, e) => StartActivity(new Intent(this, typeof(LogbookSnapshotScreenActivity)));
+            _helpOverlay = HelpOverlayLayout.Enter(this, FindViewById<ViewGroup>(Resource.Id.main_content), HelpOverlayDefinitions.LogbookHelpOverlayKey, HelpOverlayDefinitions.EightDayRollingViewOverlayKey);
         }
 
         private void ShowTimeline()
@@ -100,6 +101,7 @@ namespace MelreNex.Android.US.Activities
             _countersUpdatedMessageToken.Dispose();
             _timeline.Destroy();
             ViewModel.Destroy();
+            _helpOverlay.Leave(HelpOverlayDefinitions.LogbookHelpOverlayKey, HelpOverlayDefinitions.EightDayRollingViewOverlayKey);
             base.OnDestroy();
         }
 

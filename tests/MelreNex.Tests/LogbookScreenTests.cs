@@ -6,6 +6,7 @@ using System.Threading.Tasks;
 using AndroidHost;
 using MelreNex.US.DemoDriver;
 using MelreNex.US.Driver;
+using MelreNex.US.MVVM;
 using MelreNex.US.Time;
 using MvvmCross.Platform;
 using Xunit;
@@ -41,6 +42,8 @@ namespace MelreNex.Tests
         static string Run(params string[] commands)
         {
             var dataFolder = Phone.DemoDriverDataFolder();
+            // TrackedCommand resolves IInsightsUtils once per process: the tests' one, not the app's.
+            new TrackedCommand(() => { }, "Start").Execute(null);
             var output = new StringWriter();
             Exception failure = null;
             var thread = new Thread(() =>

@@ -190,6 +190,7 @@ namespace Android.Runtime
             var intent = new Intent(Application.Context, activityType);
             intent.AddFlags(ActivityFlags.NewTask);
             StartActivity(intent, -1, null);
+            Android.Gms.Gcm.Iid.InstanceIDListenerService.RefreshIfNoInstanceId(Application.Context);
         }
 
         /// <summary>The Back key: the top activity handles it.</summary>

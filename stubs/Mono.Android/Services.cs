@@ -470,6 +470,21 @@ namespace Android.Gms.Gcm.Iid
 
     public abstract class InstanceIDListenerService : Service
     {
+        /// <summary>
+        /// As Play services does for an app that has no instance ID yet (new, or its data
+        /// cleared): the app's listener service is started and told to refresh its token.
+        /// </summary>
+        internal static void RefreshIfNoInstanceId(Context context)
+        {
+            var preferences = context.GetSharedPreferences("instance_id", FileCreationMode.Private);
+            var type = AndroidDevice.AppTypes().FirstOrDefault(t => typeof(InstanceIDListenerService).IsAssignableFrom(t) && !t.IsAbstract);
+            if (type == null || preferences.GetString("id", null) != null)
+                return;
+            preferences.Edit().PutString("id", Guid.NewGuid().ToString("N")).Apply();
+            context.StartService(new Intent(context, type));
+            AndroidDevice.Post(() => ((InstanceIDListenerService)AndroidDevice.GetService(type)).OnTokenRefresh());
+        }
+
         public virtual void OnTokenRefresh()
         {
         }
@@ -498,12 +513,13 @@ namespace Android.Runtime
             Android.Gms.Location.FusedLocationProvider.Deliver(location);
         }
 
+        internal static IEnumerable<Type> AppTypes() => AppDomain.CurrentDomain.GetAssemblies().Where(a => !a.IsDynamic)
+            .SelectMany(a => { try { return a.GetTypes(); } catch (System.Reflection.ReflectionTypeLoadException e) { return e.Types.Where(t => t != null).ToArray(); } });
+
         /// <summary>A push message: the app's GCM listener service is started and receives it.</summary>
         public static void DeliverPush(string from, IDictionary<string, string> data)
         {
-            var type = AppDomain.CurrentDomain.GetAssemblies().Where(a => !a.IsDynamic)
-                .SelectMany(a => { try { return a.GetTypes(); } catch (System.Reflection.ReflectionTypeLoadException e) { return e.Types.Where(t => t != null).ToArray(); } })
-                .FirstOrDefault(t => typeof(GcmListenerService).IsAssignableFrom(t) && !t.IsAbstract)
+            var type = AppTypes().FirstOrDefault(t => typeof(GcmListenerService).IsAssignableFrom(t) && !t.IsAbstract)
                 ?? throw new InvalidOperationException("The app has no GCM listener service");
             var bundle = new Bundle();
             foreach (var pair in data)

@@ -1,5 +1,5 @@
-// Stand-ins for the analytics and crash-report services: Segment (Segment.Model.Properties),
-// Xamarin Insights and HockeyApp's MetricsManager. Nothing is sent anywhere: each call is
+// Stand-ins for the analytics and crash-report services: Segment (Segment.Model.Properties and
+// the Analytics calls: track, screen, identify, reset), Xamarin Insights and HockeyApp's MetricsManager. Nothing is sent anywhere: each call is
 // written as a line to standins.log in the app's data folder.
 using System;
 using System.Collections.Generic;
@@ -10,6 +10,26 @@ namespace Segment.Model
 {
     public class Properties : Dictionary<string, object>
     {
+    }
+}
+
+namespace Segment
+{
+    public static class Analytics
+    {
+        public static void Track(string userId, string eventName, IDictionary<string, object> properties)
+            => StandInLog.Write("Segment.Track", $"{userId} {eventName}", Text(properties));
+
+        public static void Screen(string userId, string name, IDictionary<string, object> properties)
+            => StandInLog.Write("Segment.Screen", $"{userId} {name}", Text(properties));
+
+        public static void Identify(string userId, IDictionary<string, object> traits)
+            => StandInLog.Write("Segment.Identify", userId, Text(traits));
+
+        public static void Reset() => StandInLog.Write("Segment.Reset", string.Empty, null);
+
+        private static IDictionary<string, string> Text(IDictionary<string, object> values)
+            => values?.ToDictionary(v => v.Key, v => v.Value?.ToString());
     }
 }
 

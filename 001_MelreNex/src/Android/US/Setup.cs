@@ -46,6 +46,7 @@ using MvvmCross.Platform.Platform;
 using MvvmCross.Platform.Plugins;
 using MvvmCross.Plugins.Json;
 using MvvmCross.Plugins.Messenger;
+using MelreNex.US.Segment;
 
 using Plugin.Settings;
 
@@ -92,6 +93,7 @@ namespace MelreNex.Android.US
             // The field is assigned here so LoadPlugins can register the same instance again
             // later.
             Mvx.RegisterSingleton<IMvxMessenger>(_trackedMessenger = new TrackedMessenger());
+            Mvx.RegisterSingleton(new SegmentSubscriber(_trackedMessenger));
 
             Mvx.ConstructAndRegisterSingleton<IHelpOverlayManager, HelpOverlayManager>();
             Mvx.ConstructAndRegisterSingleton<IHelpOverlayDefinitions, HelpOverlayDefinitions>();

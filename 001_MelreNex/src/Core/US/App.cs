@@ -47,6 +47,10 @@ namespace MelreNex.Core.US
             Mvx.ConstructAndRegisterSingleton<ILogbookEntryManager, LogbookEntryManager>();
             Mvx.ConstructAndRegisterSingleton<ILogbookSnapshotManager, LogbookSnapshotManager>();
 
+            // The device settings from the fleet's server and the device's location.
+            Mvx.ConstructAndRegisterSingleton<ISettingsManager, SettingsManager>();
+            Mvx.ConstructAndRegisterSingleton<ILocationManager, GpsLocationManager>();
+
             // The rules engine and the core's rule classes. The interpreter and the simulator are
             // made on first use: they take the logbook rule and violation managers.
             Mvx.ConstructAndRegisterSingleton<IRuleSetConfigurationProvider, RuleSetConfigurationProvider>();

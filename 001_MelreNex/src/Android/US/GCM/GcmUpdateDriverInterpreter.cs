@@ -7,6 +7,8 @@ using System;
 using System.Threading.Tasks;
 using MelreNex.US.Http;
 using MelreNex.Core.US.Managers.Interfaces;
+using MelreNex.Core.US.Managers.Messages;
+using MvvmCross.Plugins.Messenger;
 
 namespace MelreNex.Android.US.GCM
 {
@@ -76,10 +78,11 @@ namespace MelreNex.Android.US.GCM
            await Task.Run(() => _driverManager.SaveDriver(retrievedDriver));
 
             // If remote driver is the current driver also update the current driver. Must occur on the main thread
-            if (_driverManager.CurrentDriver.DepotId == driverId)
+            if (_driverManager.CurrentDriver?.DepotId == driverId)
             {
                 _driverManager.CurrentDriver = retrievedDriver;
                 _driverManager.SaveDriver(retrievedDriver);
+                Mvx.Resolve<IMvxMessenger>().Publish(new CurrentDriverUpdatedMessage(this));
             }
         }
     }

@@ -1,12 +1,48 @@
 using System;
+using System.Collections.Generic;
+using MelreNex.Core.US.Managers.Interfaces;
+using MelreNex.Core.US.Models;
+using MvvmCross.Platform;
+using Newtonsoft.Json;
+using PluginSettings = Plugin.Settings.Abstractions.ISettings;
 
 namespace MelreNex.Core.US.Managers
 {
     /// <summary>
-    /// The device settings that the fleet's server gives; screens showing them listen for changes.
+    /// The device settings that the fleet's server gives, kept as JSON in the settings plug-in;
+    /// screens showing them listen for changes.
     /// </summary>
-    public class SettingsManager
+    public class SettingsManager : ISettingsManager
     {
+        internal const string KeyDeviceSettings = "device_settings";
+
+        private readonly PluginSettings _settings;
+        private readonly IAppSettingsManager _appSettingsManager;
+
         public static event EventHandler OnSettingsChanged;
+
+        public SettingsManager()
+            : this(Mvx.Resolve<PluginSettings>(), Mvx.Resolve<IAppSettingsManager>())
+        {
+        }
+
+        public SettingsManager(PluginSettings settings, IAppSettingsManager appSettingsManager)
+        {
+            _settings = settings;
+            _appSettingsManager = appSettingsManager;
+        }
+
+        public IList<QuickMessageModel> GetAllQuickMessages()
+        {
+            var json = _settings.GetValueOrDefault<string>(KeyDeviceSettings, null);
+            return json == null ? new List<QuickMessageModel>() : JsonConvert.DeserializeObject<SettingsModel>(json).QuickMessages;
+        }
+
+        public void SaveSettings(SettingsModel settings)
+        {
+            _settings.AddOrUpdateValue(KeyDeviceSettings, JsonConvert.SerializeObject(settings));
+            _appSettingsManager.SaveLogbookRegistrationNumber(settings.LogbookRegistrationNumber);
+            OnSettingsChanged?.Invoke(this, EventArgs.Empty);
+        }
     }
 }

@@ -9,5 +9,10 @@ namespace MelreNex.Core.US.Managers.Interfaces
     public interface ISettingsManager
     {
         IList<QuickMessageModel> GetAllQuickMessages();
+
+        /// <summary>
+        /// Stores the settings that the server gave and tells the screens showing them.
+        /// </summary>
+        void SaveSettings(SettingsModel settings);
     }
 }

@@ -6,7 +6,7 @@ namespace AndroidHost
     {
         /// <summary>
         /// Options: --data DIR (the app's data folder, default appdata/), --server URL (the fleet
-        /// server's address).
+        /// server's address), --play-services outdated (Play services that need an update).
         /// </summary>
         public static int Main(string[] args)
         {
@@ -17,6 +17,8 @@ namespace AndroidHost
                     data = args[i + 1];
                 else if (args[i] == "--server")
                     server = args[i + 1];
+                else if (args[i] == "--play-services")
+                    AppContext.SetData("MelreNex.PlayServices", args[i + 1]);
             }
             var host = new Host(data, server, Console.Out);
             host.Start();

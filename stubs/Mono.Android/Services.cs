@@ -252,14 +252,19 @@ namespace Android.Gms.Common
     {
         public const int Success = 0;
         public const int ServiceMissing = 1;
+        public const int ServiceVersionUpdateRequired = 2;
     }
 
-    /// <summary>The stand-in device has Play services.</summary>
+    /// <summary>
+    /// The stand-in device has Play services, up to date unless the AppContext value
+    /// MelreNex.PlayServices is "outdated".
+    /// </summary>
     public class GoogleApiAvailability : Java.Lang.Object
     {
         public static GoogleApiAvailability Instance { get; } = new GoogleApiAvailability();
 
-        public virtual int IsGooglePlayServicesAvailable(Context context) => ConnectionResult.Success;
+        public virtual int IsGooglePlayServicesAvailable(Context context)
+            => AppContext.GetData("MelreNex.PlayServices") as string == "outdated" ? ConnectionResult.ServiceVersionUpdateRequired : ConnectionResult.Success;
     }
 }
 

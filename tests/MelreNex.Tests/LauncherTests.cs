@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Threading;
 using System.Threading.Tasks;
+using Android.Runtime;
 using AndroidHost;
 using MelreNex.US.DemoDriver;
 using MvvmCross.Platform;
@@ -19,7 +20,12 @@ namespace MelreNex.Tests
         /// Runs the commands against a fresh start of the app on a fresh data folder (or the one
         /// given), and returns what the host wrote.
         /// </summary>
-        public static string Run(string dataFolder, string serverUrl, params string[] commands)
+        public static string Run(string dataFolder, string serverUrl, params string[] commands) => RunWith(dataFolder, serverUrl, null, commands);
+
+        /// <summary>
+        /// As Run, with an action run on the app's main thread once it has started.
+        /// </summary>
+        public static string RunWith(string dataFolder, string serverUrl, Action onStart, params string[] commands)
         {
             var output = new StringWriter();
             Exception failure = null;
@@ -29,11 +35,15 @@ namespace MelreNex.Tests
                 {
                     var host = new Host(dataFolder ?? Path.Combine(Path.GetTempPath(), "melrenex-tests", Guid.NewGuid().ToString("N")), serverUrl, output);
                     host.Start();
+                    if (onStart != null)
+                        AndroidDevice.Post(onStart);
                     foreach (var command in commands)
                     {
                         output.WriteLine("> " + command);
                         host.Execute(command);
                     }
+                    // The app's process ends with the run: its timers stop.
+                    Mvx.Resolve<MelreNex.US.Time.ITimeManager>().StopAllTimers();
                 }
                 catch (Exception e)
                 {

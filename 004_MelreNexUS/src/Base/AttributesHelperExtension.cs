@@ -16,10 +16,11 @@ namespace MelreNex.US.Base
             string name = Enum.GetName(type, value);
             if (name != null)
             {
-                FieldInfo field = type.GetRuntimeField(name);
-                if (field != null)
+                // A second name for the same value (an alias) gives the description of the name
+                // that carries one.
+                foreach (FieldInfo field in type.GetRuntimeFields())
                 {
-                    var attr = field.GetCustomAttribute(typeof(DescriptionAttribute)) as DescriptionAttribute;
+                    var attr = field.IsStatic && Equals(field.GetValue(null), value) ? field.GetCustomAttribute(typeof(DescriptionAttribute)) as DescriptionAttribute : null;
                     if (attr != null)
                     {
                         return attr.Description;

@@ -384,6 +384,13 @@ namespace Android.Runtime
             return Id("id", raw.Substring(raw.IndexOf('/') + 1));
         }
 
+        public static bool Exists(string kind, int id)
+        {
+            var name = NameOrNull(kind, id);
+            var folder = Path.Combine(AndroidDevice.ResourcesFolder ?? "Resources", kind);
+            return name != null && new[] { ".axml", ".xml" }.Any(e => File.Exists(Path.Combine(folder, name + e)));
+        }
+
         public static XDocument Load(string kind, int id)
         {
             var name = Name(kind, id);

@@ -430,6 +430,13 @@ namespace Android.Support.V4.Widget
             Refreshing = true;
             Refresh?.Invoke(this, EventArgs.Empty);
         }
+
+        /// <summary>The host's tap on the layout stands for the pull-down gesture.</summary>
+        public override bool PerformClick()
+        {
+            Pull();
+            return true;
+        }
     }
 }
 

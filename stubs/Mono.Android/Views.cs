@@ -327,7 +327,12 @@ namespace Android.Views
 
         public void GetDrawingRect(Rect outRect) => outRect.Set(0, 0, Width, Height);
 
-        public virtual void SetBackgroundResource(int resid) => BackgroundResource = resid;
+        /// <summary>An animation-list in the app's drawables becomes an AnimationDrawable; other art is blank.</summary>
+        public virtual void SetBackgroundResource(int resid)
+        {
+            BackgroundResource = resid;
+            Background = ResourceTable.Exists("drawable", resid) && ResourceTable.Load("drawable", resid).Root.Name.LocalName == "animation-list" ? new AnimationDrawable() : null;
+        }
 
         public void SetBackgroundDrawable(Drawable background) => Background = background;
 

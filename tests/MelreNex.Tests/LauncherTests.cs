@@ -21,6 +21,15 @@ namespace MelreNex.Tests
         /// </summary>
         public static string Run(string dataFolder, string serverUrl, params string[] commands)
         {
+            return Run(dataFolder, serverUrl, null, commands);
+        }
+
+        /// <summary>
+        /// As Run, with what the driver has done before the commands (such as a login) done right
+        /// after the start, on the app's main thread.
+        /// </summary>
+        public static string Run(string dataFolder, string serverUrl, Action started, params string[] commands)
+        {
             var output = new StringWriter();
             Exception failure = null;
             var thread = new Thread(() =>
@@ -29,6 +38,7 @@ namespace MelreNex.Tests
                 {
                     var host = new Host(dataFolder ?? Path.Combine(Path.GetTempPath(), "melrenex-tests", Guid.NewGuid().ToString("N")), serverUrl, output);
                     host.Start();
+                    started?.Invoke();
                     foreach (var command in commands)
                     {
                         output.WriteLine("> " + command);

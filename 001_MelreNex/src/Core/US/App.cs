@@ -66,6 +66,10 @@ namespace MelreNex.Core.US
             Mvx.ConstructAndRegisterSingleton<ILogbookManualEntryManager, LogbookManualEntryManager>();
             Mvx.ConstructAndRegisterSingleton<ITimelineManager, TimelineManager>();
 
+            // Messages with the depot and the device settings that the fleet's server gives.
+            Mvx.ConstructAndRegisterSingleton<IMessageManager, MessageManager>();
+            Mvx.ConstructAndRegisterSingleton<ISettingsManager, SettingsManager>();
+
             // Server calls go to the server of the region kept in the settings: the fleet's,
             // unless the app is in demo mode with its demo driver stored, where the demo server
             // answers for that driver.

@@ -7,6 +7,7 @@ using Android.Views;
 using MelreNex.Android.US.Fragments;
 using MelreNex.Android.US.ViewControllers;
 using MelreNex.Core.US.ViewModels;
+using MelreNex.US.Association;
 using MelreNex.US.Driver;
 using MelreNex.US.Help;
 using MelreNex.US.TermsAndConditions;
@@ -91,6 +92,28 @@ namespace MelreNex.Android.US.Activities
 			{
 				ViewModel.ShowVehicleInspectionCommand.Execute(null);
 			}
+		}
+
+		/// <summary>
+		/// The messages with the depot, for a device whose fleet has messaging.
+		/// </summary>
+		public override bool OnCreateOptionsMenu(IMenu menu)
+		{
+			if (Mvx.Resolve<IAssociationManager>().GetActiveAssociation()?.IsMessagingEnabled == true)
+			{
+				MenuInflater.Inflate(Resource.Menu.MessagingActionBar, menu);
+			}
+			return base.OnCreateOptionsMenu(menu);
+		}
+
+		public override bool OnOptionsItemSelected(IMenuItem item)
+		{
+			if (item.ItemId != Resource.Id.nav_messaging)
+			{
+				return base.OnOptionsItemSelected(item);
+			}
+			SupportFragmentManager.BeginTransaction().Replace(Resource.Id.MainContent, new MessagingMainScreenFragment()).AddToBackStack(null).Commit();
+			return true;
 		}
 
 		public bool ShowFragmentViewModel(MvxViewModelRequest request)

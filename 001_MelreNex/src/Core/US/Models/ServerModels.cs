@@ -1,7 +1,10 @@
 using System;
+using MelreNex.Core.US.Enums;
 using MelreNex.US.BaseModels;
 using MelreNex.US.Driver;
 using MelreNex.US.Settings;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Converters;
 
 namespace MelreNex.Core.US.Models
 {
@@ -49,18 +52,50 @@ namespace MelreNex.Core.US.Models
     }
 
     /// <summary>
-    /// A message exchanged with the depot.
+    /// A message exchanged with the depot, kept on the device. A driver's message is created in
+    /// the app's local time; a reply names the depot message it answers.
     /// </summary>
-    public class MessageModel
+    public class MessageModel : BaseAutoIncrementModel
     {
+        /// <summary>
+        /// The server's id; 0 until the depot has the message.
+        /// </summary>
+        [JsonProperty("id")]
+        public long RemoteId { get; set; }
+
+        public long DriverId { get; set; }
+
+        public bool FromDepot { get; set; }
+
+        public string FromAlias { get; set; }
+
+        public string Text { get; set; }
+
+        public int OriginalMessageId { get; set; }
+
+        public string OriginalFromAlias { get; set; }
+
         public DateTime CreatedTimeStamp { get; set; }
+
+        [JsonConverter(typeof(StringEnumConverter))]
+        public MessageStatus Status { get; set; }
+
+        /// <summary>
+        /// Failed sends; a message at the maximum is not sent again.
+        /// </summary>
+        [JsonIgnore]
+        public int Retries { get; set; }
     }
 
     /// <summary>
-    /// The server's answer to one sent message.
+    /// The server's answer to one sent message, in the order they were sent.
     /// </summary>
     public class SendMessageResultModel
     {
+        [JsonProperty("id")]
+        public long RemoteId { get; set; }
+
+        public bool Success { get; set; }
     }
 
     /// <summary>

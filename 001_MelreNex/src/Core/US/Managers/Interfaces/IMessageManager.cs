@@ -17,5 +17,17 @@ namespace MelreNex.Core.US.Managers.Interfaces
         /// Marks the messages as failed, so they are not retried.
         /// </summary>
         void UpdateMessageRetriesToMaximum(List<MessageModel> messages);
+
+        /// <summary>
+        /// The current driver's messages, newest first.
+        /// </summary>
+        List<MessageModel> GetAllMessages();
+
+        /// <summary>
+        /// The driver's messages that the depot does not have yet and that are still retried.
+        /// </summary>
+        List<MessageModel> GetUnsentMessages();
+
+        void SaveMessages(IEnumerable<MessageModel> messages);
     }
 }

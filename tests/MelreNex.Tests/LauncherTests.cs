@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Threading;
 using System.Threading.Tasks;
-using Android.Runtime;
 using AndroidHost;
 using MelreNex.US.DemoDriver;
 using MvvmCross.Platform;
@@ -20,12 +19,13 @@ namespace MelreNex.Tests
         /// Runs the commands against a fresh start of the app on a fresh data folder (or the one
         /// given), and returns what the host wrote.
         /// </summary>
-        public static string Run(string dataFolder, string serverUrl, params string[] commands) => RunWith(dataFolder, serverUrl, null, commands);
+        public static string Run(string dataFolder, string serverUrl, params string[] commands) => Run(dataFolder, serverUrl, null, commands);
 
         /// <summary>
-        /// As Run, with an action run on the app's main thread once it has started.
+        /// As Run, with what the driver has done before the commands (such as a login) done right
+        /// after the start, on the app's main thread.
         /// </summary>
-        public static string RunWith(string dataFolder, string serverUrl, Action onStart, params string[] commands)
+        public static string Run(string dataFolder, string serverUrl, Action started, params string[] commands)
         {
             var output = new StringWriter();
             Exception failure = null;
@@ -35,8 +35,7 @@ namespace MelreNex.Tests
                 {
                     var host = new Host(dataFolder ?? Path.Combine(Path.GetTempPath(), "melrenex-tests", Guid.NewGuid().ToString("N")), serverUrl, output);
                     host.Start();
-                    if (onStart != null)
-                        AndroidDevice.Post(onStart);
+                    started?.Invoke();
                     foreach (var command in commands)
                     {
                         output.WriteLine("> " + command);

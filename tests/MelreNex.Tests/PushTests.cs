@@ -110,7 +110,7 @@ namespace MelreNex.Tests
             GpsReceivedUpdateMessage received = null;
             try
             {
-                Phone.RunWith(null, null, () =>
+                Phone.Run(null, null, () =>
                 {
                     Mvx.Resolve<IMvxMessenger>().SubscribeOnMainThread<GpsReceivedUpdateMessage>(m => received = m, MvxReference.Strong);
                     Application.Context.StartService(new Intent(Application.Context, typeof(BackgroundLocationService)));
@@ -131,7 +131,7 @@ namespace MelreNex.Tests
             AppContext.SetData("MelreNex.PlayServices", "outdated");
             try
             {
-                Phone.RunWith(folder, null, () => FusedLocationUtils.ShowGmsUpdateDialogIfNeeded(AndroidDevice.CurrentActivity), "wait 0.5", "tap negative");
+                Phone.Run(folder, null, () => FusedLocationUtils.ShowGmsUpdateDialogIfNeeded(AndroidDevice.CurrentActivity), "wait 0.5", "tap negative");
             }
             finally
             {

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Threading.Tasks;
 using MelreNex.Core.US.Managers.Interfaces;
 using MelreNex.Core.US.Models;
 using MvvmCross.Platform;
@@ -32,10 +33,25 @@ namespace MelreNex.Core.US.Managers
             _appSettingsManager = appSettingsManager;
         }
 
+        /// <summary>
+        /// Settings not yet fetched are asked of the server, off the calling thread, which may be a
+        /// main thread that the answer would need; none while the server cannot be reached.
+        /// </summary>
         public IList<QuickMessageModel> GetAllQuickMessages()
         {
             var json = _settings.GetValueOrDefault<string>(KeyDeviceSettings, null);
-            return json == null ? new List<QuickMessageModel>() : JsonConvert.DeserializeObject<SettingsModel>(json).QuickMessages;
+            if (json != null)
+            {
+                return JsonConvert.DeserializeObject<SettingsModel>(json).QuickMessages;
+            }
+
+            var result = Task.Run(() => Mvx.Resolve<IWebServiceManager>().UpdateSettings()).Result;
+            if (!result.WebServiceResult.Success)
+            {
+                return new List<QuickMessageModel>();
+            }
+            SaveSettings(result.Data);
+            return result.Data.QuickMessages;
         }
 
         public void SaveSettings(SettingsModel settings)

@@ -3,7 +3,7 @@
 // creates the app's [Application] class, launches the activity marked MainLauncher and runs the
 // main-thread queue. Then it takes a person's actions, one command a line:
 //   screen                 the current activity, its fragments, its views (id, class, text,
-//                          visibility) and the dialogs showing
+//                          web page, visibility, focus) and the dialogs showing
 //   tap ID [ROW]           taps a view by its id name, or a row of a list; on a dialog:
 //                          tap positive|negative|neutral, or tap item ROW
 //   type ID TEXT           types the text into a view
@@ -82,7 +82,10 @@ namespace AndroidHost
                         Tap(words[1], words.Length > 2 ? int.Parse(words[2]) : (int?)null);
                         break;
                     case "type":
-                        View<TextView>(words[1]).Text = string.Join(" ", words.Skip(2));
+                        var field = View<TextView>(words[1]);
+                        field.Text = string.Join(" ", words.Skip(2));
+                        // Typing clears the field's error, as it does on Android.
+                        field.Error = null;
                         break;
                     case "back":
                         AndroidDevice.Back();
@@ -165,6 +168,13 @@ namespace AndroidHost
                 _output.WriteLine("  dialog " + dialog.Description);
         }
 
+        /// <summary>An app's asset page is found in its Assets folder; other pages are taken as found.</summary>
+        private static bool PageFound(string url)
+        {
+            const string assets = "file:///android_asset/";
+            return !url.StartsWith(assets) || File.Exists(Path.Combine(AppContext.BaseDirectory, "Assets", url.Substring(assets.Length)));
+        }
+
         private void Describe(View view)
         {
             var id = view.Id == -1 ? null : ResourceTable.NameOrNull("id", view.Id);
@@ -173,11 +183,12 @@ namespace AndroidHost
                 CompoundButton check => $"\"{check.Text}\" {(check.Checked ? "[x]" : "[ ]")}",
                 TextView textView => $"\"{textView.Text}\"" + (string.IsNullOrEmpty(textView.Error) ? string.Empty : $" error \"{textView.Error}\"") + (string.IsNullOrEmpty(textView.Hint) || !string.IsNullOrEmpty(textView.Text) ? string.Empty : $" hint \"{textView.Hint}\""),
                 TextInputLayout layout when !string.IsNullOrEmpty(layout.Error) => $"error \"{layout.Error}\"",
+                Android.Webkit.WebView web when web.Url != null => $"page \"{web.Url}\"" + (PageFound(web.Url) ? string.Empty : " not found"),
                 _ => null
             };
             if (id == null && text == null)
                 return;
-            var state = view.Visibility == ViewStates.Visible ? string.Empty : " (" + view.Visibility.ToString().ToLowerInvariant() + ")";
+            var state = (view.Visibility == ViewStates.Visible ? string.Empty : " (" + view.Visibility.ToString().ToLowerInvariant() + ")") + (view.IsFocused ? " (focused)" : string.Empty);
             _output.WriteLine($"  {id ?? "-"} {view.GetType().Name} {text}{state}".TrimEnd());
         }
     }

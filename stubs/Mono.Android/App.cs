@@ -289,7 +289,7 @@ namespace Android.App
             OnCreateOptionsMenu(menu);
             CreateFragmentMenus(menu);
             var item = menu.FindItem(itemId);
-            return item != null && (OnOptionsItemSelected(item) || FragmentOptionsItemSelected(item));
+            return item != null && item.IsVisible && (OnOptionsItemSelected(item) || FragmentOptionsItemSelected(item));
         }
 
         internal virtual void CreateFragmentMenus(IMenu menu)

@@ -104,41 +104,52 @@ namespace Android.Views
     {
         int ItemId { get; }
         string Title { get; }
+        bool IsVisible { get; }
     }
 
     public interface IMenu : IJavaObject
     {
         IMenuItem Add(int groupId, int itemId, int order, string title);
         IMenuItem FindItem(int id);
+        void SetGroupVisible(int group, bool visible);
     }
 
     internal sealed class Menu : Object, IMenu
     {
-        private readonly List<IMenuItem> _items = new List<IMenuItem>();
+        private readonly List<MenuItem> _items = new List<MenuItem>();
 
         public IMenuItem Add(int groupId, int itemId, int order, string title)
         {
-            var item = new MenuItem(itemId, title);
+            var item = new MenuItem(groupId, itemId, title);
             _items.Add(item);
             return item;
         }
 
         public IMenuItem FindItem(int id) => _items.FirstOrDefault(i => i.ItemId == id);
 
+        public void SetGroupVisible(int group, bool visible)
+        {
+            foreach (var item in _items.Where(i => i.GroupId == group))
+                item.IsVisible = visible;
+        }
+
         private sealed class MenuItem : Object, IMenuItem
         {
-            public MenuItem(int itemId, string title)
+            public MenuItem(int groupId, int itemId, string title)
             {
+                GroupId = groupId;
                 ItemId = itemId;
                 Title = title;
             }
 
+            public int GroupId { get; }
             public int ItemId { get; }
             public string Title { get; }
+            public bool IsVisible { get; set; } = true;
         }
     }
 
-    /// <summary>Adds the items of Resources/menu/NAME.xml.</summary>
+    /// <summary>Adds the items of Resources/menu/NAME.xml, each in its &lt;group&gt; when it has one.</summary>
     public class MenuInflater : Object
     {
         internal MenuInflater(Context context)
@@ -148,7 +159,8 @@ namespace Android.Views
         public virtual void Inflate(int menuRes, IMenu menu)
         {
             foreach (var item in ResourceTable.Load("menu", menuRes).Descendants().Where(e => e.Name.LocalName == "item"))
-                menu.Add(0, ResourceTable.ResolveId(LayoutInflater.Attribute(item, "id")), 0, ResourceTable.Resolve(LayoutInflater.Attribute(item, "title")));
+                menu.Add(item.Parent.Name.LocalName == "group" ? ResourceTable.ResolveId(LayoutInflater.Attribute(item.Parent, "id")) : 0,
+                    ResourceTable.ResolveId(LayoutInflater.Attribute(item, "id")), 0, ResourceTable.Resolve(LayoutInflater.Attribute(item, "title")));
         }
     }
 
@@ -245,6 +257,7 @@ namespace Android.Views
         public virtual bool Enabled { get => _enabled; set => _enabled = value; }
         public bool LongClickable { get; set; }
         public bool IsFocused { get; private set; }
+        public bool FocusableInTouchMode { get; set; }
         public string ContentDescription { get; set; }
         public Drawable Background { get; set; }
         public int BackgroundResource { get; private set; }
@@ -280,17 +293,21 @@ namespace Android.Views
             return true;
         }
 
+        /// <summary>Focuses this view, or else the first of its views that can take the focus (an edit field).</summary>
         public bool RequestFocus()
         {
-            foreach (var other in RootView.Descendants().Where(v => v.IsFocused && v != this))
+            var target = Descendants().FirstOrDefault(v => v.FocusableInTouchMode);
+            if (target == null)
+                return false;
+            foreach (var other in RootView.Descendants().Where(v => v.IsFocused && v != target))
             {
                 other.IsFocused = false;
                 other.FocusChange?.Invoke(other, new FocusChangeEventArgs(false));
             }
-            if (!IsFocused)
+            if (!target.IsFocused)
             {
-                IsFocused = true;
-                FocusChange?.Invoke(this, new FocusChangeEventArgs(true));
+                target.IsFocused = true;
+                target.FocusChange?.Invoke(target, new FocusChangeEventArgs(true));
             }
             return true;
         }
@@ -843,8 +860,8 @@ namespace Android.Widget
 
     public class EditText : TextView
     {
-        public EditText(Context context) : base(context) { }
-        public EditText(Context context, IAttributeSet attrs) : base(context, attrs) { }
+        public EditText(Context context) : base(context) { FocusableInTouchMode = true; }
+        public EditText(Context context, IAttributeSet attrs) : base(context, attrs) { FocusableInTouchMode = true; }
     }
 
     public class Button : TextView

@@ -7,10 +7,12 @@ using Android.Views;
 using MelreNex.Android.US.Fragments;
 using MelreNex.Android.US.ViewControllers;
 using MelreNex.Core.US.ViewModels;
+using MelreNex.US.DemoDriver;
 using MelreNex.US.Driver;
 using MelreNex.US.Help;
 using MelreNex.US.TermsAndConditions;
 using MvvmCross.Core.ViewModels;
+using MvvmCross.Core.Views;
 using MvvmCross.Platform;
 using Fragment = Android.Support.V4.App.Fragment;
 
@@ -62,6 +64,30 @@ namespace MelreNex.Android.US.Activities
 			SupportFragmentManager.BeginTransaction()
 				.Replace(Resource.Id.MainContent, new LandingPageFragment { ViewModel = ViewModel })
 				.Commit();
+		}
+
+		/// <summary>
+		/// The navigation menu; its demo driver's items show only in the demo.
+		/// </summary>
+		public override bool OnCreateOptionsMenu(IMenu menu)
+		{
+			MenuInflater.Inflate(Resource.Menu.navigation_menu, menu);
+			menu.SetGroupVisible(Resource.Id.group_demo_driver, Mvx.Resolve<IDemoDriverManager>().IsDemoDriver);
+			return true;
+		}
+
+		public override bool OnOptionsItemSelected(IMenuItem item)
+		{
+			switch (item.ItemId)
+			{
+				case Resource.Id.nav_request_information:
+					Mvx.Resolve<IMvxViewPresenter>().Show(new MvxViewModelRequest(typeof(RequestMoreInformationViewModel), null, null, null));
+					return true;
+				case Resource.Id.nav_terms_and_conditions:
+					Mvx.Resolve<IMvxViewPresenter>().Show(new MvxViewModelRequest(typeof(TermsAndConditionsViewModel), null, null, null));
+					return true;
+			}
+			return base.OnOptionsItemSelected(item);
 		}
 
 		/// <summary>

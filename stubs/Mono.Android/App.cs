@@ -468,6 +468,22 @@ namespace Android.App
 
         internal event Action Dismissed;
 
+        public event EventHandler CancelEvent;
+
+        /// <summary>Whether Back cancels the dialog.</summary>
+        internal bool IsCancelable { get; private set; } = true;
+
+        public void SetCancelable(bool flag) => IsCancelable = flag;
+
+        /// <summary>Dismisses the dialog as Back does, and tells its cancel listeners.</summary>
+        public virtual void Cancel()
+        {
+            if (!IsShowing)
+                return;
+            Dismiss();
+            CancelEvent?.Invoke(this, EventArgs.Empty);
+        }
+
         internal static void DismissAll()
         {
             lock (ShowingDialogs)

@@ -193,7 +193,15 @@ namespace Android.Runtime
         }
 
         /// <summary>The Back key: the top activity handles it.</summary>
-        public static void Back() => Post(() => CurrentActivity?.OnBackPressed());
+        /// <summary>The Back key: it cancels the dialog on top when there is one (unless it can't be cancelled), else goes to the activity.</summary>
+        public static void Back() => Post(() =>
+        {
+            var dialog = Dialog.Showing.LastOrDefault();
+            if (dialog == null)
+                CurrentActivity?.OnBackPressed();
+            else if (dialog.IsCancelable)
+                dialog.Cancel();
+        });
 
         internal static void StartActivity(Intent intent, int requestCode, object resultTarget)
         {

@@ -355,6 +355,7 @@ namespace Android.Support.V4.App
             if (Dialog != null)
                 return;
             Dialog = OnCreateDialog(null);
+            Dialog.SetCancelable(Cancelable);
             Dialog.Dismissed += () =>
             {
                 if (IsAdded)
@@ -482,7 +483,11 @@ namespace Android.Support.V7.App
                 return this;
             }
 
-            public virtual Builder SetCancelable(bool cancelable) => this;
+            public virtual Builder SetCancelable(bool cancelable)
+            {
+                _dialog.SetCancelable(cancelable);
+                return this;
+            }
 
             public virtual Builder SetItems(string[] items, EventHandler<DialogClickEventArgs> handler)
             {

@@ -32,6 +32,15 @@ namespace MelreNex.Tests
         }
 
         [Fact]
+        public void ACancelledRegionDialogKeepsTheRegionAndCanBeOpenedAgain()
+        {
+            var output = Phone.Run(null, null, "tap layoutregionselect", "back", "tap layoutregionselect", "screen");
+
+            Assert.Equal(2, output.Split("[dialog] Select your region").Length - 1);
+            Assert.Contains("CurrentRegion TextView \"US Prod\"", output.Split("> screen").Last());
+        }
+
+        [Fact]
         public void CancellingTheDemoTermsGoesBackToTheSignUpOptionsWithNothingBehindThem()
         {
             var output = Phone.Run(null, null, "tap demoDriverSignUpNext", "type first_name Dana", "type last_name Driver",

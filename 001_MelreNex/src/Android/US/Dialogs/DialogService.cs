@@ -21,7 +21,9 @@ namespace MelreNex.Android.US.Dialogs
 			var result = new TaskCompletionSource<SelectedItem>();
 			Show(() => new AlertDialog.Builder(CrossCurrentActivity.Current.Activity)
 				.SetTitle(title)
-				.SetItems(items.ToArray(), (s, e) => result.TrySetResult(new SelectedItem(e.Which))));
+				.SetItems(items.ToArray(), (s, e) => result.TrySetResult(new SelectedItem(e.Which))),
+				// A cancelled dialog picks nothing.
+				() => result.TrySetResult(new SelectedItem(-1)));
 			return result.Task;
 		}
 
@@ -58,9 +60,14 @@ namespace MelreNex.Android.US.Dialogs
 			return result.Task;
 		}
 
-		private static void Show(System.Func<AlertDialog.Builder> build)
+		private static void Show(System.Func<AlertDialog.Builder> build, System.Action cancelled = null)
 		{
-			CrossCurrentActivity.Current.Activity.RunOnUiThread(() => build().Show());
+			CrossCurrentActivity.Current.Activity.RunOnUiThread(() =>
+			{
+				var dialog = build().Show();
+				if (cancelled != null)
+					dialog.CancelEvent += (s, e) => cancelled();
+			});
 		}
 	}
 }

@@ -4,6 +4,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using AndroidHost;
 using MelreNex.US.DemoDriver;
+using MelreNex.US.MVVM;
 using MvvmCross.Platform;
 using Xunit;
 
@@ -15,6 +16,16 @@ namespace MelreNex.Tests
     /// </summary>
     public static class Phone
     {
+        /// <summary>
+        /// TrackedCommand keeps the first insights it resolves for the whole run: the tests' own,
+        /// not those of an app that a run starts.
+        /// </summary>
+        static Phone()
+        {
+            TestApp.Reset();
+            new TrackedCommand(() => { }).Execute(null);
+        }
+
         /// <summary>
         /// Runs the commands against a fresh start of the app on a fresh data folder (or the one
         /// given), and returns what the host wrote.

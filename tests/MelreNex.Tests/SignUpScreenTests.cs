@@ -11,13 +11,13 @@ namespace MelreNex.Tests
         private const string Activation = "{\"orgName\":\"Acme Freight\",\"passphrase\":\"blue-truck\",\"modules\":[\"LOGBOOK\"]}";
 
         [Fact]
-        public void TheDemoSignUpShowsTheFirstFieldInErrorThenGoesThroughTheRegionAndTheTermsToTheMainScreen()
+        public void TheDemoSignUpShowsTheFirstFieldInErrorThenGoesThroughTheRegionTheTermsAndTheWelcomeToTheMainScreen()
         {
             using (var depot = new LocalServer { Answer = path => (200, "{\"id\":77}") }.Start())
             {
                 var output = Phone.Run(null, depot.Url, "tap layoutregionselect", "tap item 0", "tap demoDriverSignUpNext",
                     "type first_name Dana", "type email dana@fleet.example", "tap demoDriverSignUpNext", "screen",
-                    "type last_name Driver", "tap demoDriverSignUpNext", "screen", "tap demoDriverTermsAndConditionsAccept", "wait 1", "tap positive", "screen",
+                    "type last_name Driver", "tap demoDriverSignUpNext", "screen", "tap demoDriverTermsAndConditionsAccept", "wait 1", "back", "screen",
                     "menu nav_terms_and_conditions", "screen");
 
                 Assert.Contains("[dialog] Select your region |  (0: US Prod)", output);

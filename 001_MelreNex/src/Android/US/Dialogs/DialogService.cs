@@ -39,7 +39,7 @@ namespace MelreNex.Android.US.Dialogs
 		}
 
 		/// <summary>
-		/// Only the buttons given a text are shown.
+		/// Only the buttons given a text are shown; Back cancels the dialog.
 		/// </summary>
 		public Task<DialogResult> ShowDialogAsync(string title, string message, string positive = null, string negative = null, string neutral = null, bool messageIsHtml = false, bool cancelOnTouchOutside = true)
 		{
@@ -56,18 +56,15 @@ namespace MelreNex.Android.US.Dialogs
 				if (neutral != null)
 					builder.SetNeutralButton(neutral, (s, e) => result.TrySetResult(DialogResult.Neutral));
 				return builder;
-			});
+			},
+			// A cancelled dialog answers as its negative button would.
+			() => result.TrySetResult(DialogResult.Negative));
 			return result.Task;
 		}
 
-		private static void Show(System.Func<AlertDialog.Builder> build, System.Action cancelled = null)
+		private static void Show(System.Func<AlertDialog.Builder> build, System.Action cancelled)
 		{
-			CrossCurrentActivity.Current.Activity.RunOnUiThread(() =>
-			{
-				var dialog = build().Show();
-				if (cancelled != null)
-					dialog.CancelEvent += (s, e) => cancelled();
-			});
+			CrossCurrentActivity.Current.Activity.RunOnUiThread(() => build().Show().CancelEvent += (s, e) => cancelled());
 		}
 	}
 }

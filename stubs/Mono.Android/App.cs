@@ -563,9 +563,11 @@ namespace Android.App
         {
         }
 
+        /// <summary>Shows a progress dialog that Back does not cancel.</summary>
         public static ProgressDialog Show(Context context, string title, string message, bool indeterminate)
         {
             var dialog = new ProgressDialog(context) { Title = title, Message = message };
+            dialog.SetCancelable(false);
             dialog.Show();
             return dialog;
         }

@@ -8,10 +8,12 @@ using MelreNex.Android.US.Fragments;
 using MelreNex.Android.US.ViewControllers;
 using MelreNex.Core.US.ViewModels;
 using MelreNex.US.Association;
+using MelreNex.US.DemoDriver;
 using MelreNex.US.Driver;
 using MelreNex.US.Help;
 using MelreNex.US.TermsAndConditions;
 using MvvmCross.Core.ViewModels;
+using MvvmCross.Core.Views;
 using MvvmCross.Platform;
 using Fragment = Android.Support.V4.App.Fragment;
 
@@ -66,6 +68,38 @@ namespace MelreNex.Android.US.Activities
 		}
 
 		/// <summary>
+		/// The navigation menu; its demo driver's items show only in the demo, and the messages
+		/// with the depot only for a device whose fleet has messaging.
+		/// </summary>
+		public override bool OnCreateOptionsMenu(IMenu menu)
+		{
+			MenuInflater.Inflate(Resource.Menu.navigation_menu, menu);
+			menu.SetGroupVisible(Resource.Id.group_demo_driver, Mvx.Resolve<IDemoDriverManager>().IsDemoDriver);
+			if (Mvx.Resolve<IAssociationManager>().GetActiveAssociation()?.IsMessagingEnabled == true)
+			{
+				MenuInflater.Inflate(Resource.Menu.MessagingActionBar, menu);
+			}
+			return true;
+		}
+
+		public override bool OnOptionsItemSelected(IMenuItem item)
+		{
+			switch (item.ItemId)
+			{
+				case Resource.Id.nav_request_information:
+					Mvx.Resolve<IMvxViewPresenter>().Show(new MvxViewModelRequest(typeof(RequestMoreInformationViewModel), null, null, null));
+					return true;
+				case Resource.Id.nav_terms_and_conditions:
+					Mvx.Resolve<IMvxViewPresenter>().Show(new MvxViewModelRequest(typeof(TermsAndConditionsViewModel), null, null, null));
+					return true;
+				case Resource.Id.nav_messaging:
+					SupportFragmentManager.BeginTransaction().Replace(Resource.Id.MainContent, new MessagingMainScreenFragment()).AddToBackStack(null).Commit();
+					return true;
+			}
+			return base.OnOptionsItemSelected(item);
+		}
+
+		/// <summary>
 		/// Asks for a driver's login; the requested screen opens once it succeeds.
 		/// </summary>
 		public void LoginDriver()
@@ -92,28 +126,6 @@ namespace MelreNex.Android.US.Activities
 			{
 				ViewModel.ShowVehicleInspectionCommand.Execute(null);
 			}
-		}
-
-		/// <summary>
-		/// The messages with the depot, for a device whose fleet has messaging.
-		/// </summary>
-		public override bool OnCreateOptionsMenu(IMenu menu)
-		{
-			if (Mvx.Resolve<IAssociationManager>().GetActiveAssociation()?.IsMessagingEnabled == true)
-			{
-				MenuInflater.Inflate(Resource.Menu.MessagingActionBar, menu);
-			}
-			return base.OnCreateOptionsMenu(menu);
-		}
-
-		public override bool OnOptionsItemSelected(IMenuItem item)
-		{
-			if (item.ItemId != Resource.Id.nav_messaging)
-			{
-				return base.OnOptionsItemSelected(item);
-			}
-			SupportFragmentManager.BeginTransaction().Replace(Resource.Id.MainContent, new MessagingMainScreenFragment()).AddToBackStack(null).Commit();
-			return true;
 		}
 
 		public bool ShowFragmentViewModel(MvxViewModelRequest request)

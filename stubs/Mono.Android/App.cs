@@ -289,7 +289,7 @@ namespace Android.App
             OnCreateOptionsMenu(menu);
             CreateFragmentMenus(menu);
             var item = menu.FindItem(itemId);
-            return item != null && (OnOptionsItemSelected(item) || FragmentOptionsItemSelected(item));
+            return item != null && item.IsVisible && (OnOptionsItemSelected(item) || FragmentOptionsItemSelected(item));
         }
 
         internal virtual void CreateFragmentMenus(IMenu menu)
@@ -468,6 +468,22 @@ namespace Android.App
 
         internal event Action Dismissed;
 
+        public event EventHandler CancelEvent;
+
+        /// <summary>Whether Back cancels the dialog.</summary>
+        internal bool IsCancelable { get; private set; } = true;
+
+        public void SetCancelable(bool flag) => IsCancelable = flag;
+
+        /// <summary>Dismisses the dialog as Back does, and tells its cancel listeners.</summary>
+        public virtual void Cancel()
+        {
+            if (!IsShowing)
+                return;
+            Dismiss();
+            CancelEvent?.Invoke(this, EventArgs.Empty);
+        }
+
         internal static void DismissAll()
         {
             lock (ShowingDialogs)
@@ -547,9 +563,11 @@ namespace Android.App
         {
         }
 
+        /// <summary>Shows a progress dialog that Back does not cancel.</summary>
         public static ProgressDialog Show(Context context, string title, string message, bool indeterminate)
         {
             var dialog = new ProgressDialog(context) { Title = title, Message = message };
+            dialog.SetCancelable(false);
             dialog.Show();
             return dialog;
         }

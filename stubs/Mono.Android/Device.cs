@@ -191,10 +191,19 @@ namespace Android.Runtime
             var intent = new Intent(Application.Context, activityType);
             intent.AddFlags(ActivityFlags.NewTask);
             StartActivity(intent, -1, null);
+            Android.Gms.Gcm.Iid.InstanceIDListenerService.RefreshIfNoInstanceId(Application.Context);
         }
 
         /// <summary>The Back key: the top activity handles it.</summary>
-        public static void Back() => Post(() => CurrentActivity?.OnBackPressed());
+        /// <summary>The Back key: it cancels the dialog on top when there is one (unless it can't be cancelled), else goes to the activity.</summary>
+        public static void Back() => Post(() =>
+        {
+            var dialog = Dialog.Showing.LastOrDefault();
+            if (dialog == null)
+                CurrentActivity?.OnBackPressed();
+            else if (dialog.IsCancelable)
+                dialog.Cancel();
+        });
 
         internal static void StartActivity(Intent intent, int requestCode, object resultTarget)
         {
@@ -383,6 +392,13 @@ namespace Android.Runtime
             if (string.IsNullOrEmpty(raw))
                 return -1;
             return Id("id", raw.Substring(raw.IndexOf('/') + 1));
+        }
+
+        public static bool Exists(string kind, int id)
+        {
+            var name = NameOrNull(kind, id);
+            var folder = Path.Combine(AndroidDevice.ResourcesFolder ?? "Resources", kind);
+            return name != null && new[] { ".axml", ".xml" }.Any(e => File.Exists(Path.Combine(folder, name + e)));
         }
 
         public static XDocument Load(string kind, int id)

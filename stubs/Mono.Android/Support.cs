@@ -355,6 +355,7 @@ namespace Android.Support.V4.App
             if (Dialog != null)
                 return;
             Dialog = OnCreateDialog(null);
+            Dialog.SetCancelable(Cancelable);
             Dialog.Dismissed += () =>
             {
                 if (IsAdded)
@@ -430,6 +431,13 @@ namespace Android.Support.V4.Widget
             Refreshing = true;
             Refresh?.Invoke(this, EventArgs.Empty);
         }
+
+        /// <summary>The host's tap on the layout stands for the pull-down gesture.</summary>
+        public override bool PerformClick()
+        {
+            Pull();
+            return true;
+        }
     }
 }
 
@@ -482,7 +490,11 @@ namespace Android.Support.V7.App
                 return this;
             }
 
-            public virtual Builder SetCancelable(bool cancelable) => this;
+            public virtual Builder SetCancelable(bool cancelable)
+            {
+                _dialog.SetCancelable(cancelable);
+                return this;
+            }
 
             public virtual Builder SetItems(string[] items, EventHandler<DialogClickEventArgs> handler)
             {

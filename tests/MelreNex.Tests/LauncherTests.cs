@@ -4,6 +4,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using AndroidHost;
 using MelreNex.US.DemoDriver;
+using MelreNex.US.MVVM;
 using MvvmCross.Platform;
 using Xunit;
 
@@ -16,10 +17,26 @@ namespace MelreNex.Tests
     public static class Phone
     {
         /// <summary>
+        /// TrackedCommand keeps the first insights it resolves for the whole run: the tests' own,
+        /// not those of an app that a run starts.
+        /// </summary>
+        static Phone()
+        {
+            TestApp.Reset();
+            new TrackedCommand(() => { }).Execute(null);
+        }
+
+        /// <summary>
         /// Runs the commands against a fresh start of the app on a fresh data folder (or the one
         /// given), and returns what the host wrote.
         /// </summary>
-        public static string Run(string dataFolder, string serverUrl, params string[] commands)
+        public static string Run(string dataFolder, string serverUrl, params string[] commands) => Run(dataFolder, serverUrl, null, commands);
+
+        /// <summary>
+        /// As Run, with what the driver has done before the commands (such as a login) done right
+        /// after the start, on the app's main thread.
+        /// </summary>
+        public static string Run(string dataFolder, string serverUrl, Action started, params string[] commands)
         {
             var output = new StringWriter();
             Exception failure = null;
@@ -29,11 +46,14 @@ namespace MelreNex.Tests
                 {
                     var host = new Host(dataFolder ?? Path.Combine(Path.GetTempPath(), "melrenex-tests", Guid.NewGuid().ToString("N")), serverUrl, output);
                     host.Start();
+                    started?.Invoke();
                     foreach (var command in commands)
                     {
                         output.WriteLine("> " + command);
                         host.Execute(command);
                     }
+                    // The app's process ends with the run: its timers stop.
+                    Mvx.Resolve<MelreNex.US.Time.ITimeManager>().StopAllTimers();
                 }
                 catch (Exception e)
                 {

@@ -1,12 +1,8 @@
 using System;
-using System.IO;
 using System.Linq;
-using System.Threading;
 using System.Threading.Tasks;
-using AndroidHost;
 using MelreNex.US.DemoDriver;
 using MelreNex.US.Driver;
-using MelreNex.US.MVVM;
 using MelreNex.US.Time;
 using MvvmCross.Platform;
 using Xunit;
@@ -41,34 +37,8 @@ namespace MelreNex.Tests
         /// </summary>
         static string Run(params string[] commands)
         {
-            var dataFolder = Phone.DemoDriverDataFolder();
-            // TrackedCommand resolves IInsightsUtils once per process: the tests' one, not the app's.
-            new TrackedCommand(() => { }, "Start").Execute(null);
-            var output = new StringWriter();
-            Exception failure = null;
-            var thread = new Thread(() =>
-            {
-                try
-                {
-                    var host = new Host(dataFolder, null, output);
-                    host.Start();
-                    Task.Run(() => Mvx.Resolve<IDriverManager>().DriverLoginAsync(Mvx.Resolve<IDemoDriverManager>().DemoDriver.DepotId.Value)).Wait();
-                    foreach (var command in commands)
-                    {
-                        output.WriteLine("> " + command);
-                        host.Execute(command);
-                    }
-                }
-                catch (Exception e)
-                {
-                    failure = e;
-                }
-            });
-            thread.Start();
-            thread.Join();
-            if (failure != null)
-                throw new Exception(output.ToString(), failure);
-            return output.ToString();
+            return Phone.Run(Phone.DemoDriverDataFolder(), null,
+                () => Task.Run(() => Mvx.Resolve<IDriverManager>().DriverLoginAsync(Mvx.Resolve<IDemoDriverManager>().DemoDriver.DepotId.Value)).Wait(), commands);
         }
 
         [Fact]

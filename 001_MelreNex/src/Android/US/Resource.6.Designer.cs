@@ -68,7 +68,7 @@ namespace MelreNex.Android.US
             public const int DeviceNameTextView = 2131428150;
             public const int Done = 2131428151;
             public const int Hours = 2131428152;
-            public const int LogbookSnapshotSummaryList = 2131428209;
+            public const int LogbookSnapshotSummaryList = 2131428210;
             public const int Mins = 2131428153;
             public const int NewMessageNoQuickMessagesText = 2131428154;
             public const int NewMessageQuickMessagesListView = 2131428155;
@@ -98,9 +98,9 @@ namespace MelreNex.Android.US
             public const int failed_text = 2131428179;
             public const int forgotpin_key = 2131428180;
             public const int headerProgressBarMessage = 2131428181;
-            public const int infographicDutyRemainingValue = 2131428206;
-            public const int infographicSuggestedEndTimeDateValue = 2131428207;
-            public const int infographicSuggestedEndTimeTimeValue = 2131428208;
+            public const int infographicDutyRemainingValue = 2131428207;
+            public const int infographicSuggestedEndTimeDateValue = 2131428208;
+            public const int infographicSuggestedEndTimeTimeValue = 2131428209;
             public const int inspection_content = 2131428182;
             public const int inspection_trailer_text = 2131428183;
             public const int inspection_vehicle_odo_autopopulate_image = 2131428184;
@@ -114,6 +114,7 @@ namespace MelreNex.Android.US
             public const int logoutYesButton = 2131428192;
             public const int message_list = 2131428193;
             public const int na_text = 2131428194;
+            public const int nav_messaging = 2131428206;
             public const int new_inspection = 2131428195;
             public const int no_messages = 2131428196;
             public const int overall_status = 2131428197;

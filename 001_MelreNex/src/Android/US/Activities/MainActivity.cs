@@ -7,10 +7,13 @@ using Android.Views;
 using MelreNex.Android.US.Fragments;
 using MelreNex.Android.US.ViewControllers;
 using MelreNex.Core.US.ViewModels;
+using MelreNex.US.Association;
+using MelreNex.US.DemoDriver;
 using MelreNex.US.Driver;
 using MelreNex.US.Help;
 using MelreNex.US.TermsAndConditions;
 using MvvmCross.Core.ViewModels;
+using MvvmCross.Core.Views;
 using MvvmCross.Platform;
 using Fragment = Android.Support.V4.App.Fragment;
 
@@ -62,6 +65,38 @@ namespace MelreNex.Android.US.Activities
 			SupportFragmentManager.BeginTransaction()
 				.Replace(Resource.Id.MainContent, new LandingPageFragment { ViewModel = ViewModel })
 				.Commit();
+		}
+
+		/// <summary>
+		/// The navigation menu; its demo driver's items show only in the demo, and the messages
+		/// with the depot only for a device whose fleet has messaging.
+		/// </summary>
+		public override bool OnCreateOptionsMenu(IMenu menu)
+		{
+			MenuInflater.Inflate(Resource.Menu.navigation_menu, menu);
+			menu.SetGroupVisible(Resource.Id.group_demo_driver, Mvx.Resolve<IDemoDriverManager>().IsDemoDriver);
+			if (Mvx.Resolve<IAssociationManager>().GetActiveAssociation()?.IsMessagingEnabled == true)
+			{
+				MenuInflater.Inflate(Resource.Menu.MessagingActionBar, menu);
+			}
+			return true;
+		}
+
+		public override bool OnOptionsItemSelected(IMenuItem item)
+		{
+			switch (item.ItemId)
+			{
+				case Resource.Id.nav_request_information:
+					Mvx.Resolve<IMvxViewPresenter>().Show(new MvxViewModelRequest(typeof(RequestMoreInformationViewModel), null, null, null));
+					return true;
+				case Resource.Id.nav_terms_and_conditions:
+					Mvx.Resolve<IMvxViewPresenter>().Show(new MvxViewModelRequest(typeof(TermsAndConditionsViewModel), null, null, null));
+					return true;
+				case Resource.Id.nav_messaging:
+					SupportFragmentManager.BeginTransaction().Replace(Resource.Id.MainContent, new MessagingMainScreenFragment()).AddToBackStack(null).Commit();
+					return true;
+			}
+			return base.OnOptionsItemSelected(item);
 		}
 
 		/// <summary>

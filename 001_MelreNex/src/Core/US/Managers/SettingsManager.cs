@@ -1,12 +1,64 @@
 using System;
+using System.Collections.Generic;
+using System.Threading.Tasks;
+using MelreNex.Core.US.Managers.Interfaces;
+using MelreNex.Core.US.Models;
+using MvvmCross.Platform;
+using Newtonsoft.Json;
+using PluginSettings = Plugin.Settings.Abstractions.ISettings;
 
 namespace MelreNex.Core.US.Managers
 {
     /// <summary>
-    /// The device settings that the fleet's server gives; screens showing them listen for changes.
+    /// The device settings that the fleet's server gives, kept as JSON in the settings plug-in;
+    /// screens showing them listen for changes.
     /// </summary>
-    public class SettingsManager
+    public class SettingsManager : ISettingsManager
     {
+        internal const string KeyDeviceSettings = "device_settings";
+
+        private readonly PluginSettings _settings;
+        private readonly IAppSettingsManager _appSettingsManager;
+
         public static event EventHandler OnSettingsChanged;
+
+        public SettingsManager()
+            : this(Mvx.Resolve<PluginSettings>(), Mvx.Resolve<IAppSettingsManager>())
+        {
+        }
+
+        public SettingsManager(PluginSettings settings, IAppSettingsManager appSettingsManager)
+        {
+            _settings = settings;
+            _appSettingsManager = appSettingsManager;
+        }
+
+        /// <summary>
+        /// Settings not yet fetched are asked of the server, off the calling thread, which may be a
+        /// main thread that the answer would need; none while the server cannot be reached.
+        /// </summary>
+        public IList<QuickMessageModel> GetAllQuickMessages()
+        {
+            var json = _settings.GetValueOrDefault<string>(KeyDeviceSettings, null);
+            if (json != null)
+            {
+                return JsonConvert.DeserializeObject<SettingsModel>(json).QuickMessages;
+            }
+
+            var result = Task.Run(() => Mvx.Resolve<IWebServiceManager>().UpdateSettings()).Result;
+            if (!result.WebServiceResult.Success)
+            {
+                return new List<QuickMessageModel>();
+            }
+            SaveSettings(result.Data);
+            return result.Data.QuickMessages;
+        }
+
+        public void SaveSettings(SettingsModel settings)
+        {
+            _settings.AddOrUpdateValue(KeyDeviceSettings, JsonConvert.SerializeObject(settings));
+            _appSettingsManager.SaveLogbookRegistrationNumber(settings.LogbookRegistrationNumber);
+            OnSettingsChanged?.Invoke(this, EventArgs.Empty);
+        }
     }
 }

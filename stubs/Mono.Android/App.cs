@@ -31,6 +31,7 @@ namespace Android
         public sealed class Layout
         {
             public const int SimpleListItem1 = 17367043;
+            public const int SimpleDropDownItem1Line = 17367050;
         }
     }
 }

@@ -6,5 +6,10 @@ namespace MelreNex.US.Driver
     public class DriverLoginResponse
     {
         public bool Success { get; set; }
+
+        /// <summary>
+        /// The device that holds the driver's session, if any.
+        /// </summary>
+        public string DeviceId { get; set; }
     }
 }

@@ -110,6 +110,7 @@ namespace MelreNex.Android.US
             public const int logoutYesButton = 2131428192;
             public const int message_list = 2131428193;
             public const int na_text = 2131428194;
+            public const int nav_device_information = 2131428206;
             public const int new_inspection = 2131428195;
             public const int no_messages = 2131428196;
             public const int overall_status = 2131428197;

@@ -4,12 +4,19 @@ using Android.App;
 using Android.Content;
 using Android.OS;
 using Android.Views;
+using System.Threading.Tasks;
 using MelreNex.Android.US.Fragments;
 using MelreNex.Android.US.ViewControllers;
+using MelreNex.Core.US.Enums;
+using MelreNex.Core.US.Http;
+using MelreNex.Core.US.Managers;
+using MelreNex.Core.US.Managers.Interfaces;
 using MelreNex.Core.US.ViewModels;
+using MelreNex.US.DemoDriver;
 using MelreNex.US.Driver;
 using MelreNex.US.Help;
 using MelreNex.US.TermsAndConditions;
+using MelreNex.US.Time;
 using MvvmCross.Core.ViewModels;
 using MvvmCross.Platform;
 using Fragment = Android.Support.V4.App.Fragment;
@@ -24,6 +31,7 @@ namespace MelreNex.Android.US.Activities
 	public class MainActivity : AbstractMvxActivity<LandingPageViewModel>, IFragmentHost
 	{
 		private const int LoginRequestCode = 1;
+		private const int LogoutRequestCode = 2;
 
 		/// <summary>
 		/// The screen to open once a driver has logged in.
@@ -60,8 +68,79 @@ namespace MelreNex.Android.US.Activities
 			}
 
 			SupportFragmentManager.BeginTransaction()
+				.Replace(Resource.Id.DeviceConnectivityStatusContainer, new DeviceInformationFragment())
 				.Replace(Resource.Id.MainContent, new LandingPageFragment { ViewModel = ViewModel })
 				.Commit();
+		}
+
+		protected override void OnStart()
+		{
+			base.OnStart();
+			CheckWithServer();
+		}
+
+		/// <summary>
+		/// Asks the server whether this version may still be used, and whether the driver's
+		/// session is still on this device; its answers open the update prompt, or the forced
+		/// logout, and a refused pairing is removed.
+		/// </summary>
+		private async void CheckWithServer()
+		{
+			var webServiceManager = Mvx.Resolve<IWebServiceManager>();
+			var responseHandler = Mvx.Resolve<IWebServiceResponseHandler>();
+			var update = await Task.Run(() => webServiceManager.CheckForUpdate(GetType().Assembly.GetName().Version.ToString()));
+			if (!update.WebServiceResult.Success)
+			{
+				responseHandler.HandleWebServiceResponse(AndroidConstants.CheckForUpdatesServiceIntent, update.WebServiceResult, false);
+				return;
+			}
+			if (update.Data.Status != UpdateStatus.Supported)
+			{
+				var intent = new Intent(this, typeof(UpdateScreenActivity));
+				intent.PutExtra(AndroidConstants.IsAppUpdateMandatoryExtra, update.Data.Status == UpdateStatus.Unsupported);
+				intent.PutExtra(AndroidConstants.AppUpdateDeadlineExtra, update.Data.Deadline?.ToIso8601Format());
+				StartActivity(intent);
+			}
+
+			var driverId = Mvx.Resolve<IDriverManager>().CurrentDriver?.DepotId;
+			if (driverId == null)
+			{
+				return;
+			}
+			var session = await webServiceManager.CheckIfDriverLoggedInToAnyDeviceAsync(driverId.Value);
+			if (!session.WebServiceResult.Success)
+			{
+				responseHandler.HandleWebServiceResponse(null, session.WebServiceResult, false);
+			}
+			else if (!string.IsNullOrEmpty(session.Data?.DeviceId) && session.Data.DeviceId != DeviceManager.DeviceID)
+			{
+				responseHandler.HandleWebServiceForceLogout(session.Data);
+			}
+		}
+
+		public override bool OnCreateOptionsMenu(IMenu menu)
+		{
+			MenuInflater.Inflate(Resource.Menu.navigation_menu, menu);
+			return base.OnCreateOptionsMenu(menu);
+		}
+
+		public override bool OnOptionsItemSelected(IMenuItem item)
+		{
+			switch (item.ItemId)
+			{
+				case Resource.Id.nav_help:
+					return ShowFragmentViewModel(new MvxViewModelRequest(typeof(HelpViewModel), null, null, null));
+				case Resource.Id.nav_terms_and_conditions:
+					return ShowFragmentViewModel(new MvxViewModelRequest(typeof(TermsAndConditionsViewModel), null, null, null));
+				case Resource.Id.nav_device_information:
+					StartActivity(typeof(DeviceInfomationScreenActivity));
+					return true;
+				case Resource.Id.nav_logout:
+					StartActivityForResult(new Intent(this, typeof(LogoutScreenActivity)), LogoutRequestCode);
+					return true;
+				default:
+					return base.OnOptionsItemSelected(item);
+			}
 		}
 
 		/// <summary>
@@ -69,12 +148,25 @@ namespace MelreNex.Android.US.Activities
 		/// </summary>
 		public void LoginDriver()
 		{
-			StartActivityForResult(new Intent(this, typeof(LoginScreenActivity)), LoginRequestCode);
+			var intent = new Intent(this, typeof(LoginScreenActivity));
+			// A demo driver has no PIN: the login skips the form.
+			var demoDriver = Mvx.Resolve<IDemoDriverManager>().IsDemoDriver ? Mvx.Resolve<IDemoDriverManager>().DemoDriver : null;
+			if (demoDriver?.DepotId != null)
+			{
+				intent.PutExtra(LoginScreenActivity.IntentParamAutologinDriverId, demoDriver.DepotId.Value);
+			}
+			StartActivityForResult(intent, LoginRequestCode);
 		}
 
-		protected override void OnActivityResult(int requestCode, Result resultCode, Intent data)
+		protected override async void OnActivityResult(int requestCode, Result resultCode, Intent data)
 		{
 			base.OnActivityResult(requestCode, resultCode, data);
+
+			if (requestCode == LogoutRequestCode && resultCode == Result.Ok)
+			{
+				await Mvx.Resolve<IDriverManager>().LogoutAsync(true);
+				return;
+			}
 
 			if (requestCode != LoginRequestCode || Mvx.Resolve<IDriverManager>().CurrentDriver == null)
 			{

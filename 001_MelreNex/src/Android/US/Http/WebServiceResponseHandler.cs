@@ -3,8 +3,10 @@ using Android.Content;
 using MelreNex.Android.US.Activities;
 using MelreNex.Android.US.Services;
 using MelreNex.Core.US.Http;
+using MelreNex.US.Driver;
 using MelreNex.US.Http;
 using MelreNex.US.Sync;
+using Newtonsoft.Json;
 
 namespace MelreNex.Android.US.Http
 {
@@ -30,11 +32,12 @@ namespace MelreNex.Android.US.Http
             WebServiceHelpers.HandleWebServiceResponseForBroadcastRecievers(Application.Context, result, intent, retryIfOffline);
         }
 
-        public void HandleWebServiceForceLogout()
+        public void HandleWebServiceForceLogout(DriverLoginResponse loginResponse)
         {
             // The application context is not an activity, so StartActivity from it needs NewTask.
             var intent = new Intent(Application.Context, typeof(ForceLogoutScreenActivity));
             intent.AddFlags(ActivityFlags.NewTask);
+            intent.PutExtra("loginResponse", JsonConvert.SerializeObject(loginResponse));
             Application.Context.StartActivity(intent);
         }
     }

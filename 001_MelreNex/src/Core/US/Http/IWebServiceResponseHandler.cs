@@ -1,3 +1,4 @@
+using MelreNex.US.Driver;
 using MelreNex.US.Http;
 using MelreNex.US.Sync;
 
@@ -18,6 +19,9 @@ namespace MelreNex.Core.US.Http
 		void HandleWebServiceResponseForBroadcastRecievers(SyncType retryType, WebServiceResultModel result,
 			bool retryIfOffline);
 
-		void HandleWebServiceForceLogout();
+		/// <summary>
+		/// The server's answer that the driver's session is on another device.
+		/// </summary>
+		void HandleWebServiceForceLogout(DriverLoginResponse loginResponse);
 	}
 }

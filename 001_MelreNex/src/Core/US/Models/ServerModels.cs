@@ -68,5 +68,8 @@ namespace MelreNex.Core.US.Models
     /// </summary>
     public class DriverLoginItemModel
     {
+        public long DepotId { get; set; }
+        public string FirstName { get; set; }
+        public string LastName { get; set; }
     }
 }

@@ -3,6 +3,7 @@ using System.IO;
 using System.Threading;
 using System.Threading.Tasks;
 using AndroidHost;
+using MelreNex.US.Association;
 using MelreNex.US.DemoDriver;
 using MvvmCross.Platform;
 using Xunit;
@@ -56,6 +57,18 @@ namespace MelreNex.Tests
             AppContext.SetData("MelreNex.ServerUrl", "http://127.0.0.1:9/");
             InitializedApp.Start();
             Task.Run(() => Mvx.Resolve<IDemoDriverManager>().SignUpAsync("Dana", "Driver", "dana@fleet.example", "US")).Wait();
+            return TestApp.DataFolder;
+        }
+
+        /// <summary>
+        /// A data folder as pairing with the fleet's server at that address leaves it.
+        /// </summary>
+        public static string FleetDeviceDataFolder(string serverUrl)
+        {
+            AppContext.SetData("MelreNex.ServerUrl", serverUrl);
+            InitializedApp.Start();
+            var associationManager = Mvx.Resolve<IAssociationManager>();
+            associationManager.ProcessAssociation(Task.Run(() => associationManager.ActivateDeviceAsync("fleet-token-1")).Result.Data);
             return TestApp.DataFolder;
         }
     }

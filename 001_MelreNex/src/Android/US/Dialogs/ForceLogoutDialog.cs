@@ -23,13 +23,14 @@ namespace MelreNex.Android.US.Dialogs
 
 		public override Dialog OnCreateDialog(Bundle savedInstanceState)
 		{
-			return new AlertDialog.Builder(Activity)
+			var activity = Activity;
+			return new AlertDialog.Builder(activity)
 				.SetTitle(Resource.String.ForceLogoutShortText)
 				.SetMessage(Activity.GetString(Resource.String.ForceLogoutText))
 				.SetPositiveButton(Activity.GetString(Resource.String.Ok), async (s, e) =>
 				{
 					await Mvx.Resolve<IDriverManager>().LogoutAsync(false);
-					Activity.Finish();
+					activity.Finish();
 				})
 				.Create();
 		}

@@ -1,0 +1,102 @@
+using System;
+using System.Linq;
+using Xunit;
+
+namespace MelreNex.Tests
+{
+    /// <summary>
+    /// The main screen of a device paired with a fleet, run as the host runs it, against a local
+    /// server that answers as the fleet's server does.
+    /// </summary>
+    public class MainScreenTests
+    {
+        private const string AnnPin1234 = "$2a$04$Fl33tS3rverSaltPinA1b.vw95DASVPxwOFJhNhLVs5lRdxbfJKEm";
+
+        private static readonly string[] LoginAnn = { "tap btn_landing_logbook", "type ElogDriverAutoComplete Ann Lee", "type LoginPin1Text 1", "type LoginPin2Text 2", "type LoginPin3Text 3" };
+
+        private static (int, string) Fleet(string path)
+        {
+            if (path.StartsWith("app/update"))
+                return (200, "{\"status\":\"Supported\"}");
+            if (path.StartsWith("drivers/names"))
+                return (200, "[{\"depotId\":7,\"firstName\":\"Ann\",\"lastName\":\"Lee\"}]");
+            if (path == "drivers/7")
+                return (200, "{\"driver\":{\"depotId\":7,\"firstName\":\"Ann\",\"lastName\":\"Lee\",\"pin\":\"" + AnnPin1234 + "\"}}");
+            if (path == "drivers/7/session")
+                return (200, "{\"success\":true}");
+            return (201, "{\"orgId\":\"ORG1\",\"deviceId\":\"device-1\"}");
+        }
+
+        /// <summary>
+        /// The output, or up to where the app stopped.
+        /// </summary>
+        private static string RunToEnd(string dataFolder, string serverUrl, params string[] commands)
+        {
+            try
+            {
+                return Phone.Run(dataFolder, serverUrl, commands);
+            }
+            catch (Exception e)
+            {
+                return e.Message + e.InnerException;
+            }
+        }
+
+        [Fact]
+        public void ALoginOpensTheLogbookAskedForBeforeIt()
+        {
+            using (var server = new LocalServer { Answer = Fleet }.Start())
+            {
+                var output = RunToEnd(Phone.FleetDeviceDataFolder(server.Url), server.Url, LoginAnn.Concat(new[] { "screen", "type LoginPin4Text 4", "tap button_login", "screen" }).ToArray());
+
+                Assert.Contains("activity LoginScreenActivity", output);
+                Assert.Contains("button_login Button \"Log in\"", output);
+                Assert.Contains(server.Requests, r => r.Method == "POST" && r.Path == "drivers/7/session" && r.Body.Contains("\"Login\""));
+                Assert.Contains("PeriodTimeLines", output.Substring(output.IndexOf("> tap button_login")));
+            }
+        }
+
+        [Fact]
+        public void AWrongPinIsRefused()
+        {
+            using (var server = new LocalServer { Answer = Fleet }.Start())
+            {
+                var output = Phone.Run(Phone.FleetDeviceDataFolder(server.Url), server.Url, LoginAnn.Concat(new[] { "type LoginPin4Text 5", "tap button_login", "screen" }).ToArray());
+
+                Assert.Contains("ElogLoginErrorMessageText TextView \"Wrong PIN\"", output.Substring(output.LastIndexOf("activity ")));
+                Assert.DoesNotContain(server.Requests, r => r.Path == "drivers/7/session");
+            }
+        }
+
+        [Fact]
+        public void APairingThatTheServerRefusesIsRemoved()
+        {
+            using (var server = new LocalServer { Answer = Fleet }.Start())
+            {
+                var dataFolder = Phone.FleetDeviceDataFolder(server.Url);
+                server.Answer = path => (401, "{}");
+
+                var output = Phone.Run(dataFolder, server.Url, "wait 2", "screen");
+
+                Assert.Contains("activity DriverSignUpOptionsView", output);
+                Assert.Contains("dialog Pairing removed", output);
+            }
+        }
+
+        [Fact]
+        public void AnOldVersionIsOfferedTheUpdate()
+        {
+            using (var server = new LocalServer { Answer = Fleet }.Start())
+            {
+                var dataFolder = Phone.FleetDeviceDataFolder(server.Url);
+                server.Answer = path => path.StartsWith("app/update") ? (200, "{\"status\":\"Deprecated\",\"deadline\":\"2030-01-31T00:00:00Z\"}") : Fleet(path);
+
+                var output = Phone.Run(dataFolder, server.Url, "screen");
+
+                Assert.Contains("activity UpdateScreenActivity", output);
+                Assert.Contains("dialog Update available | A new version of the app is available. Update by", output);
+                Assert.Contains("2030", output);
+            }
+        }
+    }
+}

@@ -21,7 +21,7 @@ namespace MelreNex.Android.US.Dialogs
 			return new AlertDialog.Builder(Activity)
 				.SetTitle(Resource.String.RemovingAssociationTitle)
 				.SetMessage(Activity.GetString(Resource.String.RemovingAssociationText))
-				.SetPositiveButton(Activity.GetString(Resource.String.Ok), (s, e) => Activity.Finish())
+				.SetPositiveButton(Activity.GetString(Resource.String.Ok), (s, e) => Activity?.Finish())
 				.Create();
 		}
 	}

@@ -1,5 +1,8 @@
 using System;
 using System.Linq;
+using System.Threading.Tasks;
+using MelreNex.US.Driver;
+using MvvmCross.Platform;
 using Xunit;
 
 namespace MelreNex.Tests
@@ -25,6 +28,18 @@ namespace MelreNex.Tests
             if (path == "drivers/7/session")
                 return (200, "{\"success\":true}");
             return (201, "{\"orgId\":\"ORG1\",\"deviceId\":\"device-1\"}");
+        }
+
+        /// <summary>
+        /// A paired device on which Ann logged in before the app was closed.
+        /// </summary>
+        private static string AnnLoggedIn(LocalServer server)
+        {
+            var dataFolder = Phone.FleetDeviceDataFolder(server.Url);
+            var driverManager = Mvx.Resolve<IDriverManager>();
+            driverManager.SaveDriver(new DriverModel { DepotId = 7, FirstName = "Ann", LastName = "Lee" });
+            Task.Run(() => driverManager.DriverLoginAsync(7)).Wait();
+            return dataFolder;
         }
 
         /// <summary>
@@ -65,6 +80,35 @@ namespace MelreNex.Tests
 
                 Assert.Contains("ElogLoginErrorMessageText TextView \"Wrong PIN\"", output.Substring(output.LastIndexOf("activity ")));
                 Assert.DoesNotContain(server.Requests, r => r.Path == "drivers/7/session");
+            }
+        }
+
+        [Fact]
+        public void LogoutEndsTheSessionAndAsksForALoginAgain()
+        {
+            using (var server = new LocalServer { Answer = Fleet }.Start())
+            {
+                var output = Phone.Run(AnnLoggedIn(server), server.Url, "menu nav_logout", "screen", "tap logoutYesButton", "tap btn_landing_vehicleinspection", "screen");
+
+                Assert.Contains("logoutText TextView \"Log out?\"", output);
+                Assert.Contains(server.Requests, r => r.Method == "POST" && r.Path == "drivers/7/session" && r.Body.Contains("\"Logout\""));
+                Assert.Contains("activity LoginScreenActivity", output.Substring(output.LastIndexOf("> screen")));
+            }
+        }
+
+        [Fact]
+        public void ADriverLoggedInOnAnotherDeviceIsLoggedOutHere()
+        {
+            using (var server = new LocalServer { Answer = Fleet }.Start())
+            {
+                var dataFolder = AnnLoggedIn(server);
+                server.Answer = path => path == "drivers/7/session" ? (200, "{\"success\":true,\"deviceId\":\"device-2\"}") : Fleet(path);
+
+                var output = Phone.Run(dataFolder, server.Url, "wait 1", "screen", "tap positive", "tap btn_landing_vehicleinspection", "screen");
+
+                Assert.Contains("activity ForceLogoutScreenActivity", output);
+                Assert.Contains("dialog Logged out | You have been logged out because you logged in on another device.", output);
+                Assert.Contains("activity LoginScreenActivity", output.Substring(output.LastIndexOf("> screen")));
             }
         }
 

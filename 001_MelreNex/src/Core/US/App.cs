@@ -104,6 +104,9 @@ namespace MelreNex.Core.US
             }
             else
             {
+                // The driver logged in when the app was last closed is still logged in.
+                var driverManager = Mvx.Resolve<IDriverManager>();
+                driverManager.CurrentDriver = driverManager.CurrentDriver ?? driverManager.GetDriverByDepotId(Mvx.Resolve<IAppSettingsManager>().GetAppSettings().DriverDepotId);
                 ShowViewModel<LandingPageViewModel>(hint);
             }
         }

@@ -4,7 +4,8 @@
 // main-thread queue. Then it takes a person's actions, one command a line:
 //   screen                 the current activity, its fragments, its views (id, class, text,
 //                          visibility) and the dialogs showing
-//   tap ID [ROW]           taps a view by its id name, or a row of a list; on a dialog:
+//   tap ID [ROW]           taps a view by its id name, or a row of a list, or a check box
+//                          preference by its key; on a dialog:
 //                          tap positive|negative|neutral, or tap item ROW
 //   type ID TEXT           types the text into a view
 //   back                   the Back key
@@ -139,6 +140,13 @@ namespace AndroidHost
                 AndroidDevice.Post(() => button.PerformClick());
                 return;
             }
+            var preference = Preferences(AndroidDevice.CurrentActivity).FirstOrDefault(p => LayoutInflater.Attribute(p, "key") == target);
+            if (preference != null)
+            {
+                var activity = AndroidDevice.CurrentActivity;
+                Android.Preferences.PreferenceManager.GetDefaultSharedPreferences(activity).Edit().PutBoolean(target, !Checked(activity, preference)).Apply();
+                return;
+            }
             var view = View<View>(target);
             if (row.HasValue)
             {
@@ -158,12 +166,26 @@ namespace AndroidHost
             if (activity is FragmentActivity fragmentActivity)
                 foreach (var fragment in fragmentActivity.SupportFragmentManager.Fragments)
                     _output.WriteLine("  fragment " + fragment.GetType().Name);
+            if (activity?.FragmentManager.Current != null)
+                _output.WriteLine("  fragment " + activity.FragmentManager.Current.GetType().Name);
             if (activity != null)
                 foreach (var view in activity.Window.DecorView.Descendants().Where(v => v.Visibility != ViewStates.Gone || v.Id != -1))
                     Describe(view);
+            foreach (var preference in Preferences(activity))
+                _output.WriteLine($"  preference {LayoutInflater.Attribute(preference, "key")} \"{ResourceTable.Resolve(LayoutInflater.Attribute(preference, "title"))}\" {(Checked(activity, preference) ? "[x]" : "[ ]")}");
             foreach (var dialog in Dialog.Showing)
                 _output.WriteLine("  dialog " + dialog.Description);
         }
+
+        /// <summary>The check box preferences of the preference screen that the activity shows.</summary>
+        private static IEnumerable<System.Xml.Linq.XElement> Preferences(Activity activity)
+            => activity?.FragmentManager.Current is Android.Preferences.PreferenceFragment screen
+                ? ResourceTable.Load("xml", screen.PreferencesResource).Descendants().Where(e => e.Name.LocalName == "CheckBoxPreference")
+                : Enumerable.Empty<System.Xml.Linq.XElement>();
+
+        private static bool Checked(Activity activity, System.Xml.Linq.XElement preference)
+            => Android.Preferences.PreferenceManager.GetDefaultSharedPreferences(activity)
+                .GetBoolean(LayoutInflater.Attribute(preference, "key"), LayoutInflater.Attribute(preference, "defaultValue") == "true");
 
         private void Describe(View view)
         {

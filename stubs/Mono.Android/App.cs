@@ -174,6 +174,8 @@ namespace Android.App
         public virtual IWindowManager WindowManager => new WindowManager();
         public virtual MenuInflater MenuInflater => new MenuInflater(this);
         public virtual LayoutInflater LayoutInflater => LayoutInflater.From(this);
+        private FragmentManager _fragmentManager;
+        public FragmentManager FragmentManager => _fragmentManager ?? (_fragmentManager = new FragmentManager(this));
         internal bool NoHistory => GetType().GetCustomAttribute<ActivityAttribute>()?.NoHistory == true;
 
         internal void Launch(Intent intent, int requestCode, object resultTarget)
@@ -414,6 +416,51 @@ namespace Android.App
 
         public virtual void OnCreate(Bundle savedInstanceState)
         {
+        }
+    }
+
+    /// <summary>The framework fragments of an activity: each replaces the one before it.</summary>
+    public class FragmentManager : Java.Lang.Object
+    {
+        private readonly Activity _activity;
+
+        internal FragmentManager(Activity activity)
+        {
+            _activity = activity;
+        }
+
+        public Fragment Current { get; private set; }
+
+        public FragmentTransaction BeginTransaction() => new FragmentTransaction(this);
+
+        internal void Replace(Fragment fragment)
+        {
+            Current = fragment;
+            fragment.Activity = _activity;
+            fragment.OnCreate(null);
+        }
+    }
+
+    public class FragmentTransaction : Java.Lang.Object
+    {
+        private readonly FragmentManager _manager;
+        private Fragment _fragment;
+
+        internal FragmentTransaction(FragmentManager manager)
+        {
+            _manager = manager;
+        }
+
+        public FragmentTransaction Replace(int containerViewId, Fragment fragment)
+        {
+            _fragment = fragment;
+            return this;
+        }
+
+        public int Commit()
+        {
+            _manager.Replace(_fragment);
+            return 0;
         }
     }
 

@@ -5,6 +5,7 @@ using System.Threading.Tasks;
 using AndroidHost;
 using MelreNex.US.Association;
 using MelreNex.US.DemoDriver;
+using MelreNex.US.Time;
 using MvvmCross.Platform;
 using Xunit;
 
@@ -22,6 +23,8 @@ namespace MelreNex.Tests
         /// </summary>
         public static string Run(string dataFolder, string serverUrl, params string[] commands)
         {
+            // The process-wide insights that TrackedCommand keeps are the tests' own.
+            _ = TestApp.Insights;
             var output = new StringWriter();
             Exception failure = null;
             var thread = new Thread(() =>
@@ -35,6 +38,8 @@ namespace MelreNex.Tests
                         output.WriteLine("> " + command);
                         host.Execute(command);
                     }
+                    // The app's process ends here: its timers stop with it.
+                    Mvx.Resolve<ITimeManager>().StopAllTimers();
                 }
                 catch (Exception e)
                 {

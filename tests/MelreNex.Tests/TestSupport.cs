@@ -8,6 +8,7 @@ using MelreNex.Core.US;
 using MelreNex.US.Configuration;
 using MelreNex.US.Insights;
 using MelreNex.US.Logging;
+using MelreNex.US.MVVM;
 using MelreNex.US.Settings;
 using MelreNex.US.Time;
 using MvvmCross.Core.ViewModels;
@@ -42,6 +43,11 @@ namespace MelreNex.Tests
         {
             _insights = Fake<IInsightsUtils>.Create(out var fake);
             Insights = fake;
+            // Bound here, before an app started through the host registers its own.
+            MvxSimpleIoCContainer.Initialize();
+            Mvx.RegisterSingleton(_insights);
+            new TrackedCommand(null, "Start").Execute(null);
+            fake.Calls.Clear();
         }
 
         public static void Reset()
@@ -172,7 +178,9 @@ namespace MelreNex.Tests
 
         protected override object Invoke(MethodInfo targetMethod, object[] args)
         {
-            Calls.Add((targetMethod.Name, args));
+            // Work that an app started in an earlier test still runs may call in from other threads.
+            lock (Calls)
+                Calls.Add((targetMethod.Name, args));
             var type = targetMethod.ReturnType;
             if (Returns.TryGetValue(targetMethod.Name, out var value))
                 return value is Func<object[], object> answer ? answer(args) : value;

@@ -135,6 +135,9 @@ namespace MelreNex.Android.US.Activities
 				case Resource.Id.nav_device_information:
 					StartActivity(typeof(DeviceInfomationScreenActivity));
 					return true;
+				case Resource.Id.AppSettings:
+					StartActivity(typeof(AppSettingsScreenActivity));
+					return true;
 				case Resource.Id.nav_logout:
 					StartActivityForResult(new Intent(this, typeof(LogoutScreenActivity)), LogoutRequestCode);
 					return true;

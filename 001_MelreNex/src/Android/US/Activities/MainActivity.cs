@@ -71,50 +71,54 @@ namespace MelreNex.Android.US.Activities
 				.Replace(Resource.Id.DeviceConnectivityStatusContainer, new DeviceInformationFragment())
 				.Replace(Resource.Id.MainContent, new LandingPageFragment { ViewModel = ViewModel })
 				.Commit();
+			CheckForUpdate();
 		}
 
 		protected override void OnStart()
 		{
 			base.OnStart();
-			CheckWithServer();
+			CheckDriverSession();
 		}
 
 		/// <summary>
-		/// Asks the server whether this version may still be used, and whether the driver's
-		/// session is still on this device; its answers open the update prompt, or the forced
-		/// logout, and a refused pairing is removed.
+		/// Asks the server whether this version may still be used: an old one gets the update
+		/// prompt, and a refused pairing is removed.
 		/// </summary>
-		private async void CheckWithServer()
+		private async void CheckForUpdate()
 		{
-			var webServiceManager = Mvx.Resolve<IWebServiceManager>();
-			var responseHandler = Mvx.Resolve<IWebServiceResponseHandler>();
-			var update = await Task.Run(() => webServiceManager.CheckForUpdate(GetType().Assembly.GetName().Version.ToString()));
+			var update = await Task.Run(() => Mvx.Resolve<IWebServiceManager>().CheckForUpdate(GetType().Assembly.GetName().Version.ToString()));
 			if (!update.WebServiceResult.Success)
 			{
-				responseHandler.HandleWebServiceResponse(AndroidConstants.CheckForUpdatesServiceIntent, update.WebServiceResult, false);
-				return;
+				Mvx.Resolve<IWebServiceResponseHandler>().HandleWebServiceResponse(AndroidConstants.CheckForUpdatesServiceIntent, update.WebServiceResult, false);
 			}
-			if (update.Data.Status != UpdateStatus.Supported)
+			else if (update.Data.Status != UpdateStatus.Supported)
 			{
 				var intent = new Intent(this, typeof(UpdateScreenActivity));
 				intent.PutExtra(AndroidConstants.IsAppUpdateMandatoryExtra, update.Data.Status == UpdateStatus.Unsupported);
 				intent.PutExtra(AndroidConstants.AppUpdateDeadlineExtra, update.Data.Deadline?.ToIso8601Format());
 				StartActivity(intent);
 			}
+		}
 
+		/// <summary>
+		/// Asks the server whether the driver's session is still on this device; a driver who
+		/// has logged in on another device is logged out here.
+		/// </summary>
+		private async void CheckDriverSession()
+		{
 			var driverId = Mvx.Resolve<IDriverManager>().CurrentDriver?.DepotId;
 			if (driverId == null)
 			{
 				return;
 			}
-			var session = await webServiceManager.CheckIfDriverLoggedInToAnyDeviceAsync(driverId.Value);
+			var session = await Mvx.Resolve<IWebServiceManager>().CheckIfDriverLoggedInToAnyDeviceAsync(driverId.Value);
 			if (!session.WebServiceResult.Success)
 			{
-				responseHandler.HandleWebServiceResponse(null, session.WebServiceResult, false);
+				Mvx.Resolve<IWebServiceResponseHandler>().HandleWebServiceResponse(null, session.WebServiceResult, false);
 			}
 			else if (!string.IsNullOrEmpty(session.Data?.DeviceId) && session.Data.DeviceId != DeviceManager.DeviceID)
 			{
-				responseHandler.HandleWebServiceForceLogout(session.Data);
+				Mvx.Resolve<IWebServiceResponseHandler>().HandleWebServiceForceLogout(session.Data);
 			}
 		}
 

@@ -30,7 +30,16 @@ namespace MelreNex.Core.US.Managers
             _settings = settings;
         }
 
-        public bool IsInOfflineMode { get; set; }
+        private bool _isInOfflineMode;
+
+        /// <summary>
+        /// A demo driver's app works without the server, as in offline mode.
+        /// </summary>
+        public bool IsInOfflineMode
+        {
+            get { return _isInOfflineMode || GetIsInDemoDriverMode(); }
+            set { _isInOfflineMode = value; }
+        }
 
         public Task<AppSettingsModel> GetAppSettingsAsync()
         {

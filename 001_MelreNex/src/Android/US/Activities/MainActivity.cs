@@ -1,10 +1,10 @@
 using System;
 using System.Collections.Generic;
+using System.Threading.Tasks;
 using Android.App;
 using Android.Content;
 using Android.OS;
 using Android.Views;
-using System.Threading.Tasks;
 using MelreNex.Android.US.Fragments;
 using MelreNex.Android.US.ViewControllers;
 using MelreNex.Core.US.Enums;
@@ -156,7 +156,7 @@ namespace MelreNex.Android.US.Activities
 		public void LoginDriver()
 		{
 			var intent = new Intent(this, typeof(LoginScreenActivity));
-			// A demo driver has no PIN: the login skips the form.
+			// A demo driver logs in without the form: no server lists the drivers.
 			var demoDriver = Mvx.Resolve<IDemoDriverManager>().IsDemoDriver ? Mvx.Resolve<IDemoDriverManager>().DemoDriver : null;
 			if (demoDriver?.DepotId != null)
 			{

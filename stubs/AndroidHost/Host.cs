@@ -4,7 +4,8 @@
 // main-thread queue. Then it takes a person's actions, one command a line:
 //   screen                 the current activity, its fragments, its views (id, class, text,
 //                          visibility) and the dialogs showing
-//   tap ID [ROW]           taps a view by its id name, or a row of a list; on a dialog:
+//   tap ID [ROW]           taps a view by its id name, or a row of a list or of an edit text's
+//                          suggestions; on a dialog:
 //                          tap positive|negative|neutral, or tap item ROW
 //   type ID TEXT           types the text into a view
 //   back                   the Back key
@@ -140,6 +141,11 @@ namespace AndroidHost
                 return;
             }
             var view = View<View>(target);
+            if (row.HasValue && view is AutoCompleteTextView autoComplete)
+            {
+                AndroidDevice.Post(() => autoComplete.PerformCompletion(row.Value));
+                return;
+            }
             if (row.HasValue)
             {
                 var list = view as AdapterView ?? throw new InvalidOperationException($"'{target}' is not a list");
@@ -175,6 +181,8 @@ namespace AndroidHost
                 TextInputLayout layout when !string.IsNullOrEmpty(layout.Error) => $"error \"{layout.Error}\"",
                 _ => null
             };
+            if (view is AutoCompleteTextView { Adapter: { Count: > 0 } suggestions })
+                text += " suggests " + string.Join(", ", Enumerable.Range(0, suggestions.Count).Select(i => $"\"{(suggestions.GetView(i, null, null) as TextView)?.Text}\""));
             if (id == null && text == null)
                 return;
             var state = view.Visibility == ViewStates.Visible ? string.Empty : " (" + view.Visibility.ToString().ToLowerInvariant() + ")";

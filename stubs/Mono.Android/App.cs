@@ -912,6 +912,10 @@ namespace Android.Content.Res
 
         public virtual bool GetBoolean(int id) => bool.Parse(ResourceTable.Value("bool", id));
 
+        /// <summary>The file of that name in Resources/raw, whatever its extension.</summary>
+        public virtual global::System.IO.Stream OpenRawResource(int id)
+            => global::System.IO.File.OpenRead(global::System.IO.Directory.GetFiles(global::System.IO.Path.Combine(AndroidDevice.ResourcesFolder ?? "Resources", "raw"), ResourceTable.Name("raw", id) + ".*")[0]);
+
         public class NotFoundException : Exception
         {
             public NotFoundException(string message)

@@ -57,6 +57,7 @@ namespace Android.Support.V4.App
                 View = OnCreateView(LayoutInflater.From(activity), container, null);
                 if (View != null && container != null)
                     container.AddView(View);
+                _childFragmentManager?.PlaceViews();
                 _state = Created;
             }
             if (_state < Started && target >= Started)
@@ -208,6 +209,15 @@ namespace Android.Support.V4.App
                 return null;
             var root = _parent != null ? _parent.View : Activity?.Window.DecorView;
             return root?.FindViewById(id) as ViewGroup;
+        }
+
+        /// <summary>
+        /// Child fragments committed while their parent made its view take their place in it.
+        /// </summary>
+        internal void PlaceViews()
+        {
+            foreach (var fragment in _added.Where(f => f.View != null && f.View.Parent == null))
+                Container(fragment.Id)?.AddView(fragment.View);
         }
 
         private void Attach(Fragment fragment)

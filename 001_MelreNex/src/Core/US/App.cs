@@ -44,6 +44,8 @@ namespace MelreNex.Core.US
             Mvx.ConstructAndRegisterSingleton<IAssociationManager, AssociationManager>();
             Mvx.ConstructAndRegisterSingleton<IDriverManager, DriverManager>();
             Mvx.ConstructAndRegisterSingleton<IVehicleManager, VehicleManager>();
+            Mvx.ConstructAndRegisterSingleton<ILogbookVehicleInspectionManager, LogbookVehicleInspectionManager>();
+            Mvx.ConstructAndRegisterSingleton<ILocationManager, GpsLocationManager>();
             Mvx.ConstructAndRegisterSingleton<ILogbookEntryManager, LogbookEntryManager>();
             Mvx.ConstructAndRegisterSingleton<ILogbookSnapshotManager, LogbookSnapshotManager>();
 

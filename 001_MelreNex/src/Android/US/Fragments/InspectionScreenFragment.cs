@@ -329,7 +329,7 @@ namespace MelreNex.Android.US.Fragments
 			fieldError = isVehicleOdoValid ? null : errorMessage;
 			SetTextViewErrorFormatted (_vehicleOdoText, fieldError);
 
-            fieldError = isLocationValid ? null : GetString(Resource.String.errormissingrego);
+            fieldError = isLocationValid ? null : GetString(Resource.String.LocationEnterHintText);
             SetTextViewErrorFormatted(_locationInputFragment.EditText, fieldError);
 
 			if (!(isRegoValid && isVehicleOdoValid != false && isLocationValid))
@@ -343,9 +343,7 @@ namespace MelreNex.Android.US.Fragments
 			Intent intent = new Intent (Activity, typeof (InspectionChecklistView));
 			intent.PutExtra ("registration", _vehicleAutoComplete.Text);
 			intent.PutExtra ("trailer", _trailerText.Text);
-			// Sent as a double here, while the view-details path sends the raw text; the checklist
-			// must read both forms.
-			intent.PutExtra ("odo", Convert.ToDouble (_vehicleOdoText.Text));
+			intent.PutExtra ("odo", _vehicleOdoText.Text);
 			intent.PutExtra ("location", _locationInputFragment.Text);
 			intent.PutExtra ("new_inspection", true);
 

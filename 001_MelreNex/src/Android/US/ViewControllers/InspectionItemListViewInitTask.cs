@@ -19,18 +19,18 @@ namespace MelreNex.Android.US.ViewControllers
         }
 
         /// <summary>
-        /// The empty list is wrapped because AsyncTask hands results to OnPostExecute as a Java
-        /// object.
+        /// The list is wrapped because AsyncTask hands results to OnPostExecute as a Java object.
         /// </summary>
         protected override Java.Lang.Object DoInBackground(params Java.Lang.Object[] param)
         {
-            var inspectionItems = new List<InspectionItem>();
+            var inspectionItems = _listAdapter.LoadItems();
 
             return new AsyncTaskResponse<List<InspectionItem>>(inspectionItems);
         }
 
         protected override void OnPostExecute(Java.Lang.Object param)
         {
+            _listAdapter.SetItems(((AsyncTaskResponse<List<InspectionItem>>)param).Data);
         }
     }
 }

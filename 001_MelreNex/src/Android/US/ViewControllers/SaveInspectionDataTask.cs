@@ -20,9 +20,11 @@ namespace MelreNex.Android.US.ViewControllers
     {
         private readonly InspectionDetails _inspection;
         private readonly List<InspectionItem> _inspectionItemList;
+        private readonly Context _context;
 
         public SaveInspectionDataTask(Context context, InspectionDetails inspection, List<InspectionItem> inspectionItemList)
         {
+            _context = context;
             _inspection = inspection;
             _inspectionItemList = inspectionItemList;
         }
@@ -39,8 +41,14 @@ namespace MelreNex.Android.US.ViewControllers
             return null;
         }
 
+        /// <summary>
+        /// The checklist screen closes with Ok, so the screen that started it shows the inspection.
+        /// </summary>
         protected override void OnPostExecute(Java.Lang.Object param)
         {
+            var activity = (global::Android.App.Activity)_context;
+            activity.SetResult(global::Android.App.Result.Ok);
+            activity.Finish();
         }
     }
 }

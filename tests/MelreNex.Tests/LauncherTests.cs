@@ -19,7 +19,13 @@ namespace MelreNex.Tests
         /// Runs the commands against a fresh start of the app on a fresh data folder (or the one
         /// given), and returns what the host wrote.
         /// </summary>
-        public static string Run(string dataFolder, string serverUrl, params string[] commands)
+        public static string Run(string dataFolder, string serverUrl, params string[] commands) => Run(dataFolder, serverUrl, null, commands);
+
+        /// <summary>
+        /// The same, with afterStart run on the app's main thread once it has started, before the
+        /// commands (a driver's login, say).
+        /// </summary>
+        public static string Run(string dataFolder, string serverUrl, Action afterStart, params string[] commands)
         {
             var output = new StringWriter();
             Exception failure = null;
@@ -29,6 +35,7 @@ namespace MelreNex.Tests
                 {
                     var host = new Host(dataFolder ?? Path.Combine(Path.GetTempPath(), "melrenex-tests", Guid.NewGuid().ToString("N")), serverUrl, output);
                     host.Start();
+                    afterStart?.Invoke();
                     foreach (var command in commands)
                     {
                         output.WriteLine("> " + command);

@@ -23,7 +23,7 @@ namespace MelreNex.Tests
         /// Enters the auth token, agrees to the terms that the association shows, and waits for the
         /// pairing to end.
         /// </summary>
-        private static AssociateDeviceViewModel Associate(string authToken, out WebServiceResultStatus? failure)
+        internal static AssociateDeviceViewModel Associate(string authToken, out WebServiceResultStatus? failure)
         {
             var associate = Mvx.IocConstruct<AssociateDeviceViewModel>();
             associate.Init(new AssociateDeviceViewModel.DetailParameters { CountryCode = "US" });

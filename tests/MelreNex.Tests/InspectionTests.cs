@@ -1,0 +1,85 @@
+using System.Linq;
+using MelreNex.US.Driver;
+using MvvmCross.Platform;
+using Xunit;
+
+namespace MelreNex.Tests
+{
+    /// <summary>
+    /// The vehicle inspection screens, run from the landing page of a paired device by a logged-in
+    /// fleet driver.
+    /// </summary>
+    public class InspectionTests
+    {
+        private const string Activation = "{\"orgId\":\"ORG1\",\"orgName\":\"Acme Freight\",\"passphrase\":\"blue-truck\",\"modules\":[\"LOGBOOK\"]}";
+
+        /// <summary>
+        /// The fleet's server: it pairs the device, knows one vehicle (160934.4 km on its
+        /// odometer, 100000 miles) and takes inspections.
+        /// </summary>
+        private static LocalServer FleetServer()
+        {
+            return new LocalServer
+            {
+                Answer = path => path == "device/activate" ? (201, Activation)
+                    : path.StartsWith("vehicles") ? (200, "[{\"depotId\":42,\"registration\":\"TRK1\",\"lastOdoReading\":160934.4}]")
+                    : (200, "{}")
+            }.Start();
+        }
+
+        /// <summary>
+        /// A data folder as pairing leaves it, with the fleet's driver Ann stored.
+        /// </summary>
+        private static string PairedDataFolder(LocalServer server)
+        {
+            SignUpTests.StartAppWithServer(server);
+            WebServiceTests.Associate("fleet-key", out _);
+            Mvx.Resolve<IDriverManager>().SaveDriver(new DriverModel { DepotId = 7, FirstName = "Ann", LastName = "Lee" });
+            return TestApp.DataFolder;
+        }
+
+        private static void LogInAnn()
+        {
+            var driverManager = Mvx.Resolve<IDriverManager>();
+            driverManager.CurrentDriver = driverManager.GetDriverByDepotId(7);
+        }
+
+        [Fact]
+        public void ChoosingTheFleetsVehicleFillsTheOdometerFromItsLastReadingInMiles()
+        {
+            using (var server = FleetServer())
+            {
+                var output = Phone.Run(PairedDataFolder(server), server.Url, LogInAnn,
+                    "tap btn_landing_vehicleinspection", "tap inspection_vehicle_rego_autocomplete 0", "wait 1", "screen");
+
+                Assert.Contains("suggests \"TRK1\"", output);
+                Assert.Contains("inspection_vehicle_odo_text EditText \"100000\"", output);
+                Assert.Contains(server.Requests, r => r.Path == "vehicles?orgId=ORG1&vehicleId=42");
+            }
+        }
+
+        [Fact]
+        public void AnInspectionWithAFailedItemIsSentAndShownAsTheLastOne()
+        {
+            using (var server = FleetServer())
+            {
+                var output = Phone.Run(PairedDataFolder(server), server.Url, LogInAnn,
+                    "tap btn_landing_vehicleinspection", "tap new_inspection", "screen",
+                    "type inspection_vehicle_rego_autocomplete TRK1", "type inspection_vehicle_odo_text 100123", "gps 44.97775 -93.26501",
+                    "tap new_inspection", "tap InspectionItemList 4", "tap item 1", "tap InspectionSubmitButton", "wait 1", "screen");
+
+                Assert.Contains("error \" Enter the vehicle's registration \"", output);
+                Assert.Contains("LogbookLocationText EditText \"\" error \" Enter the location \"", output);
+                var lastScreen = output.Substring(output.LastIndexOf("> screen"));
+                Assert.Contains("overall_status Button \"Fail\"", lastScreen);
+                Assert.Contains("vehicle_text TextView \"Vehicle: TRK1\"", lastScreen);
+                Assert.Contains("driver_text TextView \"Driver: Ann Lee\"", lastScreen);
+                Assert.Contains("failed_text TextView \"1\"", lastScreen);
+                Assert.Contains("na_text TextView \"9\"", lastScreen);
+                var sent = server.Requests.Single(r => r.Path == "inspections").Body;
+                Assert.Contains("\"OverallResult\":\"FAIL\"", sent);
+                Assert.Contains("\"Location\":\"44.97775, -93.26501\"", sent);
+            }
+        }
+    }
+}

@@ -81,5 +81,20 @@ namespace MelreNex.Tests
                 Assert.Contains("\"Location\":\"44.97775, -93.26501\"", sent);
             }
         }
+        [Fact]
+        public void ChangingVehicleFromTheInspectionMenuMakesItTheCurrentVehicle()
+        {
+            using (var server = FleetServer())
+            {
+                var output = Phone.Run(PairedDataFolder(server), server.Url, LogInAnn,
+                    "tap btn_landing_vehicleinspection", "menu nav_change_vehicle", "tap LogbookNewVehicleAutoComplete 0", "wait 1",
+                    "gps 44.97775 -93.26501", "tap LogbookSubmitButton", "wait 1", "menu nav_change_vehicle", "screen");
+
+                var lastScreen = output.Substring(output.LastIndexOf("> screen"));
+                Assert.Contains("activity ChangeVehicleScreenActivity", lastScreen);
+                Assert.Contains("LogbookCurrentVehicleRegoText TextView \"TRK1\"", lastScreen);
+                Assert.Contains("LogbookCurrentVehicleOdoText TextView \"100000\"", lastScreen);
+            }
+        }
     }
 }

@@ -162,6 +162,15 @@ namespace MelreNex.Android.US.Fragments
 			inflater.Inflate(Resource.Menu.inspection, menu);
 		}
 
+		public override bool OnOptionsItemSelected(IMenuItem item)
+		{
+			if (item.ItemId != Resource.Id.nav_change_vehicle)
+				return base.OnOptionsItemSelected(item);
+
+			StartActivityForResult(new Intent(Activity, typeof(ChangeVehicleScreenActivity)), Convert.ToInt16(RequestCode.ChangeVehicle));
+			return true;
+		}
+
 		public override View OnCreateView (LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
 		{
             // Sets the theme before inflation, since a theme applied after the views exist does

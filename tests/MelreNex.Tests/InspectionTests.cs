@@ -1,5 +1,7 @@
+using System;
 using System.Linq;
 using MelreNex.US.Driver;
+using MelreNex.US.Time;
 using MvvmCross.Platform;
 using Xunit;
 
@@ -33,6 +35,9 @@ namespace MelreNex.Tests
         private static string PairedDataFolder(LocalServer server)
         {
             SignUpTests.StartAppWithServer(server);
+            // DateUtil keeps the first time manager that it resolves: this one, on US Central time,
+            // rather than the started app's, which the GPS fix would resolve first.
+            DateTime.UtcNow.GetNextStartOfDayUtc();
             WebServiceTests.Associate("fleet-key", out _);
             Mvx.Resolve<IDriverManager>().SaveDriver(new DriverModel { DepotId = 7, FirstName = "Ann", LastName = "Lee" });
             return TestApp.DataFolder;

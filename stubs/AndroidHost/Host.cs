@@ -4,8 +4,8 @@
 // main-thread queue. Then it takes a person's actions, one command a line:
 //   screen                 the current activity, its fragments, its views (id, class, text,
 //                          web page, visibility, focus) and the dialogs showing
-//   tap ID [ROW]           taps a view by its id name, or a row of a list, or a check box
-//                          preference by its key; on a dialog:
+//   tap ID [ROW]           taps a view by its id name, or a row of a list or of an edit text's
+//                          suggestions, or a check box preference by its key; on a dialog:
 //                          tap positive|negative|neutral, or tap item ROW
 //   type ID TEXT           types the text into a view
 //   back                   the Back key
@@ -151,6 +151,11 @@ namespace AndroidHost
                 return;
             }
             var view = View<View>(target);
+            if (row.HasValue && view is AutoCompleteTextView autoComplete)
+            {
+                AndroidDevice.Post(() => autoComplete.PerformCompletion(row.Value));
+                return;
+            }
             if (row.HasValue)
             {
                 var list = view as AdapterView ?? throw new InvalidOperationException($"'{target}' is not a list");
@@ -208,6 +213,8 @@ namespace AndroidHost
                 Android.Webkit.WebView web when web.Url != null => $"page \"{web.Url}\"" + (PageFound(web.Url) ? string.Empty : " not found"),
                 _ => null
             };
+            if (view is AutoCompleteTextView { Adapter: { Count: > 0 } suggestions })
+                text += " suggests " + string.Join(", ", Enumerable.Range(0, suggestions.Count).Select(i => $"\"{(suggestions.GetView(i, null, null) as TextView)?.Text}\""));
             if (id == null && text == null)
                 return;
             var state = (view.Visibility == ViewStates.Visible ? string.Empty : " (" + view.Visibility.ToString().ToLowerInvariant() + ")") + (view.IsFocused ? " (focused)" : string.Empty);

@@ -9,17 +9,17 @@ using Fragment = Android.Support.V4.App.Fragment;
 namespace MelreNex.Android.US.Fragments
 {
 	/// <summary>
-	/// A labelled location field; it shows each fix that the background location service
-	/// publishes.
+	/// A labelled location field; an empty field takes the position of the next GPS fix.
 	/// </summary>
 	public class LogbookLocationInputFragment : Fragment
 	{
 		private string _label;
+		private bool _isEditable;
 		private MvxSubscriptionToken _gpsReceivedUpdateMessageToken;
 
 		public static LogbookLocationInputFragment NewInstance(string label, bool isEditable)
 		{
-			return new LogbookLocationInputFragment { _label = label };
+			return new LogbookLocationInputFragment { _label = label, _isEditable = isEditable };
 		}
 
 		public TextView EditText { get; private set; }
@@ -28,21 +28,27 @@ namespace MelreNex.Android.US.Fragments
 
 		public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
 		{
-			EditText = new EditText(Activity) { Hint = _label };
-			_gpsReceivedUpdateMessageToken = Mvx.Resolve<IMvxMessenger>().SubscribeOnMainThread<GpsReceivedUpdateMessage>(OnGpsReceivedUpdate);
+			EditText = (TextView)inflater.Inflate(Resource.Layout.LogbookLocationInputFragment, container, false);
+			EditText.Hint = _label;
+			EditText.Enabled = _isEditable;
+			_gpsReceivedUpdateMessageToken = Mvx.Resolve<IMvxMessenger>().SubscribeOnMainThread<GpsReceivedUpdateMessage>(OnGpsReceived);
 			return EditText;
 		}
 
-		private void OnGpsReceivedUpdate(GpsReceivedUpdateMessage message)
+		public override void OnDestroyView()
 		{
-			if (message.Location == null)
-			{
-				EditText.Error = message.Error;
-				return;
-			}
+			_gpsReceivedUpdateMessageToken?.Dispose();
+			base.OnDestroyView();
+		}
 
-			EditText.Error = null;
-			EditText.Text = string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0:0.00000}, {1:0.00000}", message.Location.Latitude, message.Location.Longitude);
+		private void OnGpsReceived(GpsReceivedUpdateMessage message)
+		{
+			if (message.Location == null || !string.IsNullOrEmpty(EditText.Text))
+				return;
+
+			EditText.Text = string.IsNullOrEmpty(message.Location.LocationText)
+				? System.FormattableString.Invariant($"{message.Location.Latitude:0.#####}, {message.Location.Longitude:0.#####}")
+				: message.Location.LocationText;
 		}
 	}
 }

@@ -3,8 +3,10 @@ using System.IO;
 using System.Threading;
 using System.Threading.Tasks;
 using AndroidHost;
+using MelreNex.US.Association;
 using MelreNex.US.DemoDriver;
 using MelreNex.US.MVVM;
+using MelreNex.US.Time;
 using MvvmCross.Platform;
 using Xunit;
 
@@ -38,6 +40,8 @@ namespace MelreNex.Tests
         /// </summary>
         public static string Run(string dataFolder, string serverUrl, Action started, params string[] commands)
         {
+            // The process-wide insights that TrackedCommand keeps are the tests' own.
+            _ = TestApp.Insights;
             var output = new StringWriter();
             Exception failure = null;
             var thread = new Thread(() =>
@@ -53,7 +57,7 @@ namespace MelreNex.Tests
                         host.Execute(command);
                     }
                     // The app's process ends with the run: its timers stop.
-                    Mvx.Resolve<MelreNex.US.Time.ITimeManager>().StopAllTimers();
+                    Mvx.Resolve<ITimeManager>().StopAllTimers();
                 }
                 catch (Exception e)
                 {
@@ -76,6 +80,18 @@ namespace MelreNex.Tests
             AppContext.SetData("MelreNex.ServerUrl", "http://127.0.0.1:9/");
             InitializedApp.Start();
             Task.Run(() => Mvx.Resolve<IDemoDriverManager>().SignUpAsync("Dana", "Driver", "dana@fleet.example", "US")).Wait();
+            return TestApp.DataFolder;
+        }
+
+        /// <summary>
+        /// A data folder as pairing with the fleet's server at that address leaves it.
+        /// </summary>
+        public static string FleetDeviceDataFolder(string serverUrl)
+        {
+            AppContext.SetData("MelreNex.ServerUrl", serverUrl);
+            InitializedApp.Start();
+            var associationManager = Mvx.Resolve<IAssociationManager>();
+            associationManager.ProcessAssociation(Task.Run(() => associationManager.ActivateDeviceAsync("fleet-token-1")).Result.Data);
             return TestApp.DataFolder;
         }
     }

@@ -1,8 +1,5 @@
 using System;
 using System.Linq;
-using System.Threading.Tasks;
-using MelreNex.US.DemoDriver;
-using MelreNex.US.Driver;
 using MelreNex.US.Time;
 using MvvmCross.Platform;
 using Xunit;
@@ -32,13 +29,12 @@ namespace MelreNex.Tests
         };
 
         /// <summary>
-        /// Runs the commands on a fresh start of a demo driver's device, with the driver logged in
-        /// as the login screen leaves it.
+        /// Runs the commands on a fresh start of a signed-up demo driver's device; the Logbook card
+        /// logs the demo driver in.
         /// </summary>
         static string Run(params string[] commands)
         {
-            return Phone.Run(Phone.DemoDriverDataFolder(), null,
-                () => Task.Run(() => Mvx.Resolve<IDriverManager>().DriverLoginAsync(Mvx.Resolve<IDemoDriverManager>().DemoDriver.DepotId.Value)).Wait(), commands);
+            return Phone.Run(Phone.DemoDriverDataFolder(), null, commands);
         }
 
         [Fact]

@@ -44,6 +44,7 @@ namespace MelreNex.Core.US
             Mvx.ConstructAndRegisterSingleton<IAssociationManager, AssociationManager>();
             Mvx.ConstructAndRegisterSingleton<IDriverManager, DriverManager>();
             Mvx.ConstructAndRegisterSingleton<IVehicleManager, VehicleManager>();
+            Mvx.ConstructAndRegisterSingleton<ILogbookVehicleInspectionManager, LogbookVehicleInspectionManager>();
             Mvx.ConstructAndRegisterSingleton<ILogbookEntryManager, LogbookEntryManager>();
             Mvx.ConstructAndRegisterSingleton<ILogbookSnapshotManager, LogbookSnapshotManager>();
 
@@ -111,6 +112,9 @@ namespace MelreNex.Core.US
             }
             else
             {
+                // The driver logged in when the app was last closed is still logged in.
+                var driverManager = Mvx.Resolve<IDriverManager>();
+                driverManager.CurrentDriver = driverManager.CurrentDriver ?? driverManager.GetDriverByDepotId(Mvx.Resolve<IAppSettingsManager>().GetAppSettings().DriverDepotId);
                 ShowViewModel<LandingPageViewModel>(hint);
             }
         }

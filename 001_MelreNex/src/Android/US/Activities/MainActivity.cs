@@ -1,17 +1,23 @@
 using System;
 using System.Collections.Generic;
+using System.Threading.Tasks;
 using Android.App;
 using Android.Content;
 using Android.OS;
 using Android.Views;
 using MelreNex.Android.US.Fragments;
 using MelreNex.Android.US.ViewControllers;
+using MelreNex.Core.US.Enums;
+using MelreNex.Core.US.Http;
+using MelreNex.Core.US.Managers;
+using MelreNex.Core.US.Managers.Interfaces;
 using MelreNex.Core.US.ViewModels;
 using MelreNex.US.Association;
 using MelreNex.US.DemoDriver;
 using MelreNex.US.Driver;
 using MelreNex.US.Help;
 using MelreNex.US.TermsAndConditions;
+using MelreNex.US.Time;
 using MvvmCross.Core.ViewModels;
 using MvvmCross.Core.Views;
 using MvvmCross.Platform;
@@ -27,6 +33,7 @@ namespace MelreNex.Android.US.Activities
 	public class MainActivity : AbstractMvxActivity<LandingPageViewModel>, IFragmentHost
 	{
 		private const int LoginRequestCode = 1;
+		private const int LogoutRequestCode = 2;
 
 		/// <summary>
 		/// The screen to open once a driver has logged in.
@@ -63,8 +70,58 @@ namespace MelreNex.Android.US.Activities
 			}
 
 			SupportFragmentManager.BeginTransaction()
+				.Replace(Resource.Id.DeviceConnectivityStatusContainer, new DeviceInformationFragment())
 				.Replace(Resource.Id.MainContent, new LandingPageFragment { ViewModel = ViewModel })
 				.Commit();
+			CheckForUpdate();
+		}
+
+		protected override void OnStart()
+		{
+			base.OnStart();
+			CheckDriverSession();
+		}
+
+		/// <summary>
+		/// Asks the server whether this version may still be used: an old one gets the update
+		/// prompt, and a refused pairing is removed.
+		/// </summary>
+		private async void CheckForUpdate()
+		{
+			var update = await Task.Run(() => Mvx.Resolve<IWebServiceManager>().CheckForUpdate(GetType().Assembly.GetName().Version.ToString()));
+			if (!update.WebServiceResult.Success)
+			{
+				Mvx.Resolve<IWebServiceResponseHandler>().HandleWebServiceResponse(AndroidConstants.CheckForUpdatesServiceIntent, update.WebServiceResult, false);
+			}
+			else if (update.Data.Status != UpdateStatus.Supported)
+			{
+				var intent = new Intent(this, typeof(UpdateScreenActivity));
+				intent.PutExtra(AndroidConstants.IsAppUpdateMandatoryExtra, update.Data.Status == UpdateStatus.Unsupported);
+				intent.PutExtra(AndroidConstants.AppUpdateDeadlineExtra, update.Data.Deadline?.ToIso8601Format());
+				StartActivity(intent);
+			}
+		}
+
+		/// <summary>
+		/// Asks the server whether the driver's session is still on this device; a driver who
+		/// has logged in on another device is logged out here.
+		/// </summary>
+		private async void CheckDriverSession()
+		{
+			var driverId = Mvx.Resolve<IDriverManager>().CurrentDriver?.DepotId;
+			if (driverId == null)
+			{
+				return;
+			}
+			var session = await Mvx.Resolve<IWebServiceManager>().CheckIfDriverLoggedInToAnyDeviceAsync(driverId.Value);
+			if (!session.WebServiceResult.Success)
+			{
+				Mvx.Resolve<IWebServiceResponseHandler>().HandleWebServiceResponse(null, session.WebServiceResult, false);
+			}
+			else if (!string.IsNullOrEmpty(session.Data?.DeviceId) && session.Data.DeviceId != DeviceManager.DeviceID)
+			{
+				Mvx.Resolve<IWebServiceResponseHandler>().HandleWebServiceForceLogout(session.Data);
+			}
 		}
 
 		/// <summary>
@@ -95,6 +152,17 @@ namespace MelreNex.Android.US.Activities
 				case Resource.Id.nav_messaging:
 					SupportFragmentManager.BeginTransaction().Replace(Resource.Id.MainContent, new MessagingMainScreenFragment()).AddToBackStack(null).Commit();
 					return true;
+				case Resource.Id.nav_help:
+					return ShowFragmentViewModel(new MvxViewModelRequest(typeof(HelpViewModel), null, null, null));
+				case Resource.Id.nav_device_information:
+					StartActivity(typeof(DeviceInfomationScreenActivity));
+					return true;
+				case Resource.Id.AppSettings:
+					StartActivity(typeof(AppSettingsScreenActivity));
+					return true;
+				case Resource.Id.nav_logout:
+					StartActivityForResult(new Intent(this, typeof(LogoutScreenActivity)), LogoutRequestCode);
+					return true;
 			}
 			return base.OnOptionsItemSelected(item);
 		}
@@ -104,12 +172,25 @@ namespace MelreNex.Android.US.Activities
 		/// </summary>
 		public void LoginDriver()
 		{
-			StartActivityForResult(new Intent(this, typeof(LoginScreenActivity)), LoginRequestCode);
+			var intent = new Intent(this, typeof(LoginScreenActivity));
+			// A demo driver logs in without the form: no server lists the drivers.
+			var demoDriver = Mvx.Resolve<IDemoDriverManager>().IsDemoDriver ? Mvx.Resolve<IDemoDriverManager>().DemoDriver : null;
+			if (demoDriver?.DepotId != null)
+			{
+				intent.PutExtra(LoginScreenActivity.IntentParamAutologinDriverId, demoDriver.DepotId.Value);
+			}
+			StartActivityForResult(intent, LoginRequestCode);
 		}
 
-		protected override void OnActivityResult(int requestCode, Result resultCode, Intent data)
+		protected override async void OnActivityResult(int requestCode, Result resultCode, Intent data)
 		{
 			base.OnActivityResult(requestCode, resultCode, data);
+
+			if (requestCode == LogoutRequestCode && resultCode == Result.Ok)
+			{
+				await Mvx.Resolve<IDriverManager>().LogoutAsync(true);
+				return;
+			}
 
 			if (requestCode != LoginRequestCode || Mvx.Resolve<IDriverManager>().CurrentDriver == null)
 			{

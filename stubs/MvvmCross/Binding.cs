@@ -1,9 +1,10 @@
 // Stand-in for MvvmCross.Binding (MvvmCross 4.x), the portable part: binding contexts whose
 // data context is the view model, the fluent binding set (Bind(view).For(...).To(vm => vm.X)
-// .WithConversion(name).Apply()), target bindings (factories registered by name, else an event
-// bound to a command, else a property, two-way when the view has a "<Property>Changed" or
-// "<Property>Change" event) and value converters found by name ("XConverter" or
-// "XValueConverter" is "X"). Source changes reach the view through the main-thread dispatcher.
+// .WithConversion(name).Apply()), target bindings (factories registered by name, else a command
+// property, else an event bound to a command, else a property, two-way when the view has a
+// "<Property>Changed" or "<Property>Change" event) and value converters found by name
+// ("XConverter" or "XValueConverter" is "X"). Source changes reach the view through the
+// main-thread dispatcher.
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

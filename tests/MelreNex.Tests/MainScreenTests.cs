@@ -42,32 +42,17 @@ namespace MelreNex.Tests
             return dataFolder;
         }
 
-        /// <summary>
-        /// The output, or up to where the app stopped.
-        /// </summary>
-        private static string RunToEnd(string dataFolder, string serverUrl, params string[] commands)
-        {
-            try
-            {
-                return Phone.Run(dataFolder, serverUrl, commands);
-            }
-            catch (Exception e)
-            {
-                return e.Message + e.InnerException;
-            }
-        }
-
         [Fact]
         public void ALoginOpensTheLogbookAskedForBeforeIt()
         {
             using (var server = new LocalServer { Answer = Fleet }.Start())
             {
-                var output = RunToEnd(Phone.FleetDeviceDataFolder(server.Url), server.Url, LoginAnn.Concat(new[] { "screen", "type LoginPin4Text 4", "tap button_login", "screen" }).ToArray());
+                var output = Phone.Run(Phone.FleetDeviceDataFolder(server.Url), server.Url, LoginAnn.Concat(new[] { "screen", "type LoginPin4Text 4", "tap button_login", "screen" }).ToArray());
 
                 Assert.Contains("activity LoginScreenActivity", output);
                 Assert.Contains("button_login Button \"Log in\"", output);
                 Assert.Contains(server.Requests, r => r.Method == "POST" && r.Path == "drivers/7/session" && r.Body.Contains("\"Login\""));
-                Assert.Contains("PeriodTimeLines", output.Substring(output.IndexOf("> tap button_login")));
+                Assert.Contains("activity PeriodTimeLinesView", output.Substring(output.IndexOf("> tap button_login")));
             }
         }
 

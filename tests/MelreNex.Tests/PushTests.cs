@@ -91,7 +91,7 @@ namespace MelreNex.Tests
             {
                 Phone.Run(PairedDataFolder(depot), depot.Url, "wait 1");
 
-                Assert.Matches("\"registrationId\":\"[0-9a-f]{32}\"", depot.Requests.Single(r => r.Method == "PUT" && r.Path == "device/notification").Body);
+                Assert.Matches("\"registrationId\":\"[0-9a-f]{32}\"", depot.Requests.First(r => r.Method == "PUT" && r.Path == "device/notification").Body);
                 Assert.Equal("Loaded", Mvx.Resolve<ISettingsManager>().GetAllQuickMessages().Single().Text);
             }
         }

@@ -74,6 +74,8 @@ namespace MelreNex.Android.US.Activities
 				.Replace(Resource.Id.MainContent, new LandingPageFragment { ViewModel = ViewModel })
 				.Commit();
 			CheckForUpdate();
+			// Sends this device's push token to the fleet and fetches the device's settings.
+			StartService(new Intent(this, typeof(GCM.RegistrationIntentService)));
 		}
 
 		protected override void OnStart()

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using MelreNex.Core.US.Managers.Interfaces;
 using MelreNex.Core.US.Models;
+using MelreNex.US.Association;
 using MvvmCross.Platform;
 using Newtonsoft.Json;
 using PluginSettings = Plugin.Settings.Abstractions.ISettings;
@@ -58,6 +59,13 @@ namespace MelreNex.Core.US.Managers
         {
             _settings.AddOrUpdateValue(KeyDeviceSettings, JsonConvert.SerializeObject(settings));
             _appSettingsManager.SaveLogbookRegistrationNumber(settings.LogbookRegistrationNumber);
+            // The device's name in the fleet, which the device panel shows with its pairing.
+            var association = Mvx.Resolve<IAssociationManager>().GetActiveAssociation();
+            if (association != null)
+            {
+                association.FriendlyName = settings.FriendlyName;
+                Mvx.Resolve<IDatabaseManager>().SaveItem(association);
+            }
             OnSettingsChanged?.Invoke(this, EventArgs.Empty);
         }
     }

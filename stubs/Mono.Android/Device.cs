@@ -55,7 +55,19 @@ namespace Android.Runtime
         public static string PackageName { get; set; } = "app";
 
         /// <summary>Whether the device has a network connection (ConnectivityManager).</summary>
-        public static bool NetworkConnected { get; set; } = true;
+        public static bool NetworkConnected
+        {
+            get => _networkConnected;
+            set
+            {
+                if (_networkConnected == value)
+                    return;
+                _networkConnected = value;
+                SendBroadcast(new Intent("android.net.conn.CONNECTIVITY_CHANGE"));
+            }
+        }
+
+        private static bool _networkConnected = true;
 
         public static void Configure(Type resourceClass, string resourcesFolder)
         {
@@ -93,6 +105,7 @@ namespace Android.Runtime
         {
             lock (Lock)
                 Queue.Clear();
+            _networkConnected = true;
             lock (Stack)
                 Stack.Clear();
             lock (Running)
@@ -309,6 +322,11 @@ namespace Android.Runtime
                 matching = Receivers.Where(r => r.Filter.Matches(intent)).ToList();
             foreach (var r in matching)
                 Post(() => r.Receiver.OnReceive(r.Owner, intent));
+            // The receivers that the app's manifest declares for the action: a new one each time.
+            foreach (var type in AppDomain.CurrentDomain.GetAssemblies().Where(a => !a.IsDynamic).SelectMany(a => { try { return a.GetTypes(); } catch (ReflectionTypeLoadException e) { return e.Types.Where(t => t != null).ToArray(); } })
+                .Where(t => typeof(BroadcastReceiver).IsAssignableFrom(t) && t.GetCustomAttribute<BroadcastReceiverAttribute>() != null
+                    && t.GetCustomAttributes<IntentFilterAttribute>().Any(f => f.Actions.Contains(intent.Action))))
+                Post(() => ((BroadcastReceiver)Activator.CreateInstance(type)).OnReceive(Application.Context, intent));
         }
 
         public static void Write(string kind, string text)

@@ -1,4 +1,5 @@
 using System.Linq;
+using Android.Runtime;
 using Xunit;
 
 namespace MelreNex.Tests
@@ -66,7 +67,12 @@ namespace MelreNex.Tests
                 Assert.Contains("zip_code_layout TextInputLayout error \"Enter your ZIP code\"", output);
                 Assert.Contains("[dialog] No connection | Your request will be sent once the device is online.", output);
                 Assert.Contains("activity MainActivity", output.Split("> screen").Last());
-            }
+
+                // The depot answers again, and the device's network comes back: the request goes.
+                depot.Answer = path => (200, "{\"id\":77}");
+                Phone.Run(folder, depot.Url, () => { AndroidDevice.NetworkConnected = false; AndroidDevice.NetworkConnected = true; }, "wait 1");
+                Assert.Contains("\"phone\":\"555-0100\"", depot.Requests.Last(r => r.Path == "demodriver/requestinformation").Body);
+                            }
         }
 
         [Fact]

@@ -32,7 +32,7 @@ namespace MelreNex.Tests
         /// <summary>
         /// A data folder as pairing leaves it, with the fleet's driver Ann stored.
         /// </summary>
-        private static string PairedDataFolder(LocalServer server)
+        internal static string PairedDataFolder(LocalServer server)
         {
             SignUpTests.StartAppWithServer(server);
             // DateUtil keeps the first time manager that it resolves: this one, on US Central time,

@@ -10,7 +10,6 @@ using MelreNex.Android.US.Location;
 using MelreNex.Core.US.Managers.Interfaces;
 using MelreNex.Core.US.Managers.Messages;
 using MelreNex.Core.US.Repository;
-using MelreNex.US.Driver;
 using MelreNex.US.Time;
 using MvvmCross.Platform;
 using MvvmCross.Plugins.Messenger;
@@ -33,17 +32,6 @@ namespace MelreNex.Tests
                 : (200, "{}")
         }.Start();
 
-        /// <summary>
-        /// A device paired with the depot, that holds driver 7 and has not yet had a push token.
-        /// </summary>
-        private static string PairedDataFolder(LocalServer depot)
-        {
-            SignUpTests.StartAppWithServer(depot);
-            WebServiceTests.Associate("fleet-key", out _);
-            Mvx.Resolve<IDriverManager>().SaveDriver(new DriverModel { DepotId = 7, FirstName = "Ann", LastName = "Lee" });
-            return TestApp.DataFolder;
-        }
-
         [Fact]
         public void AnUnsubscribePushClearsTheAppBackToTheSignUpOptions()
         {
@@ -57,7 +45,7 @@ namespace MelreNex.Tests
         {
             using (var depot = Depot())
             {
-                Phone.Run(PairedDataFolder(depot), depot.Url, "push action=export exportEmailTo=ops@fleet.example exportPassword=s3cret", "wait 1");
+                Phone.Run(InspectionTests.PairedDataFolder(depot), depot.Url, "push action=export exportEmailTo=ops@fleet.example exportPassword=s3cret", "wait 1");
 
                 var export = JObject.Parse(depot.Requests.Single(r => r.Path == "device/export").Body);
                 Assert.Equal("ops@fleet.example", (string)export["recipientEmail"]);
@@ -76,7 +64,7 @@ namespace MelreNex.Tests
         {
             using (var depot = Depot())
             {
-                var folder = PairedDataFolder(depot);
+                var folder = InspectionTests.PairedDataFolder(depot);
 
                 Phone.Run(folder, depot.Url, "push updatedDriver=7", "wait 1");
 
@@ -89,7 +77,7 @@ namespace MelreNex.Tests
         {
             using (var depot = Depot())
             {
-                Phone.Run(PairedDataFolder(depot), depot.Url, "wait 1");
+                Phone.Run(InspectionTests.PairedDataFolder(depot), depot.Url, "wait 1");
 
                 Assert.Matches("\"registrationId\":\"[0-9a-f]{32}\"", depot.Requests.First(r => r.Method == "PUT" && r.Path == "device/notification").Body);
                 Assert.Equal("Loaded", Mvx.Resolve<ISettingsManager>().GetAllQuickMessages().Single().Text);

@@ -769,12 +769,14 @@ namespace Android.Widget
         {
         }
 
-        /// <summary>Also takes text and hint ("@string/x" resolved) from the layout's attributes.</summary>
+        /// <summary>Also takes text, hint ("@string/x" resolved) and maxLength (a length filter) from the layout's attributes.</summary>
         public TextView(Context context, IAttributeSet attrs)
             : base(context, attrs)
         {
             _text = ResourceTable.Resolve(attrs?.GetAttributeValue(null, "text")) ?? string.Empty;
             Hint = ResourceTable.Resolve(attrs?.GetAttributeValue(null, "hint"));
+            if (int.TryParse(attrs?.GetAttributeValue(null, "maxLength"), out var maxLength))
+                _filters = new IInputFilter[] { new InputFilterLengthFilter(maxLength) };
         }
 
         protected TextView(IntPtr javaReference, JniHandleOwnership transfer)
@@ -782,13 +784,17 @@ namespace Android.Widget
         {
         }
 
+        /// <summary>Set text goes through the input filters, as setText does.</summary>
         public string Text
         {
             get => _text;
             set
             {
                 var before = _text;
-                _text = value ?? string.Empty;
+                ICharSequence text = new String(value ?? string.Empty);
+                foreach (var filter in _filters)
+                    text = filter.FilterFormatted(text, 0, text.Count(), new SpannedString(string.Empty), 0, 0) ?? text;
+                _text = text.ToString();
                 if (before == _text)
                     return;
                 OnTextChanged(new String(_text), 0, before.Length, _text.Length);

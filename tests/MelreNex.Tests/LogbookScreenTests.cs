@@ -68,11 +68,22 @@ namespace MelreNex.Tests
         [Fact]
         public void ANoteAddedToAnEntryIsStoredAndShownWithIt()
         {
-            var output = Run(Entries.Concat(new[] { "tap manualEntryList 1", "tap ElogNoteAddButton", "type addNoteText Fuel at mile 1200", "screen", "tap addNoteSubmitButton", "screen", "back", "screen" }).ToArray());
+            var output = Run(Entries.Concat(new[] { "tap manualEntryList 1", "tap ElogNoteAddButton", "type addNoteText Fuel at mile 1200 and tyres checked at the Waco truck stop on I-35 north", "screen", "tap addNoteSubmitButton", "screen", "back", "screen" }).ToArray());
+            const string kept = "Fuel at mile 1200 and tyres checked at the Waco truck stop o";
 
-            Assert.Contains("addNoteWordCount TextView \"43\"", output);
-            Assert.Contains("EditNotesListView MvxListView\n  - TextView \"Haul\"\n  - TextView \"Fuel at mile 1200\"", output.Replace("\r", ""));
-            Assert.Contains("- TextView \"1000\"\n  - TextView \"Haul\"\n  - TextView \"Fuel at mile 1200\"", output.Substring(output.LastIndexOf("activity LogbookDayViewScreenActivity")).Replace("\r", ""));
+            Assert.Contains("addNoteWordCount TextView \"0\"", output);
+            Assert.Contains("EditNotesListView MvxListView\n  - TextView \"Haul\"\n  - TextView \"" + kept + "\"", output.Replace("\r", ""));
+            Assert.Contains("- TextView \"1000\"\n  - TextView \"Haul\"\n  - TextView \"" + kept + "\"", output.Substring(output.LastIndexOf("activity LogbookDayViewScreenActivity")).Replace("\r", ""));
+        }
+
+        [Fact]
+        public void AnEntrysRemarkIsKeptToSixtyCharacters()
+        {
+            var output = Run("tap btn_landing_logbook", "tap LogbookPeriodTimelineListView 1", "tap ActionModeAddEntry",
+                "type ElogEditNotesText Haul of 40 pallets to the Austin yard at gate 4, then on to the dock", "screen");
+
+            Assert.Contains("ElogEditNotesText EditText \"Haul of 40 pallets to the Austin yard at gate 4, then on to \"", output);
+            Assert.Contains("LogbookEditNoteWordCountText TextView \"0\"", output);
         }
 
         [Fact]

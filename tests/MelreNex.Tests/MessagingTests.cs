@@ -75,6 +75,18 @@ namespace MelreNex.Tests
         }
 
         [Fact]
+        public void ANewMessageIsSentWithItsFirst500Characters()
+        {
+            using (var server = Depot("[]"))
+            {
+                Phone.Run(FleetDeviceDataFolder(), server.Url, LogInAnn, "menu nav_messaging", "menu btnNewMessage",
+                    "type PopUpTextEditMessageText " + new string('m', 501), "menu ActionSendMessage", "wait 2");
+
+                Assert.Contains("\"Text\":\"" + new string('m', 500) + "\"", server.Requests.Single(r => r.Method == "POST" && r.Path == "messages").Body);
+            }
+        }
+
+        [Fact]
         public void AMessagePendingForFifteenMinutesIsMarkedNotSentAndSpoken()
         {
             using (var server = new LocalServer { Answer = path => path.StartsWith("messages") ? (503, "{}") : (200, "{\"success\":true}") }.Start())

@@ -85,7 +85,7 @@ namespace MelreNex.Tests
                 var folder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "melrenex-tests", System.Guid.NewGuid().ToString("N"));
                 var output = Phone.Run(folder, depot.Url, "tap authenticate", "type AuthTokenEditText wrong-token", "tap SetupNextButton", "screen",
                     "tap AgreeButton", "wait 1", "screen", "type AuthTokenEditText fleet-token-1", "tap SetupNextButton", "tap AgreeButton", "wait 1", "screen");
-                var restart = Phone.Run(folder, depot.Url, "screen", "menu nav_request_information", "menu nav_terms_and_conditions", "screen");
+                var restart = Phone.Run(folder, depot.Url, "screen", "menu nav_request_information", "menu nav_terms_and_conditions", "screen", "menu nav_help", "screen");
 
                 var screens = output.Split("> screen");
                 Assert.Contains("content_webview BindableWebView page \"file:///android_asset/termsna.html\"\n", screens[1].Replace("\r", ""));
@@ -96,7 +96,9 @@ namespace MelreNex.Tests
                 Assert.Contains("app_subtitle TextView \"Electronic logbook\"", restart);
                 Assert.Contains("fragment TermsAndConditionsView", restart);
                 Assert.Contains("TermsAndConditionsWebView BindableWebView page \"file:///android_asset/termsna.html\"", restart);
-                Assert.Contains("btnTermsAndConditionsUsAgree Button \"I agree\"\n", restart.Replace("\r", ""));
+                Assert.Contains("terms_and_conditions_button_hider FrameLayout\n  btnTermsAndConditionsUsAgree Button \"I agree\"\n", restart.Replace("\r", ""));
+                Assert.Contains("fragment LogbookHelpView", restart.Split("> screen").Last());
+                Assert.Contains("terms_and_conditions_button_hider FrameLayout  (gone)", restart.Split("> screen").Last());
             }
         }
     }

@@ -128,8 +128,8 @@ namespace MelreNex.Android.US.Activities
             Window.SetSoftInputMode(SoftInput.StateHidden);
 
             _messageEditText = FindViewById<EditText>(Resource.Id.PopUpTextEditMessageText);
-            // At 500 characters or more a toast warns the driver; the text itself is not trimmed
-            // here.
+            // At 500 characters or more a toast warns the driver; the layout's maxLength keeps the
+            // text to 500.
             _messageEditText.TextChanged += delegate
             {
 				if (_messageEditText.Text.Length >= 500)

@@ -289,7 +289,7 @@ namespace MelreNex.Core.US.ViewModels
 
         /// <summary>
         /// Shows how many characters remain. With the limit of 60 and a 12-character note it shows
-        /// 48. It can go negative, because nothing here caps the text length.
+        /// 48. The remark field's layout caps the text at the same length.
         /// </summary>
         public string WordCountText
         {

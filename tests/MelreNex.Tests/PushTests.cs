@@ -33,11 +33,18 @@ namespace MelreNex.Tests
         }.Start();
 
         [Fact]
-        public void AnUnsubscribePushClearsTheAppBackToTheSignUpOptions()
+        public void AnUnsubscribePushClearsADemoDriversAppBackToTheSignUpOptionsOutOfDemoModeSoItPairsWithTheFleet()
         {
-            var output = Phone.Run(Phone.DemoDriverDataFolder(), null, "push unsubscribe=true", "screen");
+            using (var depot = Depot())
+            {
+                var output = Phone.Run(Phone.DemoDriverDataFolder(), depot.Url, "push unsubscribe=true", "screen", "tap positive", "wait 1",
+                    "tap authenticate", "type AuthTokenEditText fleet-token-1", "tap SetupNextButton", "tap AgreeButton", "wait 1", "screen");
 
-            Assert.Contains("activity DriverSignUpOptionsView", output);
+                var screens = output.Split("> screen");
+                Assert.Contains("activity DriverSignUpOptionsView", screens[1]);
+                Assert.Contains("ConnectionStatusTextView TextView \"ONLINE\"", screens[2]);
+                Assert.Contains(depot.Requests, r => r.Path == "device/activate");
+            }
         }
 
         [Fact]

@@ -76,7 +76,7 @@ namespace MelreNex.Tests
         }
 
         [Fact]
-        public void PairingShowsAWrongTokenOnItsFieldAndARightOneRestartsOnTheMainScreenWithTheFleetsTerms()
+        public void PairingShowsAWrongTokenOnItsFieldAndARightOneGoesOnToTheMainScreenWhereTheNextStartOpensWithTheFleetsTerms()
         {
             var depot = new LocalServer();
             depot.Answer = path => path != "device/activate" ? (200, "{}") : depot.Requests.Last().Authorization == "fleet-token-1" ? (201, Activation) : (401, "{}");
@@ -84,19 +84,32 @@ namespace MelreNex.Tests
             {
                 var folder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "melrenex-tests", System.Guid.NewGuid().ToString("N"));
                 var output = Phone.Run(folder, depot.Url, "tap authenticate", "type AuthTokenEditText wrong-token", "tap SetupNextButton", "screen",
-                    "tap AgreeButton", "wait 1", "screen", "type AuthTokenEditText fleet-token-1", "tap SetupNextButton", "tap AgreeButton", "wait 1", "screen");
+                    "tap AgreeButton", "wait 1", "screen", "type AuthTokenEditText fleet-token-1", "tap SetupNextButton", "tap AgreeButton", "wait 1", "screen", "back", "screen");
                 var restart = Phone.Run(folder, depot.Url, "screen", "menu nav_request_information", "menu nav_terms_and_conditions", "screen");
 
                 var screens = output.Split("> screen");
                 Assert.Contains("content_webview BindableWebView page \"file:///android_asset/termsna.html\"\n", screens[1].Replace("\r", ""));
                 Assert.Contains("AuthTokenEditText EditText \"wrong-token\" error \"The device could not be paired (Unauthorized).\"", screens[2]);
-                Assert.Contains("AuthTokenEditText EditText \"fleet-token-1\"\n", screens[3].Replace("\r", ""));
-                Assert.Contains("ASsociationTextView TextView \"Acme Freight\"", screens[3]);
-                Assert.Contains("PassphraseTextView TextView \"blue-truck\"", screens[3]);
+                Assert.Contains("activity MainActivity", screens[3]);
+                Assert.Contains("app_subtitle TextView \"Electronic logbook\"", screens[3]);
+                Assert.Contains("activity (none)", screens[4]);
                 Assert.Contains("app_subtitle TextView \"Electronic logbook\"", restart);
                 Assert.Contains("fragment TermsAndConditionsView", restart);
                 Assert.Contains("TermsAndConditionsWebView BindableWebView page \"file:///android_asset/termsna.html\"", restart);
                 Assert.Contains("btnTermsAndConditionsUsAgree Button \"I agree\"\n", restart.Replace("\r", ""));
+            }
+        }
+
+        [Fact]
+        public void FiveRefusedCodesLockThePairingSoTheSixthIsNotSentAndShowsTheMinutesLeft()
+        {
+            using (var depot = new LocalServer { Answer = path => (401, "{}") }.Start())
+            {
+                var attempts = Enumerable.Repeat(new[] { "tap SetupNextButton", "tap AgreeButton", "wait 1" }, 5).SelectMany(a => a);
+                var output = Phone.Run(null, depot.Url, new[] { "tap authenticate", "type AuthTokenEditText wrong-token" }.Concat(attempts).Append("tap SetupNextButton").ToArray());
+
+                Assert.Equal(5, depot.Requests.Count(r => r.Path == "device/activate"));
+                Assert.Contains("[dialog] Pairing locked | Too many codes were refused. Try again in 15 minutes.", output);
             }
         }
     }

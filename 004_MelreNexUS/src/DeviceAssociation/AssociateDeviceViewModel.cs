@@ -36,6 +36,16 @@ namespace MelreNex.US.DeviceAssociation
         /// </summary>
         public event EventHandler<WebServiceResultStatus> AssociationFailed;
 
+        /// <summary>
+        /// The device is paired; the app goes on to its main screen.
+        /// </summary>
+        public event EventHandler Associated;
+
+        /// <summary>
+        /// Too many refused pairings: none is sent for the time that remains.
+        /// </summary>
+        public event EventHandler<TimeSpan> AppLocked;
+
         public AssociateDeviceViewModel(IAssociationManager associationManager, IDemoDriverManager demoDriverManager, IKeyStoreManager keyStoreManager, IAppConfigurationManager appConfigurationManager, ISettings settings, IMvxMessenger messenger)
         {
             _associationManager = associationManager;
@@ -69,12 +79,19 @@ namespace MelreNex.US.DeviceAssociation
         }
 
         /// <summary>
-        /// Shows the terms; agreeing to them starts the pairing.
+        /// Shows the terms, unless the pairing is locked; agreeing to them starts the pairing.
         /// </summary>
         public ICommand AssociateCommand => _associateCommand ?? (_associateCommand = new TrackedCommand(ShowTermsAndConditions));
 
         private void ShowTermsAndConditions()
         {
+            var lockTimeRemaining = _associationManager.CheckLockApp();
+            if (lockTimeRemaining.HasValue)
+            {
+                AppLocked?.Invoke(this, lockTimeRemaining.Value);
+                return;
+            }
+
             _hasAgreedTermsToken?.Dispose();
             _hasAgreedTermsToken = _messenger.SubscribeOnMainThread<AssociateDeviceTermsAndConditionsViewModel.HasAgreedTermsAndConditionsMessage>(async m => await AssociateAsync());
             ShowViewModel<AssociateDeviceTermsAndConditionsViewModel>();
@@ -82,7 +99,7 @@ namespace MelreNex.US.DeviceAssociation
 
         /// <summary>
         /// The activation is stored without its passphrase, which goes to the key store; the app
-        /// then leaves demo mode and talks to the fleet's server.
+        /// then leaves demo mode, talks to the fleet's server and goes on to its main screen.
         /// </summary>
         private async Task AssociateAsync()
         {
@@ -103,6 +120,7 @@ namespace MelreNex.US.DeviceAssociation
             await _demoDriverManager.SetUpAppForGarrotoDriverAsync();
 
             Association = result.Data;
+            Associated?.Invoke(this, EventArgs.Empty);
         }
 
         public class DetailParameters

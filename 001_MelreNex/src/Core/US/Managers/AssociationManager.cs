@@ -4,6 +4,7 @@ using System.Threading.Tasks;
 using MelreNex.Core.US.Managers.Interfaces;
 using MelreNex.Core.US.Repository;
 using MelreNex.US.Association;
+using MelreNex.US.DemoDriver;
 using MelreNex.US.Http;
 using MelreNex.US.KeyStore;
 using MelreNex.US.Logging;
@@ -32,9 +33,18 @@ namespace MelreNex.Core.US.Managers
 			AvailableModules = new HashSet<ApplicationModule>();
 		}
 
+		/// <summary>
+		/// A refused code is stored as an inactive row with its time stamp: a failed attempt that
+		/// CheckLockApp counts.
+		/// </summary>
 		public async Task<WebServiceResultDataModel<DeviceActivationModel>> ActivateDeviceAsync(string authToken)
 		{
-			return await ResolveWebServiceManager().ActivateDeviceAsync(authToken);
+			var result = await ResolveWebServiceManager().ActivateDeviceAsync(authToken);
+			if (result.WebServiceResult.WebServiceResultStatus == WebServiceResultStatus.Unauthorized)
+			{
+				GARROTODriverDatabase.SaveItem(new DeviceActivationModel { Timestamp = Mvx.Resolve<ITimeManager>().CurrentDateTimeLocal });
+			}
+			return result;
 		}
 
 		public WebServiceResultDataModel<DeviceActivationModel> ActivateDeviceForDemoDriver()
@@ -225,12 +235,14 @@ namespace MelreNex.Core.US.Managers
 		{
 			_logger.LogMessage("Removing association and other data ... ", LogLevel.EnterpriseInfo);
 
-			// Clears every table and the cached association, then the driver and vehicle settings.
+			// Clears every table and the cached association, then the driver and vehicle settings,
+			// and leaves demo mode, so the app talks to the fleet's server as a new one does.
 			await _databaseManager.ClearAllTablesAsync();
 			DeviceActivationModel = null;
 
 			await _appSettings.ClearCurrentDriverAsync();
 			await _appSettings.ClearVehicleDataAsync();
+			await Mvx.Resolve<IDemoDriverManager>().SetUpAppForGarrotoDriverAsync();
 		}
 
 		public async Task RemoveAssociationAsync()

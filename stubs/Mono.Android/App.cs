@@ -1062,6 +1062,8 @@ namespace Android.OS
         public string GetString(string key) => Get(key)?.ToString();
         public void PutString(string key, string value) => Put(key, value);
         public bool GetBoolean(string key) => Get(key) is bool b && b;
+        public int GetInt(string key) => Get(key) is int i ? i : 0;
+        public void PutInt(string key, int value) => Put(key, value);
     }
 
     public sealed class Looper : Java.Lang.Object

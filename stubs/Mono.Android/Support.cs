@@ -30,6 +30,7 @@ namespace Android.Support.V4.App
         public bool HasOptionsMenu { get; set; }
         public string Tag { get; internal set; }
         public int Id { get; internal set; }
+        public Bundle Arguments { get; set; }
         public bool IsAdded => Activity != null && !_instanceKept;
         public FragmentManager FragmentManager { get; internal set; }
         public FragmentManager ChildFragmentManager => _childFragmentManager ?? (_childFragmentManager = new FragmentManager(null, this));

@@ -23,7 +23,7 @@ namespace MelreNex.Android.US.Activities.DeviceAssociation
 			base.OnCreate(bundle);
 			ViewModel.AssociationFailed += HandleAssociationFailed;
 			ViewModel.Associated += (sender, e) => ViewModel.ShowViewModelWithoutBackStack<LandingPageViewModel>();
-			ViewModel.AppLocked += (sender, remaining) => new LockedAppDialog(remaining).Show(SupportFragmentManager, AndroidConstants.LockedAppAlertDialogTag);
+			ViewModel.AppLocked += (sender, remaining) => LockedAppDialog.NewInstance(remaining).Show(SupportFragmentManager, AndroidConstants.LockedAppAlertDialogTag);
 		}
 
 		private void HandleAssociationFailed(object sender, WebServiceResultStatus status)

@@ -1,5 +1,8 @@
 using System;
+using System.IO;
 using System.Linq;
+using System.Threading.Tasks;
+using MelreNex.Core.US.Managers.Interfaces;
 using MelreNex.US.Driver;
 using MelreNex.US.Time;
 using MvvmCross.Platform;
@@ -99,6 +102,24 @@ namespace MelreNex.Tests
                 Assert.Contains("activity ChangeVehicleScreenActivity", lastScreen);
                 Assert.Contains("LogbookCurrentVehicleRegoText TextView \"TRK1\"", lastScreen);
                 Assert.Contains("LogbookCurrentVehicleOdoText TextView \"100000\"", lastScreen);
+            }
+        }
+
+        [Fact]
+        public async Task AChangedVehicleShowsOnTheDevicePanelAndIsStillCurrentAfterARestart()
+        {
+            using (var server = FleetServer())
+            {
+                var folder = PairedDataFolder(server);
+                // Ann was logged in when the app was last closed.
+                await Mvx.Resolve<IAppSettingsManager>().SaveDriverDepotIdAsync(7);
+                var changed = Phone.Run(folder, server.Url, "tap btn_landing_vehicleinspection", "menu nav_change_vehicle", "tap LogbookNewVehicleAutoComplete 0", "wait 1",
+                    "gps 44.97775 -93.26501", "tap LogbookSubmitButton", "wait 1", "screen");
+                var restarted = Phone.Run(folder, server.Url, "tap btn_landing_vehicleinspection", "menu nav_change_vehicle", "screen");
+
+                Assert.Contains("VehicleRegistrationTextView TextView \"TRK1\"", changed);
+                Assert.Contains("LogbookCurrentVehicleRegoText TextView \"TRK1\"", restarted);
+                Assert.Contains("Segment.Identify 7", File.ReadAllText(Path.Combine(folder, "standins.log")));
             }
         }
     }

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 using MelreNex.US.Driver;
@@ -47,12 +48,14 @@ namespace MelreNex.Tests
         {
             using (var server = new LocalServer { Answer = Fleet }.Start())
             {
-                var output = Phone.Run(Phone.FleetDeviceDataFolder(server.Url), server.Url, LoginAnn.Concat(new[] { "screen", "type LoginPin4Text 4", "tap button_login", "screen" }).ToArray());
+                var folder = Phone.FleetDeviceDataFolder(server.Url);
+                var output = Phone.Run(folder, server.Url, LoginAnn.Concat(new[] { "screen", "type LoginPin4Text 4", "tap button_login", "screen" }).ToArray());
 
                 Assert.Contains("activity LoginScreenActivity", output);
                 Assert.Contains("button_login Button \"Log in\"", output);
                 Assert.Contains(server.Requests, r => r.Method == "POST" && r.Path == "drivers/7/session" && r.Body.Contains("\"Login\""));
                 Assert.Contains("activity PeriodTimeLinesView", output.Substring(output.IndexOf("> tap button_login")));
+                Assert.Contains("Insights.Identify 7 ", File.ReadAllText(Path.Combine(folder, "standins.log")));
             }
         }
 

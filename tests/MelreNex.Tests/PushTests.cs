@@ -10,6 +10,7 @@ using MelreNex.Android.US.Location;
 using MelreNex.Core.US.Managers.Interfaces;
 using MelreNex.Core.US.Managers.Messages;
 using MelreNex.Core.US.Repository;
+using MelreNex.US.Association;
 using MelreNex.US.Time;
 using MvvmCross.Platform;
 using MvvmCross.Plugins.Messenger;
@@ -28,7 +29,7 @@ namespace MelreNex.Tests
         {
             Answer = path => path == "device/activate" ? (201, "{\"orgName\":\"Acme Freight\",\"passphrase\":\"blue-truck\",\"modules\":[\"LOGBOOK\"]}")
                 : path == "drivers/7" ? (200, "{\"driver\":{\"depotId\":7,\"firstName\":\"Annabel\",\"lastName\":\"Lee\"}}")
-                : path == "device/settings" ? (200, "{\"quickMessages\":[{\"text\":\"Loaded\"}]}")
+                : path == "device/settings" ? (200, "{\"quickMessages\":[{\"text\":\"Loaded\"}],\"organisationAddress\":\"12 Depot Road\"}")
                 : (200, "{}")
         }.Start();
 
@@ -81,6 +82,7 @@ namespace MelreNex.Tests
 
                 Assert.Matches("\"registrationId\":\"[0-9a-f]{32}\"", depot.Requests.First(r => r.Method == "PUT" && r.Path == "device/notification").Body);
                 Assert.Equal("Loaded", Mvx.Resolve<ISettingsManager>().GetAllQuickMessages().Single().Text);
+                Assert.Equal("12 Depot Road", Mvx.Resolve<IAssociationManager>().GetActiveAssociation().OrganisationAddress);
             }
         }
 

@@ -44,11 +44,6 @@ namespace MelreNex.Android.US.Fragments
 			var view = inflator.Inflate(Resource.Layout.fragment_device_information, container, false);
 			var association = _assocMan.GetActiveAssociation();
 
-			if (association != null)
-			{
-				view.FindViewById<TextView>(Resource.Id.VehicleRegistrationTextView).Text = association.VehicleRegistration;
-			}
-
 			var connectionStatus = view.FindViewById<TextView>(Resource.Id.ConnectionStatusTextView);
 			var connectionImage = view.FindViewById<ImageView>(Resource.Id.ConnectionStatusImageView);
 
@@ -92,6 +87,20 @@ namespace MelreNex.Android.US.Fragments
 			}
 
 			return view;
+		}
+
+		/// <summary>
+		/// The vehicle may have changed on another screen while the panel was out of sight.
+		/// </summary>
+		public override void OnResume()
+		{
+			base.OnResume();
+			var association = _assocMan.GetActiveAssociation();
+
+			if (association != null)
+			{
+				View.FindViewById<TextView>(Resource.Id.VehicleRegistrationTextView).Text = association.VehicleRegistration;
+			}
 		}
 
 		public override void OnDetach()

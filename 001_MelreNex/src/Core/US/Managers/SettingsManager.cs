@@ -59,11 +59,13 @@ namespace MelreNex.Core.US.Managers
         {
             _settings.AddOrUpdateValue(KeyDeviceSettings, JsonConvert.SerializeObject(settings));
             _appSettingsManager.SaveLogbookRegistrationNumber(settings.LogbookRegistrationNumber);
-            // The device's name in the fleet, which the device panel shows with its pairing.
+            // The device's name in the fleet, which the device panel shows with its pairing, and
+            // the carrier's address, which the logbook shows.
             var association = Mvx.Resolve<IAssociationManager>().GetActiveAssociation();
             if (association != null)
             {
                 association.FriendlyName = settings.FriendlyName;
+                association.OrganisationAddress = settings.OrganisationAddress;
                 Mvx.Resolve<IDatabaseManager>().SaveItem(association);
             }
             OnSettingsChanged?.Invoke(this, EventArgs.Empty);

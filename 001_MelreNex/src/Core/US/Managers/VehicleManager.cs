@@ -16,11 +16,13 @@ namespace MelreNex.Core.US.Managers
     {
         private readonly IDatabaseManager _databaseManager;
         private readonly IAppSettingsManager _appSettingsManager;
+        private readonly IAssociationManager _associationManager;
 
-        public VehicleManager(IDatabaseManager databaseManager, IAppSettingsManager appSettingsManager)
+        public VehicleManager(IDatabaseManager databaseManager, IAppSettingsManager appSettingsManager, IAssociationManager associationManager)
         {
             _databaseManager = databaseManager;
             _appSettingsManager = appSettingsManager;
+            _associationManager = associationManager;
         }
 
         public VehicleModel CurrentVehicle { get; private set; }
@@ -33,6 +35,7 @@ namespace MelreNex.Core.US.Managers
                 LastOdoReading = newVehicle.LastOdoReading
             };
             CurrentVehicle = vehicle;
+            SaveRegistrationOnPairing();
             if (vehicle.DepotId != 0)
             {
                 SaveVehicle(vehicle);
@@ -74,6 +77,20 @@ namespace MelreNex.Core.US.Managers
             else if (!string.IsNullOrEmpty(settings.UnknownVehicleRego))
             {
                 CurrentVehicle = new VehicleModel(settings.UnknownVehicleRego, null) { LastOdoReading = settings.UnknownVehicleOdo };
+            }
+            SaveRegistrationOnPairing();
+        }
+
+        /// <summary>
+        /// The pairing keeps the current vehicle's rego, which the device panel shows.
+        /// </summary>
+        private void SaveRegistrationOnPairing()
+        {
+            var association = _associationManager.GetActiveAssociation();
+            if (association != null && CurrentVehicle != null)
+            {
+                association.VehicleRegistration = CurrentVehicle.Registration;
+                _databaseManager.SaveItem(association);
             }
         }
 

@@ -45,10 +45,10 @@ namespace MelreNex.Tests
             var logbook = output.Substring(output.LastIndexOf("activity PeriodTimeLinesView"));
 
             Assert.Contains("LogbookVehicleOdoText EditText \"1000\" error \"Start Odometer is greater than the End Odometer\"", output);
-            Assert.Contains("- TextView \"Drive\"\n  - TextView \"(M) Dallas\"\n  - TextView \"1000\"\n  - TextView \"Haul\"", day.Replace("\r", ""));
+            Assert.Contains("- TextView \"Driving\"\n  - TextView \"(M) Dallas\"\n  - TextView \"1000\"\n  - TextView \"Haul\"", day.Replace("\r", ""));
             Assert.Contains("PeriodSummaryCarrierName TextView \"Demo Carrier\"", logbook);
             Assert.Matches("infoGraphicDriveTimeRemaining LinearLayout\\s+- TextView \"Driving time left\"\\s+infographicDriveTimeRemainingValue TextView \"0:00\"", logbook);
-            Assert.Matches("ElogViolationDetails MvxListView\\s+- TextView \"[^\"]* 14:00:00\"\\s+- TextView \"DrivingWithoutRest\"\\s+- TextView \"[^\"]*\"\\s+- TextView \"ExceededDrivingTime\"", logbook);
+            Assert.Matches("ElogViolationDetails MvxListView\\s+- TextView \"[^\"]* 14:00:00\"\\s+- TextView \"8 hr driving without a 30 min break\"\\s+- TextView \"[^\"]*\"\\s+- TextView \"Driving limit exceeded\"", logbook);
         }
 
         [Fact]
@@ -91,7 +91,7 @@ namespace MelreNex.Tests
             var snapshot = output.Substring(output.LastIndexOf("activity LogbookSnapshotScreenActivity")).Replace("\r", "");
 
             Assert.Matches("LogbookSnapshotIdText TextView \"[0-9a-f]{32}\"", snapshot);
-            Assert.Contains("- TextView \"Drive\"\n  - TextView \"(M) Dallas\"\n  - TextView \"1000\"", snapshot);
+            Assert.Contains("- TextView \"Driving\"\n  - TextView \"(M) Dallas\"\n  - TextView \"1000\"", snapshot);
             Assert.Contains("dialog Logbook copy | A copy of the demo logbook was made.", snapshot);
         }
 

@@ -52,6 +52,15 @@ namespace MelreNex.Tests
         }
 
         [Fact]
+        public void ADrivingEntrysEndOdometerStartsTheNextDutyStatusAndShowsAgainWhenReopened()
+        {
+            var output = Run(Entries.Concat(new[] { "screen", "tap manualEntryList 1", "screen" }).ToArray()).Replace("\r", "");
+
+            Assert.Contains("- TextView \"On Duty\"\n  - TextView \"(M) Austin\"\n  - TextView \"1700\"\n  - TextView \"Unload\"", output);
+            Assert.Contains("LogbookVehicleOdoText EditText \"1000\"\n  LogbookVehicleEndOdoText EditText \"1700\"", output.Substring(output.LastIndexOf("activity EditLogbookEntryView")));
+        }
+
+        [Fact]
         public void TwoOffDutyEntriesInARowOpenTheErrorsAndStayUnsaved()
         {
             var output = Run("tap btn_landing_logbook", "tap LogbookPeriodTimelineListView 1",

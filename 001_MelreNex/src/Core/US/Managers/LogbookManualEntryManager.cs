@@ -72,6 +72,8 @@ namespace MelreNex.Core.US.Managers
         {
             HandlePendingUpdate(message.PendingEntryUpdate, PendingEntryUpdates, message.IsEditingPendingEntry);
             PendingLogbookEntries = GetPendingNewPeriodEntries(PendingEntryUpdates).NewPeriodEntries;
+            UpdatePeriodEntriesWithAdditionalChanges(ValidateAndUpdateEntriesForDriving(PendingEntryUpdates, PendingLogbookEntries, _timeManager.CurrentDateTimeUtc,
+                _logbookEntryManager.RollingList.ToList()), PendingLogbookEntries, PendingEntryUpdates);
             PendingLogbookNotes = GetPendingNotes(PendingEntryUpdates);
             var stored = _logbookViolationManager.GetViolationsFromDate(PendingLogbookEntries.FirstOrDefault()?.EntryTimeStamp ?? DateTime.MinValue);
             PendingViolationUpdates = GetViolationUpdates(stored, CheckForViolationsForManualEntries(PendingLogbookEntries, stored, _timeManager.CurrentDateTimeUtc).ToList());
@@ -163,15 +165,16 @@ namespace MelreNex.Core.US.Managers
         }
 
         /// <summary>
-        /// A changed end odometer of a driving entry becomes the start odometer of the next duty
-        /// status.
+        /// A changed end odometer of a driving entry, added or edited, becomes the start odometer
+        /// of the duty status that follows it in the new period entries; an open drive has none.
         /// </summary>
         public List<PendingEntryUpdate> ValidateAndUpdateEntriesForDriving(List<PendingEntryUpdate> pendingEntries, List<LogbookEntry> newPeriodEntries, DateTime now, List<LogbookEntry> currentPeriodEntries)
         {
             return pendingEntries
-                .Where(u => u.LogbookEventType.IsDrive() && u.OriginalEntry != null && u.EndOdo.HasValue && u.EndOdo != u.OriginalEndOdo)
-                .Select(u => new { Update = u, Next = _commonFunctions.FindEntriesAround(currentPeriodEntries, u.OriginalEntry).Next })
-                .Where(x => x.Next != null)
+                .Where(u => u.LogbookEventType.IsDrive() && u.EndOdo.HasValue && u.EndOdo != u.OriginalEndOdo)
+                .Select(u => new { Update = u, Entry = newPeriodEntries.Find(e => e.Id == EntryIdOf(u)) })
+                .Select(x => new { x.Update, Next = x.Entry == null ? null : _commonFunctions.FindEntriesAround(newPeriodEntries, x.Entry).Next })
+                .Where(x => x.Next != null && x.Next.Odo != x.Update.EndOdo)
                 .Select(x => new PendingEntryUpdate
                 {
                     OriginalEntry = x.Next,
@@ -298,7 +301,7 @@ namespace MelreNex.Core.US.Managers
                     var now = _timeManager.CurrentDateTimeUtc;
                     _databaseManager.RunTransaction(new InTransaction(() =>
                     {
-                        pendingEntries.ForEach(update => Publish(update, now));
+                        pendingEntries.ForEach(update => Publish(update, newPeriodEntries, now));
                         pendingViolations.ForEach(update => Publish(update, now));
                     }));
 
@@ -319,9 +322,10 @@ namespace MelreNex.Core.US.Managers
         }
 
         /// <summary>
-        /// An edited entry is stored as a new version, with its notes.
+        /// An edited entry is stored as a new version, with its notes; an automatic edit takes
+        /// the entry's notes stored by then, so those of an entry added in the same save stay.
         /// </summary>
-        private void Publish(PendingEntryUpdate update, DateTime now)
+        private void Publish(PendingEntryUpdate update, List<LogbookEntry> newPeriodEntries, DateTime now)
         {
             switch (update.ManualEntryMode)
             {
@@ -341,6 +345,7 @@ namespace MelreNex.Core.US.Managers
                     UpdateLogbookEntryNotesForPendingEntryUpdate(update);
                     return;
                 default:
+                    CopyLogbookEntryNotesFromAutoEditedEntryToNewEntry(new List<PendingEntryUpdate> { update }, newPeriodEntries, now);
                     var version = VersionAndSaveExistingLogbookEntry(CreateLogbookEntryFromPendingUpdate(update, now), EntryIdOf(update), now, update.RevisionType);
                     var notes = (update.Notes ?? update.NotesToAdd ?? new List<LogbookNote>()).Select(_commonFunctions.CloneLogbookNote).ToList();
                     _logbookNoteManager.SaveNewEntryNotes(version.Id, notes, false);

@@ -65,7 +65,7 @@ namespace MelreNex.Tests
             Assert.NotEqual(0, snapshot.ID);
             var activities = snapshots.GetAllLogbookSnapshotActivitiesBySnapshotId(snapshot.ID);
             Assert.Equal(new[] { "Drive", LogbookEventType.FinishWork.ToString() }, activities.Select(a => a.EventType));
-            Assert.Equal("TRK1", activities[0].VehicleReg);
+            Assert.Equal(("TRK1", Utc(3, 18), 240, 240), (activities[0].VehicleReg, activities[0].EndTime, activities[0].DurationMinutes, activities[0].WorkDurationMinutes));
             Assert.Equal("Fuel stop", snapshots.GetAllLogbookSnapshotNotesByActivityId(activities[0].ID).Single().Note);
             Assert.Empty(snapshots.GetAllLogbookSnapshotNotesByActivityId(activities[1].ID));
             Assert.Equal("day-3", _database.GetItem<LogbookEntry>(certified.Id).GetAttributeValue("SNAPSHOT_ID"));

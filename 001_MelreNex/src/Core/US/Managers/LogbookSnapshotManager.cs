@@ -98,11 +98,11 @@ namespace MelreNex.Core.US.Managers
                     snapshotActivity.VehicleReg = activity.VehicleRego;
                     snapshotActivity.Longitude = activity.Longitude;
                     snapshotActivity.Latitude = activity.Latitude;
+                    // The activity ends where its segment ends, in UTC like its start.
+                    snapshotActivity.EndTime = timeManager.ToUniversalTime(logbookSegment.EndTime ?? logbookSegment.StartTime);
 
-                    // EndTime is never assigned on a new activity, so it falls back to its default
-                    // here; the duration is worked out from StartTime to that default, not to the
-                    // segment's end.
-                    snapshotActivity.DurationMinutes = (int)Cf.GetTimeDifferenceInSecondsMinutesPrecision(snapshotActivity.StartTime.GetValueOrDefault(), snapshotActivity.EndTime.GetValueOrDefault());
+                    // The difference comes in seconds, at minute precision.
+                    snapshotActivity.DurationMinutes = (int)Cf.GetTimeDifferenceInSecondsMinutesPrecision(snapshotActivity.StartTime.GetValueOrDefault(), snapshotActivity.EndTime.GetValueOrDefault()) / 60;
                     // Only work event types count toward work minutes; every other type records
                     // zero.
                     snapshotActivity.WorkDurationMinutes = activity.EventType.IsWork() ? snapshotActivity.DurationMinutes : 0;

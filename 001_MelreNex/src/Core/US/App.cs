@@ -12,10 +12,8 @@ using MelreNex.US.Configuration;
 using MelreNex.US.Database;
 using MelreNex.US.DemoDriver;
 using MelreNex.US.Driver;
-using MelreNex.US.Insights;
 using MelreNex.US.KeyStore;
 using MelreNex.US.Logbook;
-using MelreNex.US.Segment;
 using MelreNex.US.Settings;
 using MelreNex.US.Time;
 using MelreNex.US.Vehicle;
@@ -23,7 +21,6 @@ using MelreNex.US.WebService;
 using MvvmCross.Core.ViewModels;
 using MvvmCross.Core.Views;
 using MvvmCross.Platform;
-using MvvmCross.Plugins.Messenger;
 
 namespace MelreNex.Core.US
 {
@@ -120,11 +117,8 @@ namespace MelreNex.Core.US
                 driverManager.CurrentDriver = driverManager.CurrentDriver ?? driverManager.GetDriverByDepotId(Mvx.Resolve<IAppSettingsManager>().GetAppSettings().DriverDepotId);
                 if (driverManager.CurrentDriver != null)
                 {
-                    // As after a login: the driver's entries and vehicle, and the driver told to
-                    // analytics.
+                    // As after a login.
                     Task.Run(() => Mvx.Resolve<ILogbookManager>().PostLoginSetup()).Wait();
-                    Mvx.Resolve<IInsightsUtils>().IdentifyDriver(driverManager.CurrentDriver);
-                    Mvx.Resolve<IMvxMessenger>().Publish(new SegmentIdentifyMessage(this) { Driver = driverManager.CurrentDriver });
                 }
                 ShowViewModel<LandingPageViewModel>(hint);
             }

@@ -11,10 +11,7 @@ using MelreNex.Core.US.Models;
 using MelreNex.US.Association;
 using MelreNex.US.Driver;
 using MelreNex.US.Http;
-using MelreNex.US.Insights;
-using MelreNex.US.Segment;
 using MvvmCross.Platform;
-using MvvmCross.Plugins.Messenger;
 using AlertDialog = Android.Support.V7.App.AlertDialog;
 
 namespace MelreNex.Android.US.Fragments
@@ -128,13 +125,9 @@ namespace MelreNex.Android.US.Fragments
 			protected override Java.Lang.Object DoInBackground(params Java.Lang.Object[] @params)
 			{
 				_result = Mvx.Resolve<IDriverManager>().DriverLoginAsync(_driverId, _forceLogin).GetAwaiter().GetResult();
-				var driver = Mvx.Resolve<IDriverManager>().CurrentDriver;
-				if (driver != null && driver.DepotId == _driverId)
+				if (Mvx.Resolve<IDriverManager>().CurrentDriver?.DepotId == _driverId)
 				{
-					// The driver's entries and vehicle, then the driver told to analytics.
 					Mvx.Resolve<ILogbookManager>().PostLoginSetup().GetAwaiter().GetResult();
-					Mvx.Resolve<IInsightsUtils>().IdentifyDriver(driver);
-					Mvx.Resolve<IMvxMessenger>().Publish(new SegmentIdentifyMessage(this) { Driver = driver });
 				}
 				return null;
 			}

@@ -7,10 +7,15 @@ using MelreNex.Core.US.Managers.Messages;
 using MelreNex.Core.US.Utils;
 using MelreNex.Core.US.Utils.Converters;
 using MelreNex.Core.US.Utils.Interfaces;
+using MelreNex.US.Driver;
+using MelreNex.US.Insights;
 using MelreNex.US.Location;
 using MelreNex.US.Logbook;
+using MelreNex.US.Segment;
 using MelreNex.US.Time;
 using MelreNex.US.Vehicle;
+using MvvmCross.Platform;
+using MvvmCross.Plugins.Messenger;
 
 namespace MelreNex.Core.US.Managers
 {
@@ -172,13 +177,18 @@ namespace MelreNex.Core.US.Managers
         #endregion
 
         /// <summary>
-        /// Loads the driver's entries and vehicle, then starts the rules heartbeat.
+        /// Loads the driver's entries and vehicle, starts the rules heartbeat, then tells
+        /// analytics who the logged-in driver is.
         /// </summary>
         public async Task PostLoginSetup()
         {
             await _logbookEntryManager.UpdateAsync();
             _vehicleManager.LoadVehicleFromDb();
             _logbookExecutorTimer.StartExecutorTimerAndTickImmediately();
+
+            var driver = Mvx.Resolve<IDriverManager>().CurrentDriver;
+            Mvx.Resolve<IInsightsUtils>().IdentifyDriver(driver);
+            Mvx.Resolve<IMvxMessenger>().Publish(new SegmentIdentifyMessage(this) { Driver = driver });
         }
     }
 }

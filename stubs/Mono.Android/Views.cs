@@ -788,19 +788,27 @@ namespace Android.Widget
         public string Text
         {
             get => _text;
-            set
-            {
-                var before = _text;
-                ICharSequence text = new String(value ?? string.Empty);
-                foreach (var filter in _filters)
-                    text = filter.FilterFormatted(text, 0, text.Count(), new SpannedString(string.Empty), 0, 0) ?? text;
-                _text = text.ToString();
-                if (before == _text)
-                    return;
-                OnTextChanged(new String(_text), 0, before.Length, _text.Length);
-                TextChanged?.Invoke(this, new TextChangedEventArgs(_text, 0, before.Length, _text.Length));
-                AfterTextChanged?.Invoke(this, new AfterTextChangedEventArgs(_text));
-            }
+            set => SetFilteredText(Filter(value, string.Empty));
+        }
+
+        /// <summary>The text that the input filters let through when it goes in after dest.</summary>
+        private string Filter(string text, string dest)
+        {
+            ICharSequence filtered = new String(text ?? string.Empty);
+            foreach (var filter in _filters)
+                filtered = filter.FilterFormatted(filtered, 0, filtered.Count(), new SpannedString(dest), dest.Length, dest.Length) ?? filtered;
+            return filtered.ToString();
+        }
+
+        private void SetFilteredText(string text)
+        {
+            var before = _text;
+            _text = text;
+            if (before == _text)
+                return;
+            OnTextChanged(new String(_text), 0, before.Length, _text.Length);
+            TextChanged?.Invoke(this, new TextChangedEventArgs(_text, 0, before.Length, _text.Length));
+            AfterTextChanged?.Invoke(this, new AfterTextChangedEventArgs(_text));
         }
 
         public string Hint { get; set; }
@@ -825,13 +833,7 @@ namespace Android.Widget
         }
 
         /// <summary>Adds text at the end as typing does, through the input filters.</summary>
-        public void Append(string text)
-        {
-            ICharSequence typed = new String(text ?? string.Empty);
-            foreach (var filter in _filters)
-                typed = filter.FilterFormatted(typed, 0, typed.Count(), new SpannedString(_text), _text.Length, _text.Length) ?? typed;
-            Text = _text + typed;
-        }
+        public void Append(string text) => SetFilteredText(_text + Filter(text, _text));
 
         public virtual void SetFilters(IInputFilter[] filters) => _filters = filters ?? new IInputFilter[0];
 

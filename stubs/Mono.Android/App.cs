@@ -170,6 +170,7 @@ namespace Android.App
         public virtual Intent Intent { get; set; }
         public string Title { get; set; }
         public bool IsFinishing { get; private set; }
+        public bool IsDestroyed => _state == State.Destroyed;
         public virtual Window Window => _window ?? (_window = new Window(this));
         public virtual IWindowManager WindowManager => new WindowManager();
         public virtual MenuInflater MenuInflater => new MenuInflater(this);

@@ -38,8 +38,13 @@ namespace MelreNex.Android.US.Activities
             // App state is reset only after the async clear or removal has finished.
             Main.Current.ResetState();
 
+            if (IsFinishing || IsDestroyed)
+            {
+                return;
+            }
+
             var removeAssociation = new RemoveAssociationDialog();
-			removeAssociation.Show(SupportFragmentManager, "removingAssociationProgressDialog");
+			SupportFragmentManager.BeginTransaction().Add(removeAssociation, "removingAssociationProgressDialog").CommitAllowingStateLoss();
         }
 
         /// <summary>

@@ -74,14 +74,15 @@ namespace MelreNex.Android.US.Activities
         }
 
 
-        protected override void OnStop()
+        protected override void OnDestroy()
         {
-            base.OnStop();
-			// Unregistered in OnStop while registration happens in OnCreate, so a stopped and
-			// restarted instance does not receive the broadcast again.
+            base.OnDestroy();
+			// Unregistered in OnDestroy to match registration in OnCreate, so a stopped and
+			// restarted instance still receives the broadcast.
 			if(_killSelfReceiver != null)
 			{
 				UnregisterReceiver(_killSelfReceiver);
+				_killSelfReceiver = null;
 			}
         }
 

@@ -155,6 +155,7 @@ namespace MelreNex.Android.US.Controls
 				message = context.GetString(Resource.String.ToDrive_NoDistanceWarningMessage);
 				proceed = false;
 				distanceConfirmed = false;
+				return;
 			}
 
 			//odometer is not realistic

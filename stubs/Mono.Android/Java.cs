@@ -218,9 +218,9 @@ namespace Java.Lang
             _builder = new System.Text.StringBuilder(seq?.ToString() ?? string.Empty);
         }
 
-        public StringBuilder Append(ICharSequence s)
+        public StringBuilder Replace(int start, int end, string str)
         {
-            _builder.Append(s?.ToString() ?? "null");
+            _builder.Remove(start, System.Math.Min(end, _builder.Length) - start).Insert(start, str);
             return this;
         }
 

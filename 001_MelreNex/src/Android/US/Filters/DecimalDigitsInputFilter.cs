@@ -32,9 +32,10 @@ namespace MelreNex.Android.US.Filters
 
                 //Check if adding this change will change
                 var destStringBuilder = new StringBuilder(dest);
-                // The candidate is the existing text followed by the typed text. With max 100, "9"
-                // plus "5" gives 95 and is kept, while "9" plus "50" gives 950 and is rejected.
-                destStringBuilder.Append(source);
+                // The candidate is the existing text with the edited range replaced by the typed
+                // text. With max 100, "9" plus "5" gives 95 and is kept, while "9" plus "50" gives
+                // 950 and is rejected.
+                destStringBuilder.Replace(dstart, dend, filteredSource.Substring(start, end - start));
                 var currentAmount = destStringBuilder.ToString();
 
                 double convertedResult;

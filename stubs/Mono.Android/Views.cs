@@ -389,6 +389,10 @@ namespace Android.Views
         {
         }
 
+        protected virtual void OnAttachedToWindow()
+        {
+        }
+
         protected virtual void OnDetachedFromWindow()
         {
         }

@@ -84,10 +84,21 @@ namespace MelreNex.Android.US
             });
         }
 
+        protected override void OnAttachedToWindow()
+        {
+            base.OnAttachedToWindow();
+            if (_subscriptionToken == null && _mvxMessenger != null)
+                Initialize();
+        }
+
         protected override void OnDetachedFromWindow()
         {
             if (_subscriptionToken != null)
+            {
                 _subscriptionToken.Dispose();
+                _subscriptionToken = null;
+            }
+            base.OnDetachedFromWindow();
         }
 
         private void OnFontSizeChange(FontFitTextViewSizeChangedMessage message)

@@ -154,7 +154,11 @@ namespace MelreNex.Android.US.Fragments
 					// the activity's UI thread.
 					Activity.RunOnUiThread(() =>
 					{
-						deviceName.Text = _assocMan.GetActiveAssociation().FriendlyName;
+						var association = _assocMan.GetActiveAssociation();
+						if (association != null)
+						{
+							deviceName.Text = association.FriendlyName;
+						}
 					});
 				}
 			}

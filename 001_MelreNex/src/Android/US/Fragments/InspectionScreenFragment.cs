@@ -94,10 +94,9 @@ namespace MelreNex.Android.US.Fragments
         private IDriverManager _driverManager;
 
         /// <summary>
-        /// Static, so the most recently inflated view is shared by every instance of this fragment
-        /// and outlives any single one.
+        /// The view inflated by this instance of the fragment.
         /// </summary>
-        private static View _rootView;
+        private View _rootView;
 
         MvxSubscriptionToken _currentDriverUpdatedMessageToken;
 

@@ -99,6 +99,8 @@ namespace MelreNex.Android.US.Fragments
             noMessagesText = rootView.FindViewById<TextView>(Resource.Id.no_messages);
 
             var progressBar = rootView.FindViewById(Resource.Id.headerProgressBarMessage);
+            if (progressBarAnimator != null)
+                LocalBroadcastManager.GetInstance(Activity).UnregisterReceiver(progressBarAnimator);
             progressBarAnimator = new MessagingSyncProgressReceiver(progressBar);
 
             // One receiver is registered for both sync actions; it starts the animation on "in
@@ -108,6 +110,7 @@ namespace MelreNex.Android.US.Fragments
             LocalBroadcastManager.GetInstance(Activity).RegisterReceiver(progressBarAnimator,
                 new IntentFilter(MessagingSyncService.SYNCROUTINE_DONE));
 
+            MessagingSyncService.OnMessageListChanged -= OnMessageListChanged;
             MessagingSyncService.OnMessageListChanged += OnMessageListChanged;
 
             toggleOfflineIndicator();
@@ -281,11 +284,16 @@ namespace MelreNex.Android.US.Fragments
             }
             else if (checkPendingTimer == null)
             {
-                // The callback runs on a thread-pool thread, first immediately and then every
-                // 60000 ms.
+                // The timer fires on a thread-pool thread, first immediately and then every
+                // 60000 ms, and hands the check to the UI thread, where the adapter changes.
                 checkPendingTimer = new Timer(
                     o =>
                     {
+                        var activity = Activity;
+                        if (activity == null) return;
+                        activity.RunOnUiThread(() =>
+                        {
+                        if (checkPendingTimer == null || messagesListAdapter == null) return;
                         var currentDateTimeLocal = Mvx.Resolve<ITimeManager>().CurrentDateTimeLocal;
                         var messagesToBeUpdated = new List<MessageModel>();
                         List<MessageModel> pendingMessages = messagesListAdapter.GetPendingMessages();
@@ -308,6 +316,7 @@ namespace MelreNex.Android.US.Fragments
                                 messagesToBeUpdated,
                                 messagesListAdapter).Execute();
                         }
+                        });
                     }, null, 0, CHECK_PENDING_INTERVAL_MILLIS);
             }
         }

@@ -90,6 +90,12 @@ namespace Android.Locations
                 Listeners.Add((listener, true));
         }
 
+        public virtual void RemoveUpdates(ILocationListener listener)
+        {
+            lock (Listeners)
+                Listeners.RemoveAll(l => l.Listener == listener);
+        }
+
         internal static void Reset()
         {
             LastKnown = null;
@@ -280,6 +286,9 @@ namespace Android.Gms.Common.Apis
         public abstract bool IsConnected { get; }
         public abstract bool IsConnecting { get; }
         public abstract void Connect();
+        public abstract void Disconnect();
+        public abstract void UnregisterConnectionCallbacks(IConnectionCallbacks callback);
+        public abstract void UnregisterConnectionFailedListener(IOnConnectionFailedListener listener);
 
         public interface IConnectionCallbacks : IJavaObject
         {
@@ -308,7 +317,7 @@ namespace Android.Gms.Common.Apis
 
         private sealed class Client : GoogleApiClient
         {
-            private readonly IConnectionCallbacks _callbacks;
+            private IConnectionCallbacks _callbacks;
             private bool _connected;
             private bool _connecting;
 
@@ -327,10 +336,29 @@ namespace Android.Gms.Common.Apis
                 _connecting = true;
                 AndroidDevice.Post(() =>
                 {
+                    if (!_connecting)
+                        return;
                     _connecting = false;
                     _connected = true;
                     _callbacks?.OnConnected(null);
                 });
+            }
+
+            public override void Disconnect()
+            {
+                _connecting = false;
+                _connected = false;
+            }
+
+            public override void UnregisterConnectionCallbacks(IConnectionCallbacks callback)
+            {
+                if (_callbacks == callback)
+                    _callbacks = null;
+            }
+
+            // This client never fails to connect, so it holds no failure listener to remove.
+            public override void UnregisterConnectionFailedListener(IOnConnectionFailedListener listener)
+            {
             }
 
         }

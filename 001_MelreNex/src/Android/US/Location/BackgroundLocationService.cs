@@ -125,13 +125,18 @@ namespace MelreNex.Android.US.Location
             _isInProgress = false;
 
             // Make sure the service is no longer requesting updates on destroy.
-            if (_isServicesAvailable && (_googleApiClient != null && _googleApiClient.IsConnected))
+            if (_googleApiClient != null)
             {
-                // Updates are only removed while connected; platform LocationManager registrations
-                // are not removed here.
-                LocationServices.FusedLocationApi.RemoveLocationUpdates(_googleApiClient, this);
+                // Fused updates can only be removed while connected; the client is then
+                // disconnected, which also ends a pending connection.
+                if (_googleApiClient.IsConnected)
+                    LocationServices.FusedLocationApi.RemoveLocationUpdates(_googleApiClient, this);
+                _googleApiClient.UnregisterConnectionCallbacks(this);
+                _googleApiClient.UnregisterConnectionFailedListener(this);
+                _googleApiClient.Disconnect();
                 _googleApiClient = null;
             }
+            ((LocationManager)GetSystemService(LocationService)).RemoveUpdates(this);
 
             // Unregister all messages.
             _gpsRequestUpdateMessageToken?.Dispose();
@@ -220,8 +225,8 @@ namespace MelreNex.Android.US.Location
                 _isServicesAvailable = IsGoogleApiServiceAvailable();
                 if (_isServicesAvailable)
                 {
-                    // RetryConnecting returns without connecting while the client is null; the
-                    // client is only built when OnStartCommand runs.
+                    // Build the client if needed, then connect it.
+                    SetUpGoogleApiClientIfNeeded();
                     RetryConnecting();
                     return;
                 }
@@ -257,6 +262,7 @@ namespace MelreNex.Android.US.Location
                 _isServicesAvailable = IsGoogleApiServiceAvailable();
                 if (_isServicesAvailable)
                 {
+                    SetUpGoogleApiClientIfNeeded();
                     RetryConnecting();
                     return;
                 }
@@ -277,7 +283,7 @@ namespace MelreNex.Android.US.Location
         // Criteria Requested Last Location
         private void RetrieveLastKnownLoaction()
         {
-            if (_isServicesAvailable && _googleApiClient.IsConnected)
+            if (_isServicesAvailable && _googleApiClient != null && _googleApiClient.IsConnected)
             {
                 global::Android.Locations.Location location = LocationServices.FusedLocationApi.GetLastLocation(_googleApiClient);
                 if (location != null)

@@ -23,6 +23,7 @@ namespace MelreNex.Android.US.ViewControllers
             // Asks the messaging service for unreceived messages with ResetBackoff set; the task
             // does not wait for the fetch.
             var intent = new global::Android.Content.Intent("GARROTODriver.GetUnreceivedMessages");
+            intent.SetPackage(context.Activity.PackageName);
             intent.PutExtra("GARROTODriver.ResetBackoff", true);
             context.Activity.StartService(intent);
 

@@ -147,8 +147,8 @@ namespace MelreNex.Core.US
         /// </summary>
         protected bool IsInsufficientRest() => HasExceededTimeForRequiredRest() && IsInsufficientRestForMinBreak();
         bool HasExceededTimeForRequiredRest() => 
-            _currentCounters.DurationAfterLastValidRest.TimeRemaining.TotalSeconds >= _ruleManager.CurrentRule.DurationBeforeMinBreak;
-        bool IsInsufficientRestForMinBreak() => _currentCounters.RestDuration.TimeRemaining.TotalSeconds <  _ruleManager.CurrentRule.MinBreak;
+            _currentCounters.DurationAfterLastValidRest.TimeUsed.TotalSeconds >= _ruleManager.CurrentRule.DurationBeforeMinBreak;
+        bool IsInsufficientRestForMinBreak() => _currentCounters.RestDuration.TimeUsed.TotalSeconds <  _ruleManager.CurrentRule.MinBreak;
 
         protected void HandleDutyPeriodReset()
         {

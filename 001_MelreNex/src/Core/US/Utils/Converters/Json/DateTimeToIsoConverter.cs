@@ -38,8 +38,12 @@ namespace MelreNex.Core.US.Utils.Converters.Json
             // A JSON null yields null. This fails if the target is a non-nullable DateTime.
             if(reader.Value != null)
             {
-                // ToString on a token the reader already parsed as a DateTime gives
-                // culture-formatted text, not ISO 8601.
+                // A token the reader already parsed as a DateTime is returned in UTC, as parsed
+                // text is, since ToString on it gives culture-formatted text, not ISO 8601.
+                if (reader.Value is DateTime dateTime)
+                {
+                    return dateTime.ToUniversalTime();
+                }
                 return reader.Value.ToString().FromIso8601Format();
             }
             return null;

@@ -55,8 +55,8 @@ namespace MelreNex.Core.US.Utils.Converters
                 if (currentDutyStatus != null && entry.EventType.IsDutyStatus())
                 {
                     // With ignoreRemovedEntries, a REMOVED entry does not close the open segment.
-                    // It still becomes currentDutyStatus below, so the next segment starts from
-                    // it.
+                    // It does not become currentDutyStatus below, so the open segment stays
+                    // open.
                     if (ignoreRemovedEntries)
                     {
                         if (entry.RevisionType != RevisionType.REMOVED)
@@ -77,7 +77,10 @@ namespace MelreNex.Core.US.Utils.Converters
 
                 if (entry.EventType.IsDutyStatus())
                 {
-                    currentDutyStatus = entry;
+                    if (!ignoreRemovedEntries || entry.RevisionType != RevisionType.REMOVED)
+                    {
+                        currentDutyStatus = entry;
+                    }
                 }
                 else
                 {

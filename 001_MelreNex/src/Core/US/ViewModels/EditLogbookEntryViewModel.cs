@@ -384,11 +384,11 @@ namespace MelreNex.Core.US.ViewModels
             }
             else
             {
-                // EntryNotes returns a copy, so the note is removed from that copy and the copy is
+                // The stored notes are copied, the note is removed from that copy and the copy is
                 // assigned back. The setter then stores it and recalculates HasNotesToEdit.
                 NotesToRemove.Add(note);
-                var removeNoteIndex = EntryNotes.FindIndex(t => t.ID == note.ID);
-                var entryNotes = EntryNotes;
+                var entryNotes = _entryNotes.ToList();
+                var removeNoteIndex = entryNotes.FindIndex(t => t.ID == note.ID);
                 entryNotes.RemoveAt(removeNoteIndex);
                 EntryNotes = entryNotes;
             }
@@ -419,9 +419,9 @@ namespace MelreNex.Core.US.ViewModels
             }
             
 
-            // Local IDs are positional, so the first new note gets 1, the second 2, and so on.
+            // Local IDs are one above the highest ID among all shown notes, so each stays unique.
             // RemoveNote matches notes by these IDs.
-            note.ID = NewNotes.Count + 1;
+            note.ID = EntryNotes.Select(n => n.ID).DefaultIfEmpty(0).Max() + 1;
 
             NewNotes.Add(note);
 

@@ -57,7 +57,7 @@ namespace MelreNex.Core.Rules.EventStream
                     // state in force when the window starts is visible from the reset point.
                     if (PrevEvent is LogbookEntryEvent prevLogbookEvent)
                     {
-                        if (_currentIndex > 0)
+                        if (_currentIndex > 0 && !(CurrentEvent != null && CurrentEvent.SyntheticEventBecauseOriginalWasRolledOutOfDutyPeriod && CurrentEvent.EventTimeStamp == dateTime))
                         {
                             _logbookEvents.Insert(_currentIndex,  new LogbookEntryEvent(prevLogbookEvent.EntryEventType, dateTime, Guid.NewGuid().ToString(),true) as TEventType);
                         }
@@ -102,10 +102,12 @@ namespace MelreNex.Core.Rules.EventStream
 
         public void ResetToMarker(StreamMarker streamMarker)
         {
-            // An empty id means the marker was taken at the start; the index is left unchanged. An
-            // id not found moves past the end.
+            // An empty id means the marker was taken at the start; the index returns to the
+            // start. An id not found moves past the end.
             if (!string.IsNullOrEmpty(streamMarker.PrevEventId))
                 _currentIndex = _logbookEvents.TakeWhile(e => e.Id != streamMarker.PrevEventId).Count() + 1;
+            else
+                _currentIndex = 0;
         }
 
         public ILogbookEvent CurrentLogbookEvent => CurrentEvent;

@@ -65,11 +65,10 @@ namespace MelreNex.Core.Rules.Handlers.Rules.DutyPeriodConsecutiveRestRestart
         {
             base.LoadParameters(globalRuntime);
 
-            // If no "Limit" parameter is present this falls back to TimeSpan.Zero, not to the 34 h
-            // default, which would make the rest requirement count as met straight away.
+            // If no "Limit" parameter is present this falls back to the 34 h default.
             Limit = _ruleSetParameterReader.GetParameterValueIfExists(
                            "Limit", Parameters, UserSelectedParameters,
-                           new ConvertFromStringToValueTypeDelegate<TimeSpan>(StringExtensions.AsCustomTimeSpan), TimeSpan.Zero);
+                           new ConvertFromStringToValueTypeDelegate<TimeSpan>(StringExtensions.AsCustomTimeSpan), TimeSpan.FromHours(34));
 
             // If the parameter is missing, "Unknown" is parsed, so the applicable set may match no
             // real rest state.

@@ -33,8 +33,8 @@ namespace MelreNex.Core.Rules.Handlers.Rules.DutyPeriodLimit
 
             ApplicableStates = new HashSet<LogbookEntryEventType>
             {
-                LogbookEntryEventType.OffDuty,
-                LogbookEntryEventType.SleeperBerth
+                LogbookEntryEventType.OnDuty,
+                LogbookEntryEventType.Drive
             };
             SetupCounters();
         }

@@ -43,10 +43,10 @@ namespace MelreNex.Core.Rules.Handlers.Rules.DutyPeriodLimit
             {
                 runtime.Counter.PotentialViolations.StopPotentialViolation(runtime.RuleCanonicalName, entryEvent.EventTimeStamp);
             }
-            // Ordered by ascending start, so this is the earliest violation for the rule, stopped
+            // Ordered by descending start, so this is the most recent violation for the rule, stopped
             // or open.
             var mostRecentPotentialViolation = runtime.Counter.PotentialViolations.GetForRule(runtime.RuleCanonicalName)
-                .OrderBy(potentialViolation=> potentialViolation.Start)
+                .OrderByDescending(potentialViolation=> potentialViolation.Start)
                 .FirstOrDefault();
 
             if (mostRecentPotentialViolation != null)

@@ -74,6 +74,7 @@ namespace MelreNex.Android.US.Activities
 
 							//Send Message now using the Send All Message Service
 							var intent = new Intent("GARROTODriver.SendAllMessages");
+							intent.SetPackage(PackageName);
 							// Asks the send service to drop any retry delay so the new message
 							// goes out straight away.
 							intent.PutExtra("GARROTODriver.ResetBackoff", true);

@@ -71,7 +71,7 @@ namespace MelreNex.Android.US.Activities
                 await settingsManager.ClearCurrentDriverAsync();
 
                 var offlineLogoutDialog = new ForceLogoutDialog(_driverLoginResponse);
-                offlineLogoutDialog.Show(SupportFragmentManager, "forceLogoutProgressDialog");
+                SupportFragmentManager.BeginTransaction().Add(offlineLogoutDialog, "forceLogoutProgressDialog").CommitAllowingStateLoss();
                 return;
             }
             

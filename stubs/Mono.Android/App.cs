@@ -794,6 +794,7 @@ namespace Android.Content
         public Android.Net.Uri Data { get; set; }
         public ActivityFlags Flags { get; set; }
         public string Package { get; private set; }
+        internal bool IsImplicit => _component == null && Package == null;
         public virtual Bundle Extras => _extras;
 
         /// <summary>The class that the intent names, or for an action the service that declares it.</summary>

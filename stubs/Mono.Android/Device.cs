@@ -263,8 +263,11 @@ namespace Android.Runtime
             });
         }
 
+        /// <summary>As from Android 5.0, a service intent must name its class or its package.</summary>
         internal static void StartService(Context context, Intent intent)
         {
+            if (intent.IsImplicit)
+                throw new ArgumentException("Service Intent must be explicit: " + intent.Action);
             var type = intent.ComponentType ?? throw new InvalidOperationException("No service for intent " + intent.Action);
             Post(() =>
             {

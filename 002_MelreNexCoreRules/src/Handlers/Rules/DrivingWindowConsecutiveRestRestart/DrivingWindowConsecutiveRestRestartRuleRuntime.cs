@@ -41,7 +41,7 @@ namespace MelreNex.Core.Rules.Handlers.Rules.DrivingWindowConsecutiveRestRestart
         public TimeSpan ViolationAllowance { get; private set; }
 
         /// <summary>
-        /// Parameters replace the defaults. A missing "Limit" gives zero, and missing
+        /// Parameters replace the defaults. A missing "Limit" keeps the 10 hours, and missing
         /// "ApplicableStates" falls back to "Unknown", so no real duty state counts.
         /// </summary>
         protected override void LoadParameters(GlobalRuleSetRuntime globalRuntime)
@@ -49,7 +49,7 @@ namespace MelreNex.Core.Rules.Handlers.Rules.DrivingWindowConsecutiveRestRestart
             base.LoadParameters(globalRuntime);
 
             /* No extension */
-            Limit = _ruleSetParameterReader.GetParameterValueIfExists("Limit", Parameters, UserSelectedParameters, StringExtensions.AsCustomTimeSpan, TimeSpan.Zero);
+            Limit = _ruleSetParameterReader.GetParameterValueIfExists("Limit", Parameters, UserSelectedParameters, StringExtensions.AsCustomTimeSpan, TimeSpan.FromHours(10));
             var applicableStates = _ruleSetParameterReader.GetParameterValueIfExists("ApplicableStates", Parameters, UserSelectedParameters, "Unknown");
             ApplicableStates = new HashSet<LogbookEntryEventType>(applicableStates.SplitLogbookEntryEventTypes());
             ViolationAllowance = globalRuntime.ViolationAllowance;

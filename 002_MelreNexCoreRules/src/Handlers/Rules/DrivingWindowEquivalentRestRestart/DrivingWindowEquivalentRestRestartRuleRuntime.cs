@@ -110,9 +110,10 @@ namespace MelreNex.Core.Rules.Handlers.Rules.DrivingWindowEquivalentRestRestart
         {
             base.LoadParameters(globalRuntime);
             
-            // A missing parameter falls back to TimeSpan.Zero and not to the default set above. A
-            // missing RestartPeriod1Min, for example, gives a zero minimum.
-            Limit = _ruleSetParameterReader.GetParameterValueIfExists("Limit", Parameters, UserSelectedParameters, StringExtensions.AsCustomTimeSpan, TimeSpan.Zero);
+            // A missing Limit falls back to the 10 hour default. Any other missing parameter falls
+            // back to TimeSpan.Zero and not to the default set above. A missing RestartPeriod1Min,
+            // for example, gives a zero minimum.
+            Limit = _ruleSetParameterReader.GetParameterValueIfExists("Limit", Parameters, UserSelectedParameters, StringExtensions.AsCustomTimeSpan, TimeSpan.FromHours(10));
 
             RestartPeriod1Min = _ruleSetParameterReader.GetParameterValueIfExists("RestartPeriod1Min", Parameters, UserSelectedParameters, StringExtensions.AsCustomTimeSpan, TimeSpan.Zero);
             RestartPeriod1Max = _ruleSetParameterReader.GetParameterValueIfExists("RestartPeriod1Max", Parameters, UserSelectedParameters, StringExtensions.AsCustomTimeSpan, TimeSpan.Zero);

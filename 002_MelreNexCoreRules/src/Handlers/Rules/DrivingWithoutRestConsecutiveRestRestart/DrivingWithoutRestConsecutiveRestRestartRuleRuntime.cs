@@ -51,9 +51,8 @@ namespace MelreNex.Core.Rules.Handlers.Rules.DrivingWithoutRestConsecutiveRestRe
         protected override void LoadParameters(GlobalRuleSetRuntime globalRuntime)
         {
             base.LoadParameters(globalRuntime);
-            // A missing Limit parameter gives zero, so any time remaining is already zero and the
-            // rest counts as met at once.
-            Limit = _ruleSetParameterReader.GetParameterValueIfExists("Limit", Parameters, UserSelectedParameters, StringExtensions.AsCustomTimeSpan, TimeSpan.Zero);
+            // A missing Limit parameter falls back to the 30 minute default.
+            Limit = _ruleSetParameterReader.GetParameterValueIfExists("Limit", Parameters, UserSelectedParameters, StringExtensions.AsCustomTimeSpan, TimeSpan.FromMinutes(30));
 
             string applicableStates = _ruleSetParameterReader.GetParameterValueIfExists("ApplicableStates", Parameters, UserSelectedParameters, "Unknown");
             // A missing parameter gives "Unknown", which leaves no usable state, so no entry

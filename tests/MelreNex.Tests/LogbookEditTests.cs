@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using MelreNex.Core.US.Enums;
 using MelreNex.Core.US.Managers;
+using MelreNex.Core.US.Managers.Interfaces;
 using MelreNex.Core.US.Models;
 using MelreNex.Core.US.Utils.Interfaces;
 using MelreNex.Core.US.ViewModels;
@@ -73,6 +74,28 @@ namespace MelreNex.Tests
                 (violation.RevisionType, violation.Violation.LogbookViolationType, violation.Violation.EntryTimeStamp));
             Assert.Null(edit.LocationError);
             Assert.IsType<MvxClosePresentationHint>(TestApp.Presenter.Hints.Single());
+        }
+
+        [Fact]
+        public void RemovingAStoredOrANewNoteLeavesEachOtherNoteOnce()
+        {
+            Mvx.Resolve<ILogbookNoteManager>().SaveNewEntryNotes(_saved[1].Id, new List<LogbookNote> { new LogbookNote(_saved[1].Id, "Stored", 0, 0, LogbookNoteType.Note) }, false);
+            var edit = Mvx.IocConstruct<EditLogbookEntryViewModel>();
+            edit.Init(new LogbookDayListViewItem
+            {
+                ModelId = _saved[1].Id, DayDateTimeLocal = Mvx.Resolve<ITimeManager>().ToLocalDateTime(_day), IsEditModeActive = true, IsState = true, ManualEntryMode = ManualEntryMode.Edit
+            });
+            foreach (var text in new[] { "A", "B" })
+            {
+                edit.EditNoteText = text;
+                edit.SaveNoteCommand.Execute(null);
+            }
+            edit.RemoveNote(edit.EntryNotes.Single(n => n.Note == "A"));
+            edit.EditNoteText = "C";
+            edit.SaveNoteCommand.Execute(null);
+            edit.RemoveNote(edit.EntryNotes.Single(n => n.Note == "Stored"));
+
+            Assert.Equal(new[] { "B", "C" }, edit.EntryNotes.Select(n => n.Note));
         }
 
         [Fact]

@@ -155,7 +155,7 @@ namespace MelreNex.Core.US.Managers
 					GARROTODriverDatabase.SaveItem(newAssoc.Data);
 				});
 
-				GARROTODriverDatabase.PleaseDo(delOldAndCreateNewAssoc);
+				GARROTODriverDatabase.RunTransaction(delOldAndCreateNewAssoc);
 
 				return true;
 			}

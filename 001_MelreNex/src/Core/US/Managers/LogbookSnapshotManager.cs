@@ -125,7 +125,7 @@ namespace MelreNex.Core.US.Managers
 
             // Nothing is written until here; the snapshot, the event entry, the activities and
             // their notes are all saved by this one transaction.
-            GARROTODriverDatabase.PleaseDo(transactionObject);
+            GARROTODriverDatabase.RunTransaction(transactionObject);
 
             return snapshot;
         }

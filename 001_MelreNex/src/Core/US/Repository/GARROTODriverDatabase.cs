@@ -46,7 +46,7 @@ namespace MelreNex.Core.US.Repository
             Database.SaveItem(item);
         }
 
-        public static void PleaseDo(InTransaction transaction)
+        public static void RunTransaction(InTransaction transaction)
         {
             Database.RunTransaction(transaction);
         }

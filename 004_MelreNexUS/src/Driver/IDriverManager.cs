@@ -37,10 +37,9 @@ namespace MelreNex.US.Driver
         List<long?> GetDriverIdsWithDataFailedToSync();
         Task LogoutAsync(bool logoutFromDepot);
         /// <summary>
-        /// The isFroceLogin flag, left false by default, asks for a forced login; its name stands
-        /// as declared.
+        /// The isForceLogin flag, left false by default, asks for a forced login.
         /// </summary>
-        Task<WebServiceResultDataModel<DriverLoginResponse>> DriverLoginAsync(long driverId, bool isFroceLogin = false);
+        Task<WebServiceResultDataModel<DriverLoginResponse>> DriverLoginAsync(long driverId, bool isForceLogin = false);
         /// <summary>
         /// Pairs with DriverLoginAsync so the app can ask before logging in whether the driver is
         /// active on another device.

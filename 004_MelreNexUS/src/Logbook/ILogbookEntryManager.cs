@@ -64,7 +64,7 @@ namespace MelreNex.US.Logbook
         /// <summary>
         /// When startDateTime is omitted the implementation picks the start time.
         /// </summary>
-        LogbookEntry CreateLogbookSnapshotEntry(string instanceIdentifier, ILocation location, string snapshotAttibutes, DateTime? startDateTime = null);
+        LogbookEntry CreateLogbookSnapshotEntry(string instanceIdentifier, ILocation location, string snapshotAttributes, DateTime? startDateTime = null);
 
         LogbookEntry CreateChangeVehicleEntry(string rego, double odoReading, ILocation location);
 
@@ -144,7 +144,7 @@ namespace MelreNex.US.Logbook
         /// Synthetic entries fill gaps from startOfRangeUtc onward, and by default all the way up
         /// to today.
         /// </summary>
-        List<LogbookEntry> PadEntriesWithSyntheticEvents(DateTime startOfRangeUtc, List<LogbookEntry> entries, bool shouldCreateSynthenticsUpToToday = true);
+        List<LogbookEntry> PadEntriesWithSyntheticEvents(DateTime startOfRangeUtc, List<LogbookEntry> entries, bool shouldCreateSyntheticsUpToToday = true);
 
         /// <summary>
         /// dayUtc is taken as a UTC day, unlike the dayTerminal methods, which take a terminal day.

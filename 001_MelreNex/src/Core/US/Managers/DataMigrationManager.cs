@@ -47,8 +47,8 @@ namespace MelreNex.Core.US.Managers
                 var lastVersion = AppSettings.DatabaseVersionNumber;
                 // Equal or newer stored versions skip all work, so running this on every launch
                 // does nothing after the first successful upgrade.
-                var igoreDbMigration = _databaseVersionNumber <= lastVersion;
-                if (igoreDbMigration)
+                var ignoreDbMigration = _databaseVersionNumber <= lastVersion;
+                if (ignoreDbMigration)
                 {
                     LogInfo(string.Format("No need to migrate data: newVersion={0}, lastVersion={1}", _databaseVersionNumber, lastVersion));
 

@@ -138,9 +138,9 @@ namespace MelreNex.Core.US.Managers
             }
         }
 
-        public async Task<WebServiceResultDataModel<DriverLoginResponse>> DriverLoginAsync(long driverId, bool isFroceLogin = false)
+        public async Task<WebServiceResultDataModel<DriverLoginResponse>> DriverLoginAsync(long driverId, bool isForceLogin = false)
         {
-            var result = await Mvx.Resolve<IWebServiceManager>().LogbookDriverLoginLogoutAsync(driverId, LogbookEventType.Login, isFroceLogin);
+            var result = await Mvx.Resolve<IWebServiceManager>().LogbookDriverLoginLogoutAsync(driverId, LogbookEventType.Login, isForceLogin);
             if (result.WebServiceResult.WebServiceResultStatus == WebServiceResultStatus.Success && result.Data != null && result.Data.Success)
             {
                 var driver = GetDriverByDepotId(driverId);

@@ -244,9 +244,9 @@ namespace MelreNex.Core.US.Managers
             };
         }
 
-        public LogbookEntry CreateLogbookSnapshotEntry(string instanceIdentifier, ILocation location, string snapshotAttibutes, DateTime? startDateTime = null)
+        public LogbookEntry CreateLogbookSnapshotEntry(string instanceIdentifier, ILocation location, string snapshotAttributes, DateTime? startDateTime = null)
         {
-            var entry = CreateNewEntry(LogbookEventType.Snapshot, startDateTime ?? _timeManager.CurrentDateTimeUtc, LogbookEntryType.System, location, null, snapshotAttibutes);
+            var entry = CreateNewEntry(LogbookEventType.Snapshot, startDateTime ?? _timeManager.CurrentDateTimeUtc, LogbookEntryType.System, location, null, snapshotAttributes);
             entry.Id = instanceIdentifier ?? entry.Id;
             return entry;
         }
@@ -386,10 +386,10 @@ namespace MelreNex.Core.US.Managers
         /// At the start of each terminal day from startOfRangeUtc a synthetic copy of the duty
         /// status then in force is added, unless an entry starts at that moment.
         /// </summary>
-        public List<LogbookEntry> PadEntriesWithSyntheticEvents(DateTime startOfRangeUtc, List<LogbookEntry> entries, bool shouldCreateSynthenticsUpToToday = true)
+        public List<LogbookEntry> PadEntriesWithSyntheticEvents(DateTime startOfRangeUtc, List<LogbookEntry> entries, bool shouldCreateSyntheticsUpToToday = true)
         {
             var result = entries.OrderBy(e => e.EntryTimeStamp).ToList();
-            var end = shouldCreateSynthenticsUpToToday || result.Count == 0 ? _timeManager.CurrentDateTimeUtc : result.Last().EntryTimeStamp;
+            var end = shouldCreateSyntheticsUpToToday || result.Count == 0 ? _timeManager.CurrentDateTimeUtc : result.Last().EntryTimeStamp;
             for (var day = _timeManager.GetStartOfTerminalDayinUtc(startOfRangeUtc); day <= end; day = _timeManager.GetStartOfTerminalDayinUtc(day.AddHours(25)))
             {
                 var state = result.LastOrDefault(e => e.EntryTimeStamp < day && e.EventType.IsDutyStatus());

@@ -35,7 +35,7 @@ namespace MelreNex.Core.US.Managers
 
         public LogbookSnapshotModel GetLogbookSnapshotEntryByIdentifier(string snapshotIdentifier)
         {
-            return GARROTODriverDatabase.GetSnapshotByIdentitier(snapshotIdentifier);
+            return GARROTODriverDatabase.GetSnapshotByIdentifier(snapshotIdentifier);
         }
 
         public IList<LogbookSnapshotActivityModel> GetAllLogbookSnapshotActivitiesBySnapshotId(int snapshotId)

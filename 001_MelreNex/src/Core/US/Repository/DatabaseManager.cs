@@ -263,9 +263,9 @@ namespace MelreNex.Core.US.Repository
             return Select<LogbookEntry>("\"Driver\" = ?" + ByTime(true), driverId);
         }
 
-        public IList<LogbookEntry> GetLogbookEntriesByStatus(long? drvierId, SyncStatus status)
+        public IList<LogbookEntry> GetLogbookEntriesByStatus(long? driverId, SyncStatus status)
         {
-            return Select<LogbookEntry>("\"Driver\" is ? and \"SyncStatus\" = ?" + ByTime(true), drvierId, status);
+            return Select<LogbookEntry>("\"Driver\" is ? and \"SyncStatus\" = ?" + ByTime(true), driverId, status);
         }
 
         public LogbookEntry GetLastFinishWorkByDriver(long? driverId)

@@ -23,7 +23,7 @@ namespace MelreNex.Core.US.Repository
             return Database.GetItem<T>(id);
         }
 
-        public static LogbookSnapshotModel GetSnapshotByIdentitier(string identifier)
+        public static LogbookSnapshotModel GetSnapshotByIdentifier(string identifier)
         {
             return Database.GetAllItems<LogbookSnapshotModel>().FirstOrDefault(s => s.Identifier == identifier);
         }

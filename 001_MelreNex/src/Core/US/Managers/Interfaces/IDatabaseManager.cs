@@ -141,7 +141,7 @@ namespace MelreNex.Core.US.Managers.Interfaces
 		/// </summary>
 		void UpdateItemsSyncStatus<T>(List<string> ids, SyncStatus syncStatus, DateTime? modifiedTimeStamp = default(DateTime?));
 
-        IList<LogbookEntry> GetLogbookEntriesByStatus(long? drvierId, SyncStatus status);
+        IList<LogbookEntry> GetLogbookEntriesByStatus(long? driverId, SyncStatus status);
 
         Task ClearAllTablesAsync();
 

@@ -437,7 +437,7 @@ namespace MelreNex.Core.US.ViewModels
            
             // Re-running the remarks check after a note is added clears the "reason required"
             // message once a reason exists.
-            ValidateAndUpdatesRemarksErros();
+            CheckRemarksInvalidAndUpdateErrors();
         }
 
         /// <summary>
@@ -495,7 +495,7 @@ namespace MelreNex.Core.US.ViewModels
             return valid;
         }
 
-        private bool ValidateAndUpdatesRemarksErros()
+        private bool CheckRemarksInvalidAndUpdateErrors()
         {
             var invalid = IsEditModeActive && (NewNotes == null || NewNotes.Count == 0);
 
@@ -528,7 +528,7 @@ namespace MelreNex.Core.US.ViewModels
                 isOdosValid = ValidateAndUpdateOdosErrors();
                 // This returns true when the remarks are invalid, the reverse of the other two
                 // checks, so it is stored in an "invalid" flag and negated below.
-                isRemarksInvalid = ValidateAndUpdatesRemarksErros(); 
+                isRemarksInvalid = CheckRemarksInvalidAndUpdateErrors(); 
             }
             else
             {

@@ -157,7 +157,7 @@ namespace MelreNex.Core.Rules
         {
             // This stack is filled with rule sets that are not Monitoring, which is the opposite
             // of the one in MergeRulesAndParameters.
-            var monitoringRuleSetConfigurationHierarchy = new Stack<RuleSetConfiguration>();
+            var activeRuleSetConfigurationHierarchy = new Stack<RuleSetConfiguration>();
 
             foreach (var ruleSetRuntime in currentRuntime.PrioritisedRuleSetRuntimes)
             {
@@ -197,7 +197,7 @@ namespace MelreNex.Core.Rules
                             // GetRulesToInheritFrom returns its matches in reverse order, so
                             // FirstOrDefault picks the match from the earliest pushed,
                             // lowest-priority rule set.
-                            var ruleSetRuleToInheritFrom = GetRulesToInheritFrom(monitoringRuleSetConfigurationHierarchy, ruleRuntime.RuleCanonicalName).FirstOrDefault();
+                            var ruleSetRuleToInheritFrom = GetRulesToInheritFrom(activeRuleSetConfigurationHierarchy, ruleRuntime.RuleCanonicalName).FirstOrDefault();
                             switch (tempRuleConfiguration.ActivationType)
                             {
                                 case DomainObjects.RuleSetRuleActivationTypeEnum.Mandatory:
@@ -221,23 +221,23 @@ namespace MelreNex.Core.Rules
                 }
 
                 if (ruleSetRuntime.Mode != Contract.Runtime.RuleSetRuntimeModeEnum.Monitoring)
-                    monitoringRuleSetConfigurationHierarchy.Push(es.RuleSetConfiguration);
+                    activeRuleSetConfigurationHierarchy.Push(es.RuleSetConfiguration);
             }
         }
 
-        private Stack<DomainObjects.RuleSetRule> GetRulesToInheritFrom(Stack<RuleSetConfiguration> ruleSetRuntimeStack, DomainObjects.RuleCanonicalName ruleCanonicalName)
+        private Stack<DomainObjects.RuleSetRule> GetRulesToInheritFrom(Stack<RuleSetConfiguration> ruleSetConfigurationStack, DomainObjects.RuleCanonicalName ruleCanonicalName)
         {
-            var ruleSetToInheritFrom = new Stack<DomainObjects.RuleSetRule>();
+            var rulesToInheritFrom = new Stack<DomainObjects.RuleSetRule>();
 
             // Enumerating a Stack runs from top to bottom, and pushing each match reverses that
             // order, so the returned stack's top is the deepest match.
-            foreach (var inheritFromRuleSetRuntime in ruleSetRuntimeStack)
+            foreach (var ruleSetConfiguration in ruleSetConfigurationStack)
             {
-                if (inheritFromRuleSetRuntime.Rules.Contains(ruleCanonicalName))
-                    ruleSetToInheritFrom.Push(inheritFromRuleSetRuntime.Rules[ruleCanonicalName]);
+                if (ruleSetConfiguration.Rules.Contains(ruleCanonicalName))
+                    rulesToInheritFrom.Push(ruleSetConfiguration.Rules[ruleCanonicalName]);
             }
 
-            return ruleSetToInheritFrom;
+            return rulesToInheritFrom;
         }
 
         private DomainObjects.RuleSetParameters BuildParametersFromInheritedRule(DomainObjects.RuleSetRule inheritFrom, DomainObjects.RuleSetRule overlayRule)

@@ -9,7 +9,7 @@ namespace MelreNex.Core.Rules
     public interface IRuleSetRuntimeHandlerFactory
     {
         List<RuleRuntimeHandler> GetOrderedRuleHandlers(RuleRuntimes ruleRuntimes);
-        List<RuleRuntimeHandler> GerOrderedConditionHandlers(IRuleSetRuntime ruleSetRuntime);
+        List<RuleRuntimeHandler> GetOrderedConditionHandlers(IRuleSetRuntime ruleSetRuntime);
         List<RuleRuntimeHandler> GetOrderedActivationConditionHandlers(IRuleSetRuntime ruleSetRuntime);
     }
 }

@@ -12,7 +12,7 @@ namespace MelreNex.Core.Rules
         /// The name is misspelt, but its value is the string that gets looked up, so the value must
         /// stay as it is.
         /// </summary>
-        public const string LimitExtentionParameter = "LimitExtension";
+        public const string LimitExtensionParameter = "LimitExtension";
         public const string StartStatesParameter = "StartStates";
         public const string RestartPeriod1MinParameter = "RestartPeriod1Min";
         public const string RestartPeriod1MaxParameter = "RestartPeriod1Max";

@@ -244,9 +244,9 @@ namespace MelreNex.Core.Rules
             //If there is still an event to be processed for the current time, we can apply rulesets
             if (currentEntryEvent != null && currentEntryEvent.EventTimeStamp <= stream.TimeInStream)
             {
-                CheckRuleSetActivationConditons(processingState, currentEntryEvent);
+                CheckRuleSetActivationConditions(processingState, currentEntryEvent);
 
-                CheckRuleSetConditons(processingState);
+                CheckRuleSetConditions(processingState);
 
                 ProcessEventsForCurrentTimeInStream(processingState,
                     stream.SystemEventStream,
@@ -272,8 +272,8 @@ namespace MelreNex.Core.Rules
             if (currentEvent.EventTimeStamp == processingState.TimeBasedStream.TimeInStream)
             {
                 ProcessEntryEvent(processingState, currentEvent);
-                CheckRuleSetActivationConditons(processingState, currentEvent);
-                CheckRuleSetConditons(processingState);
+                CheckRuleSetActivationConditions(processingState, currentEvent);
+                CheckRuleSetConditions(processingState);
             }
 
             // Results and signals are merged inside the calls above, so none is returned here.
@@ -328,7 +328,7 @@ namespace MelreNex.Core.Rules
             return eventProcessingResult;
         }
 
-        private static void CheckRuleSetConditons(ProcessingState processingState)
+        private static void CheckRuleSetConditions(ProcessingState processingState)
         {
             var state = processingState.State;
 
@@ -349,7 +349,7 @@ namespace MelreNex.Core.Rules
         }
 
         //If we are signalled to reprocess, we no longer have a correct local time snapshot (from earlier than the start of driving window), so we skip the time in stream - only relevant if rules are invoked in the same snapshot 
-        private static void CheckRuleSetActivationConditons(ProcessingState processingState, LogbookEntryEvent logbookEntryEvent)
+        private static void CheckRuleSetActivationConditions(ProcessingState processingState, LogbookEntryEvent logbookEntryEvent)
         {
             var state = processingState.State;
 
@@ -423,9 +423,9 @@ namespace MelreNex.Core.Rules
                 .ToList();
         }
 
-        private static void Run(ProcessingState processingState, Func<EventProcessingResult> executFunc)
+        private static void Run(ProcessingState processingState, Func<EventProcessingResult> executeFunc)
         {
-            var eventProcessingResult = executFunc();
+            var eventProcessingResult = executeFunc();
             
             // Signals accumulate in Result across steps for the current time, and CheckSignal
             // reevaluates them all.

@@ -50,7 +50,7 @@ namespace MelreNex.Core.Rules
 
         public EventProcessingResult ExecuteConditionHandlers(RuleExecutorRuleSetSystemEvent logbookRuleSetSystemEvent, DateTime timeForRequest)
         {
-            var orderedRuleHandlerExecutions = _ruleSetRuntimeHandlerFactory.GerOrderedConditionHandlers(_ruleSetRuntime);
+            var orderedRuleHandlerExecutions = _ruleSetRuntimeHandlerFactory.GetOrderedConditionHandlers(_ruleSetRuntime);
 
             // Condition handlers receive the system event in place of an entry event; the executor
             // always passes null here.

@@ -56,9 +56,9 @@ namespace MelreNex.Core.Rules
         ///  in order
         /// </summary>
         /// <returns></returns>
-        public List<RuleRuntimeHandler> GerOrderedConditionHandlers(IRuleSetRuntime ruleSetRuntime)
+        public List<RuleRuntimeHandler> GetOrderedConditionHandlers(IRuleSetRuntime ruleSetRuntime)
         {
-            return GerOrderedConditionHandlers(ruleSetRuntime, _allHandlers.Value).ToList();
+            return GetOrderedConditionHandlers(ruleSetRuntime, _allHandlers.Value).ToList();
         }
 
         /// <summary>
@@ -88,7 +88,7 @@ namespace MelreNex.Core.Rules
             }
         }
 
-        private static IEnumerable<RuleRuntimeHandler> GerOrderedConditionHandlers(IRuleSetRuntime ruleSetRuntime, List<IRuleHandler> allRuleHandlers)
+        private static IEnumerable<RuleRuntimeHandler> GetOrderedConditionHandlers(IRuleSetRuntime ruleSetRuntime, List<IRuleHandler> allRuleHandlers)
         {
 
             // Other conditions run only when Activated. Monitoring entries are skipped here,

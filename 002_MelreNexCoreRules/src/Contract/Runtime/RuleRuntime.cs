@@ -74,13 +74,13 @@ namespace MelreNex.Core.Rules.Contract.Runtime
         /// <summary>
         /// A new window id is issued only when the increment actually starts the counter.
         /// </summary>
-        public virtual CounterIncrementResult IncrementCounter(LogbookEntryEvent latestEntry, DateTime endTimeForRequest, Guid dependentRuleRuntimeWindowIddrivingWindowId)
+        public virtual CounterIncrementResult IncrementCounter(LogbookEntryEvent latestEntry, DateTime endTimeForRequest, Guid dependentRuleRuntimeWindowId)
         {
             var incrementResult = _counter.Increment(latestEntry, endTimeForRequest);
             if (incrementResult.DidStart)
             {
                 WindowId = Guid.NewGuid();
-                DependentRuleRuntimeWindowId = dependentRuleRuntimeWindowIddrivingWindowId;
+                DependentRuleRuntimeWindowId = dependentRuleRuntimeWindowId;
             }
             return incrementResult;
         }

@@ -28,11 +28,8 @@ namespace MelreNex.Core.US
 		bool ShowInfographicRestRecommended { set; }
 		string InfographicRestRecommendedValue { set; }
 
-		/// <summary>
-		/// Satisified is spelled this way in the member name. Bindings must use that spelling.
-		/// </summary>
-		bool ShowInfographicRestSatisified { set; }
-		string InfographicRestSatisifiedLabel { set; }
+		bool ShowInfographicRestSatisfied { set; }
+		string InfographicRestSatisfiedLabel { set; }
 
 		bool ShowInfographicSplitSleeper { set; }
 

@@ -26,8 +26,8 @@ namespace MelreNex.Core.US
 		public bool ShowInfographicRestRecommended { get; set; }
 		public string InfographicRestRecommendedValue { get; set; }
 
-		public bool ShowInfographicRestSatisified { get; set; }
-		public string InfographicRestSatisifiedLabel { get; set; }
+		public bool ShowInfographicRestSatisfied { get; set; }
+		public string InfographicRestSatisfiedLabel { get; set; }
 
 		public bool ShowInfographicSplitSleeper { get; set; }
 

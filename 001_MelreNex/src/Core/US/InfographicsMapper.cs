@@ -23,20 +23,20 @@ namespace MelreNex.Core.US
         /// that check with a rule name.
         /// </summary>
         private static readonly Func<RuleNotification, bool> IsRuleSatisfied = a => a.Type == RuleNotificationTypeEnum.RuleSatisfied;
-        protected static readonly Func<RuleNotification, bool> IsEquivilanceSatisified =
+        protected static readonly Func<RuleNotification, bool> IsEquivalenceSatisfied =
             a => a.RuleCanonicalName == RuleCanonicalNameRegistry.DrivingWindowEquivalentRestRestart && IsRuleSatisfied(a);   
         
-        protected static readonly Func<RuleNotification, bool> IsDutyPeriodRestSatisified =
+        protected static readonly Func<RuleNotification, bool> IsDutyPeriodRestSatisfied =
             a => a.RuleCanonicalName == RuleCanonicalNameRegistry.DutyPeriodLimit && IsRuleSatisfied(a);
 
-        protected static readonly Func<RuleNotification, bool> IsDrivingRestSatisified =
+        protected static readonly Func<RuleNotification, bool> IsDrivingRestSatisfied =
             a => a.RuleCanonicalName == RuleCanonicalNameRegistry.DrivingWindowConsecutiveRestRestart && IsRuleSatisfied(a);
 
         /// <summary>
         /// Any one of these three rules being satisfied counts as daily rest. The equivalent rest
-        /// restart rule also drives IsEquivilanceSatisified.
+        /// restart rule also drives IsEquivalenceSatisfied.
         /// </summary>
-        protected static readonly Func<RuleNotification, bool> IsDailyRestSatisified =
+        protected static readonly Func<RuleNotification, bool> IsDailyRestSatisfied =
             a => (a.RuleCanonicalName == RuleCanonicalNameRegistry.DrivingWindowLimit ||
                   a.RuleCanonicalName == RuleCanonicalNameRegistry.DrivingLimit ||
                   a.RuleCanonicalName == RuleCanonicalNameRegistry.DrivingWindowEquivalentRestRestart) &&
@@ -92,7 +92,7 @@ namespace MelreNex.Core.US
             // ReadyForNewPeriod is shown and the per-status mappers are skipped.
             if (_entryManager.RollingList.Count(a=>a.EventType.IsDutyStatus()) <=1 )
             {
-                AddCounterToInforgraphics(LogbookInfographicEnum.ReadyForNewPeriod);
+                AddCounterToInfographics(LogbookInfographicEnum.ReadyForNewPeriod);
                 UpdateInfographics(_infographicsToSetup, popupViewModel);
                 return;
             }
@@ -118,7 +118,7 @@ namespace MelreNex.Core.US
         /// <summary>
         /// True when at least one notification matches. An empty sequence gives false.
         /// </summary>
-        static protected bool NotifcationsContainPredicate(IEnumerable<RuleNotification> notifications, Func<RuleNotification, bool> predicate) => notifications.Where(predicate).ToList().Count >= 1;
+        static protected bool NotificationsContainPredicate(IEnumerable<RuleNotification> notifications, Func<RuleNotification, bool> predicate) => notifications.Where(predicate).ToList().Count >= 1;
         /// <summary>
         /// Rest types and off duty are both treated as resting when choosing tiles.
         /// </summary>
@@ -128,7 +128,7 @@ namespace MelreNex.Core.US
         
         protected void ShowDriveTimeRemainingAndTimeOnDuty()
         {
-            AddCounterToInforgraphics(LogbookInfographicEnum.DriveWindowRemaining, _currentCounters.DrivingWindow.TimeRemaining.ToHoursMinutes());
+            AddCounterToInfographics(LogbookInfographicEnum.DriveWindowRemaining, _currentCounters.DrivingWindow.TimeRemaining.ToHoursMinutes());
             AddDriveTimeRemaining();
         }
 
@@ -152,21 +152,21 @@ namespace MelreNex.Core.US
 
         protected void HandleDutyPeriodReset()
         {
-            AddCounterToInforgraphics(LogbookInfographicEnum.RestedFor,_currentCounters.RestDuration.TimeUsed.ToHoursMinutes());
+            AddCounterToInfographics(LogbookInfographicEnum.RestedFor,_currentCounters.RestDuration.TimeUsed.ToHoursMinutes());
             // Shows MinBreakAfterPeriod converted by ToHours, with " hr" appended.
-            AddCounterToInforgraphics(LogbookInfographicEnum.Restart,$"{TimeSpan.FromSeconds(_ruleManager.CurrentRule.MinBreakAfterPeriod).ToHours()} hr");
+            AddCounterToInfographics(LogbookInfographicEnum.Restart,$"{TimeSpan.FromSeconds(_ruleManager.CurrentRule.MinBreakAfterPeriod).ToHours()} hr");
         }
         
-        protected void AddResetedForAndRestSatisfied()
+        protected void AddRestedForAndRestSatisfied()
         {
-            AddCounterToInforgraphics(LogbookInfographicEnum.RestedFor,_currentCounters.RestDuration.TimeUsed.ToHoursMinutes());
-            AddCounterToInforgraphics(LogbookInfographicEnum.RestSatisfied,$"{TimeSpan.FromSeconds(_ruleManager.CurrentRule.MinBreakAfterDay).ToHours()} hr");
+            AddCounterToInfographics(LogbookInfographicEnum.RestedFor,_currentCounters.RestDuration.TimeUsed.ToHoursMinutes());
+            AddCounterToInfographics(LogbookInfographicEnum.RestSatisfied,$"{TimeSpan.FromSeconds(_ruleManager.CurrentRule.MinBreakAfterDay).ToHours()} hr");
         }
         
         void AddRestedForAndSleeper()
         {
-            AddCounterToInforgraphics(LogbookInfographicEnum.RestedFor,_currentCounters.RestDuration.TimeUsed.ToHoursMinutes());
-            AddCounterToInforgraphics(LogbookInfographicEnum.SplitSleeper);
+            AddCounterToInfographics(LogbookInfographicEnum.RestedFor,_currentCounters.RestDuration.TimeUsed.ToHoursMinutes());
+            AddCounterToInfographics(LogbookInfographicEnum.SplitSleeper);
         }
         protected void AddDriveTimeRemaining()
         {
@@ -174,10 +174,10 @@ namespace MelreNex.Core.US
             // run out limits driving. For example, window 5 h, driving 3 h, rest window 2 h and
             // duty 6 h shows 2 h.
             var counter = CreateDrivingCounters().OrderBy(a => a.TimeRemaining.TotalSeconds).FirstOrDefault();
-            if (counter != null) AddCounterToInforgraphics(LogbookInfographicEnum.DriveTimeRemaining, counter.TimeRemaining.ToHoursMinutes());
+            if (counter != null) AddCounterToInfographics(LogbookInfographicEnum.DriveTimeRemaining, counter.TimeRemaining.ToHoursMinutes());
         }
         
-        protected void AddCounterToInforgraphics(LogbookInfographicEnum infographic, string timeRemaining = null)
+        protected void AddCounterToInfographics(LogbookInfographicEnum infographic, string timeRemaining = null)
         {
             // Value stays null for tiles that only toggle visibility. UpdateInfographics reads
             // Value only for types that are always added with text.
@@ -186,8 +186,8 @@ namespace MelreNex.Core.US
         
         protected void GetDynamicRestOffMessageForWorkingState()
         {
-            AddCounterToInforgraphics(LogbookInfographicEnum.RestedFor,_currentCounters.RestDuration.TimeUsed.ToHoursMinutes());
-            HandleEquivilanceSatisfied(() => AddCounterToInforgraphics(LogbookInfographicEnum.ResetDrivingLimit));
+            AddCounterToInfographics(LogbookInfographicEnum.RestedFor,_currentCounters.RestDuration.TimeUsed.ToHoursMinutes());
+            HandleEquivalenceSatisfied(() => AddCounterToInfographics(LogbookInfographicEnum.ResetDrivingLimit));
             
             if (DrivingWindowAndDrivingDurationIsNotEmpty())
             {
@@ -198,17 +198,17 @@ namespace MelreNex.Core.US
         /// Adds rest tiles only when the equivalent rest restart is satisfied. The optional action
         /// runs afterwards, so its tile comes last.
         /// </summary>
-        protected void HandleEquivilanceSatisfied(Action resetDrivingLimit = null)
+        protected void HandleEquivalenceSatisfied(Action resetDrivingLimit = null)
         { 
-            if(!NotifcationsContainPredicate(_currentCounters.Notifications, IsEquivilanceSatisified)) return;
+            if(!NotificationsContainPredicate(_currentCounters.Notifications, IsEquivalenceSatisfied)) return;
             
             AddRestedForAndSleeper();
             resetDrivingLimit?.Invoke();
         }
         protected void HandleDrivingRestSatisfied()
         {
-            AddCounterToInforgraphics(LogbookInfographicEnum.RestedFor, _currentCounters.RestDuration.TimeUsed.ToHoursMinutes());
-            AddCounterToInforgraphics(LogbookInfographicEnum.RestSatisfied, $"{TimeSpan.FromSeconds(_ruleManager.CurrentRule.MinBreak).ToMinutes()} min");
+            AddCounterToInfographics(LogbookInfographicEnum.RestedFor, _currentCounters.RestDuration.TimeUsed.ToHoursMinutes());
+            AddCounterToInfographics(LogbookInfographicEnum.RestSatisfied, $"{TimeSpan.FromSeconds(_ruleManager.CurrentRule.MinBreak).ToMinutes()} min");
         }
         bool DrivingWindowAndDrivingDurationIsNotEmpty()
         {
@@ -235,18 +235,18 @@ namespace MelreNex.Core.US
             // rest is satisfied and there are fewer than 4 tiles, only SuggestedEndTime is added.
             // Otherwise 0–2 tiles get both fillers, and exactly 3 gets DutyRemaining. For example,
             // 2 tiles with no duty period rest ends with 4.
-            if (_infographicsToSetup.Count < 4 && NotifcationsContainPredicate(_currentCounters.Notifications, IsDutyPeriodRestSatisified))
+            if (_infographicsToSetup.Count < 4 && NotificationsContainPredicate(_currentCounters.Notifications, IsDutyPeriodRestSatisfied))
             {
-                AddCounterToInforgraphics(LogbookInfographicEnum.SuggestedEndTime);
+                AddCounterToInfographics(LogbookInfographicEnum.SuggestedEndTime);
             }
             else if (_infographicsToSetup.Count < 3)
             {
-                AddCounterToInforgraphics(LogbookInfographicEnum.DutyRemaining);
-                AddCounterToInforgraphics(LogbookInfographicEnum.SuggestedEndTime);
+                AddCounterToInfographics(LogbookInfographicEnum.DutyRemaining);
+                AddCounterToInfographics(LogbookInfographicEnum.SuggestedEndTime);
             }
             else if (_infographicsToSetup.Count < 4)
             {
-                AddCounterToInforgraphics(LogbookInfographicEnum.DutyRemaining);
+                AddCounterToInfographics(LogbookInfographicEnum.DutyRemaining);
             }
         }
         
@@ -287,8 +287,8 @@ namespace MelreNex.Core.US
                         popupView.ShowInfographicRestRecommended = true;
                         break;
                     case LogbookInfographicEnum.RestSatisfied:
-                        popupView.InfographicRestSatisifiedLabel = infographic.Value;
-                        popupView.ShowInfographicRestSatisified = true;
+                        popupView.InfographicRestSatisfiedLabel = infographic.Value;
+                        popupView.ShowInfographicRestSatisfied = true;
                         break;
                     case LogbookInfographicEnum.SplitSleeper:
                         popupView.ShowInfographicSplitSleeper = true;

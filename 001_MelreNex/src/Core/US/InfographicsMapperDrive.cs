@@ -21,20 +21,20 @@ namespace MelreNex.Core.US
         {
             base.GetDynamicMessage(fromEventType, counters);
             
-            if (fromEventType.IsRestOrFinishWork() && NotifcationsContainPredicate(_currentCounters.Notifications, IsDutyPeriodRestSatisified))
+            if (fromEventType.IsRestOrFinishWork() && NotificationsContainPredicate(_currentCounters.Notifications, IsDutyPeriodRestSatisfied))
             {
                 HandleDutyPeriodReset();
-                AddCounterToInforgraphics(LogbookInfographicEnum.ReadyForNewPeriod);
+                AddCounterToInfographics(LogbookInfographicEnum.ReadyForNewPeriod);
             }
-            else if (fromEventType.IsRestOrFinishWork() && NotifcationsContainPredicate(_currentCounters.Notifications, IsDailyRestSatisified))
+            else if (fromEventType.IsRestOrFinishWork() && NotificationsContainPredicate(_currentCounters.Notifications, IsDailyRestSatisfied))
             {
-                AddResetedForAndRestSatisfied();
+                AddRestedForAndRestSatisfied();
                 // Even when daily rest is satisfied, an empty driving window or driving time shows
                 // a warning instead of the reset tile.
-                AddCounterToInforgraphics(DrivingWindowOrDrivingTimeIsEmpty() ?LogbookInfographicEnum.DriveWarning: LogbookInfographicEnum.ResetDrivingLimit);
+                AddCounterToInfographics(DrivingWindowOrDrivingTimeIsEmpty() ?LogbookInfographicEnum.DriveWarning: LogbookInfographicEnum.ResetDrivingLimit);
                 GetDynamicRestOffMessageForWorkingState();
             }
-            else if (fromEventType.IsRestOrFinishWork() && NotifcationsContainPredicate(_currentCounters.Notifications, IsDrivingRestSatisified))
+            else if (fromEventType.IsRestOrFinishWork() && NotificationsContainPredicate(_currentCounters.Notifications, IsDrivingRestSatisfied))
             {
                 HandleDrivingWarning();
                 HandleDrivingRestSatisfied();
@@ -47,8 +47,8 @@ namespace MelreNex.Core.US
             }
             else if (IsExcessiveDriving() || IsInsufficientRest())
             {
-                AddCounterToInforgraphics(LogbookInfographicEnum.DriveWindowRemaining, _currentCounters.DrivingWindow.TimeRemaining.ToHoursMinutes());
-                AddCounterToInforgraphics(LogbookInfographicEnum.DriveWarning);
+                AddCounterToInfographics(LogbookInfographicEnum.DriveWindowRemaining, _currentCounters.DrivingWindow.TimeRemaining.ToHoursMinutes());
+                AddCounterToInfographics(LogbookInfographicEnum.DriveWarning);
             }
             else
             {
@@ -64,7 +64,7 @@ namespace MelreNex.Core.US
         {
             if (DrivingWindowOrDrivingTimeIsEmpty())
             {
-                AddCounterToInforgraphics(LogbookInfographicEnum.DriveWarning);
+                AddCounterToInfographics(LogbookInfographicEnum.DriveWarning);
             }
         }
     }

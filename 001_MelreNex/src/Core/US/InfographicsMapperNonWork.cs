@@ -17,7 +17,7 @@ namespace MelreNex.Core.US
         /// <summary>
         /// Threshold for recommending the daily rest instead of the short break.
         /// </summary>
-        private readonly TimeSpan _thrityMinutes = new TimeSpan(0, 30, 0);
+        private readonly TimeSpan _thirtyMinutes = new TimeSpan(0, 30, 0);
 
         public InfographicsMapperNonWork(ILogbookRuleManager ruleManager, ILogbookEntryManager entryManager) : base (ruleManager, entryManager)
         {
@@ -29,20 +29,20 @@ namespace MelreNex.Core.US
             
             // Duty-period restart takes precedence over daily rest, which takes precedence over
             // plain rest.
-            if (IsSleeperOrOffDuty(fromEventType) && NotifcationsContainPredicate(_currentCounters.Notifications, IsDutyPeriodRestSatisified))
+            if (IsSleeperOrOffDuty(fromEventType) && NotificationsContainPredicate(_currentCounters.Notifications, IsDutyPeriodRestSatisfied))
             {
                 HandleDutyPeriodReset();
             }
-            else if (IsSleeperOrOffDuty(fromEventType) && NotifcationsContainPredicate(_currentCounters.Notifications, IsDailyRestSatisified))
+            else if (IsSleeperOrOffDuty(fromEventType) && NotificationsContainPredicate(_currentCounters.Notifications, IsDailyRestSatisfied))
             {
-                AddResetedForAndRestSatisfied();
-                AddCounterToInforgraphics(LogbookInfographicEnum.RestedFor,_currentCounters.RestDuration.TimeUsed.ToHoursMinutes());
-                HandleEquivilanceSatisfied();
+                AddRestedForAndRestSatisfied();
+                AddCounterToInfographics(LogbookInfographicEnum.RestedFor,_currentCounters.RestDuration.TimeUsed.ToHoursMinutes());
+                HandleEquivalenceSatisfied();
             }
             else if (IsSleeperOrOffDuty(fromEventType))
             {
-                AddCounterToInforgraphics(LogbookInfographicEnum.RestedFor,_currentCounters.RestDuration.TimeUsed.ToHoursMinutes());
-                HandleEquivilanceSatisfied();
+                AddCounterToInfographics(LogbookInfographicEnum.RestedFor,_currentCounters.RestDuration.TimeUsed.ToHoursMinutes());
+                HandleEquivalenceSatisfied();
             }
             else
             {
@@ -50,7 +50,7 @@ namespace MelreNex.Core.US
                 // With 30 min or less left on any of the three counters, recommends
                 // MinBreakAfterDay in hours; otherwise it recommends MinBreak in minutes. For
                 // example, 25 min of driving time left shows the daily rest.
-                AddCounterToInforgraphics(LogbookInfographicEnum.RestRecommended, IsLessThan30MinutesDrivingTimeLeft() ? $"{TimeSpan.FromSeconds(_ruleManager.CurrentRule.MinBreakAfterDay).ToHours()} hrs" : $"{TimeSpan.FromSeconds(_ruleManager.CurrentRule.MinBreak).ToMinutes()} min");
+                AddCounterToInfographics(LogbookInfographicEnum.RestRecommended, IsLessThan30MinutesDrivingTimeLeft() ? $"{TimeSpan.FromSeconds(_ruleManager.CurrentRule.MinBreakAfterDay).ToHours()} hrs" : $"{TimeSpan.FromSeconds(_ruleManager.CurrentRule.MinBreak).ToMinutes()} min");
             }
 
             AddFillerInfographics();
@@ -60,9 +60,9 @@ namespace MelreNex.Core.US
         /// <summary>
         /// Inclusive: exactly 30 min left counts.
         /// </summary>
-        protected bool IsLessThan30MinutesDrivingTimeLeft() => _currentCounters.DrivingWindow.TimeRemaining <= _thrityMinutes ||
-                                                           _currentCounters.DrivingTime.TimeRemaining <= _thrityMinutes ||
-                                                           _currentCounters.DutyPeriodDurationLeft.TimeRemaining <= _thrityMinutes;
+        protected bool IsLessThan30MinutesDrivingTimeLeft() => _currentCounters.DrivingWindow.TimeRemaining <= _thirtyMinutes ||
+                                                           _currentCounters.DrivingTime.TimeRemaining <= _thirtyMinutes ||
+                                                           _currentCounters.DutyPeriodDurationLeft.TimeRemaining <= _thirtyMinutes;
 
     }
 }

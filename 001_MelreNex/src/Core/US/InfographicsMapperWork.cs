@@ -24,12 +24,12 @@ namespace MelreNex.Core.US
             {
                 HandleTimeOnDutyWithDriveTimeRemaining();
             }
-            else if(NotifcationsContainPredicate(_currentCounters.Notifications, IsDutyPeriodRestSatisified))
+            else if(NotificationsContainPredicate(_currentCounters.Notifications, IsDutyPeriodRestSatisfied))
             {
                 HandleDutyPeriodReset();
-                AddCounterToInforgraphics(LogbookInfographicEnum.ReadyForNewPeriod);
+                AddCounterToInfographics(LogbookInfographicEnum.ReadyForNewPeriod);
             }
-            else if (NotifcationsContainPredicate(_currentCounters.Notifications, IsDailyRestSatisified))
+            else if (NotificationsContainPredicate(_currentCounters.Notifications, IsDailyRestSatisfied))
             {
                 // Adds rested, rest-satisfied and reset tiles first. The shared working-state step
                 // then adds another rested tile and, if the counters allow, drive time.
@@ -49,14 +49,14 @@ namespace MelreNex.Core.US
 
         void HandleTimeOnDutyWithDriveTimeRemaining()
         {
-            AddCounterToInforgraphics(LogbookInfographicEnum.DriveWindowRemaining, _currentCounters.DrivingWindow.TimeRemaining.ToHoursMinutes());
+            AddCounterToInfographics(LogbookInfographicEnum.DriveWindowRemaining, _currentCounters.DrivingWindow.TimeRemaining.ToHoursMinutes());
             AddDriveTimeRemaining();
         }
         
         void HandleSatisfiedRestForDay()
         {
-            AddResetedForAndRestSatisfied();
-            AddCounterToInforgraphics(LogbookInfographicEnum.ResetDrivingLimit);
+            AddRestedForAndRestSatisfied();
+            AddCounterToInfographics(LogbookInfographicEnum.ResetDrivingLimit);
         }
     }
 }

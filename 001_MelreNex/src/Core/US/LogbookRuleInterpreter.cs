@@ -95,7 +95,7 @@ namespace MelreNex.Core.US
 
         List<LogbookEntryEvent> GetEventsBasedOffCurrentRules()
         {
-            return MapLogbookEvents(FilterEntriesToBeDiscreateOverEachMinute());
+            return MapLogbookEvents(FilterEntriesToBeDiscreteOverEachMinute());
         }
 
 
@@ -111,7 +111,7 @@ namespace MelreNex.Core.US
         /// entry. When two entries land in the same minute, the later one replaces the earlier.
         /// Example: 10:15:05 Driving and 10:15:40 OnDuty leave only OnDuty at 10:15.
         /// </summary>
-        private List<LogbookEntry> FilterEntriesToBeDiscreateOverEachMinute()
+        private List<LogbookEntry> FilterEntriesToBeDiscreteOverEachMinute()
         {
             var logbookEntries = new List<LogbookEntry>();
 
@@ -220,7 +220,7 @@ namespace MelreNex.Core.US
 
             UpdateWithRestCounterValues(result.NewState, ruleStateUpdatedMessage);
 
-            UpdateWithEquivilance(result.NewState, ruleStateUpdatedMessage);
+            UpdateWithEquivalence(result.NewState, ruleStateUpdatedMessage);
 
             UpdateWithNotificationLimits(result, ruleStateUpdatedMessage);
 
@@ -288,7 +288,7 @@ namespace MelreNex.Core.US
             }
         }
 
-        private void UpdateWithEquivilance(RuleExecutorState result, RuleStateUpdatedMessage newState)
+        private void UpdateWithEquivalence(RuleExecutorState result, RuleStateUpdatedMessage newState)
         {
             var runtime = result.Runtime.DrivingWindowEquivalentRestRestartRuleRuntime;
             // Copies the remaining time and the limit into a new counter. Any other counter fields

@@ -127,8 +127,8 @@ namespace MelreNex.Android.US.Activities
         public string InfographicRestedForValue { set { SetText(Resource.Id.infographicRestedForValue, value); } }
         public bool ShowInfographicRestRecommended { set { Show(Resource.Id.infoGraphicRestRecommended, value); } }
         public string InfographicRestRecommendedValue { set { SetText(Resource.Id.InfographicRestRecommendedValue, value); } }
-        public bool ShowInfographicRestSatisified { set { Show(Resource.Id.infoGraphicRestSatisfied, value); } }
-        public string InfographicRestSatisifiedLabel { set { SetText(Resource.Id.infoGraphicRestSatisfiedLabel, value); } }
+        public bool ShowInfographicRestSatisfied { set { Show(Resource.Id.infoGraphicRestSatisfied, value); } }
+        public string InfographicRestSatisfiedLabel { set { SetText(Resource.Id.infoGraphicRestSatisfiedLabel, value); } }
         public bool ShowInfographicSplitSleeper { set { Show(Resource.Id.infoGraphicSplitSleeper, value); } }
         public bool ShowInfographicSuggestedEndTime { set { Show(Resource.Id.infoGraphicSuggestedEndTime, value); } }
         public string InfographicSuggestedEndTimeDateValue { set { SetText(Resource.Id.infographicSuggestedEndTimeDateValue, value); } }

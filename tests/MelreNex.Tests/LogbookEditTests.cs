@@ -31,7 +31,7 @@ namespace MelreNex.Tests
             InitializedApp.Start();
             Mvx.ConstructAndRegisterSingleton<IAppConfigurationManager, AppConfigurationManager>();
             var timeManager = Mvx.Resolve<ITimeManager>();
-            _day = timeManager.GetStartOfTerminalDayinUtc(timeManager.CurrentDateTimeUtc.AddDays(-1));
+            _day = timeManager.GetStartOfTerminalDayInUtc(timeManager.CurrentDateTimeUtc.AddDays(-1));
             _entries = Mvx.Resolve<ILogbookEntryManager>();
             foreach (var (hour, status, odo) in new[] { (0, Type.OffDuty, (double?)null), (6, Type.Driving, 1000), (10, Type.OnDuty, 1250) })
                 _saved.Add(_entries.SaveLogbookEntry(_entries.CreateNewEntry(status, _day.AddHours(hour), LogbookEntryType.Auto, null, odo, null)));

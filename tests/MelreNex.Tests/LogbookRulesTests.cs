@@ -29,7 +29,7 @@ namespace MelreNex.Tests
         {
             InitializedApp.Start();
             var timeManager = Mvx.Resolve<ITimeManager>();
-            _day = timeManager.GetStartOfTerminalDayinUtc(timeManager.CurrentDateTimeUtc.AddDays(-2));
+            _day = timeManager.GetStartOfTerminalDayInUtc(timeManager.CurrentDateTimeUtc.AddDays(-2));
             _entries = Mvx.Resolve<ILogbookEntryManager>();
         }
 

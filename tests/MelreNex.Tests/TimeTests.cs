@@ -28,9 +28,9 @@ namespace MelreNex.Tests
             Assert.Equal(Utc(3, 9, 5), Utc(3, 8, 6).GetNextStartOfDayUtc());
             Assert.Equal(Utc(11, 2, 6), Utc(11, 1, 5).GetNextStartOfDayUtc());
             Assert.Equal(Utc(3, 10, 5), Utc(3, 7, 6).GetNextStartOfDayUtc(3));
-            Assert.Equal(Utc(3, 9, 5), _timeManager.GetStartOfTerminalDayinUtc(Utc(3, 9, 20)));
-            Assert.Equal(Utc(3, 9, 5), _timeManager.GetStartOfTerminalDayinUtc(new DateTime(2026, 3, 10, 3, 0, 0)));
-            Assert.Equal(Utc(3, 10, 4, 59, 59), _timeManager.GetEndOfTerminalDayinUtc(Utc(3, 9, 20)));
+            Assert.Equal(Utc(3, 9, 5), _timeManager.GetStartOfTerminalDayInUtc(Utc(3, 9, 20)));
+            Assert.Equal(Utc(3, 9, 5), _timeManager.GetStartOfTerminalDayInUtc(new DateTime(2026, 3, 10, 3, 0, 0)));
+            Assert.Equal(Utc(3, 10, 4, 59, 59), _timeManager.GetEndOfTerminalDayInUtc(Utc(3, 9, 20)));
         }
 
         [Fact]

@@ -26,7 +26,7 @@ namespace MelreNex.Tests
             InitializedApp.Start();
             var time = Mvx.Resolve<ITimeManager>();
             var messenger = Mvx.Resolve<IMvxMessenger>();
-            var today = time.GetStartOfTerminalDayinLocal(time.CurrentDateTimeUtc);
+            var today = time.GetStartOfTerminalDayInLocal(time.CurrentDateTimeUtc);
             var yesterday = today.AddDays(-1);
             var entries = Mvx.Resolve<ILogbookEntryManager>();
             foreach (var (hour, status) in new[] { (5, Type.OnDuty), (6, Type.Driving), (14.5, Type.OffDuty) })

@@ -13,7 +13,7 @@ namespace MelreNex.US.Time
         public static DateTime GetNextStartOfDayUtc(this DateTime currentDateTime)
         {
             var nextDayDateTime = _timeManager.Value.ToLocalDateTime(currentDateTime.AddDays(1));
-            var nextStartOfDay = _timeManager.Value.GetStartOfTerminalDayinLocal(nextDayDateTime);
+            var nextStartOfDay = _timeManager.Value.GetStartOfTerminalDayInLocal(nextDayDateTime);
             // Only the Hours component of the gap is tested, so any gap other than 1 or 23 hours
             // steps a plain 24 hours.
             var timeDifference = nextDayDateTime - nextStartOfDay;

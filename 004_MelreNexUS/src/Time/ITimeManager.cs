@@ -55,17 +55,17 @@ namespace MelreNex.US.Time
         /// </summary>
         /// <param name="t">A point in time</param>
         /// <returns>Midnight (start of day) in Terminal TZ, as a UTC date</returns>
-        DateTime GetStartOfTerminalDayinUtc(DateTime t);
+        DateTime GetStartOfTerminalDayInUtc(DateTime t);
 
         /// <summary>
         /// Calculates the beginning of the terminal day as an LOCAL date
         /// </summary>
         /// <param name="t">A point in time</param>
         /// <returns>Midnight (start of day) in Terminal TZ, as a LOCAL date</returns>
-        DateTime GetStartOfTerminalDayinLocal(DateTime t);
+        DateTime GetStartOfTerminalDayInLocal(DateTime t);
         /// <summary>
-        /// Counterpart of GetStartOfTerminalDayinUtc for the day's end.
+        /// Counterpart of GetStartOfTerminalDayInUtc for the day's end.
         /// </summary>
-        DateTime GetEndOfTerminalDayinUtc(DateTime t);
+        DateTime GetEndOfTerminalDayInUtc(DateTime t);
     }
 }

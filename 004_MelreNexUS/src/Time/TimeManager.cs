@@ -52,12 +52,12 @@ namespace MelreNex.US.Time
         /// <summary>
         /// Start of the current terminal day, in UTC.
         /// </summary>
-        public DateTime StartDateTime => GetStartOfTerminalDayinUtc(CurrentDateTimeUtc);
+        public DateTime StartDateTime => GetStartOfTerminalDayInUtc(CurrentDateTimeUtc);
 
         /// <summary>
         /// End of the current terminal day, in UTC.
         /// </summary>
-        public DateTime EndDateTime => GetEndOfTerminalDayinUtc(CurrentDateTimeUtc);
+        public DateTime EndDateTime => GetEndOfTerminalDayInUtc(CurrentDateTimeUtc);
 
         public TimeZoneInfo CurrentTimeZoneInfo { get; set; }
 
@@ -169,7 +169,7 @@ namespace MelreNex.US.Time
         /// <summary>
         /// Local times are taken as terminal-zone times, UTC ones are converted first.
         /// </summary>
-        public DateTime GetStartOfTerminalDayinLocal(DateTime t)
+        public DateTime GetStartOfTerminalDayInLocal(DateTime t)
         {
             var local = t.Kind == DateTimeKind.Utc ? ToLocalDateTime(t) : t;
             return local.Date;
@@ -178,17 +178,17 @@ namespace MelreNex.US.Time
         /// <summary>
         /// The point is a UTC time whatever its Kind, as times read back from the database are.
         /// </summary>
-        public DateTime GetStartOfTerminalDayinUtc(DateTime t)
+        public DateTime GetStartOfTerminalDayInUtc(DateTime t)
         {
-            return ToUniversalTime(GetStartOfTerminalDayinLocal(DateTime.SpecifyKind(t, DateTimeKind.Utc)));
+            return ToUniversalTime(GetStartOfTerminalDayInLocal(DateTime.SpecifyKind(t, DateTimeKind.Utc)));
         }
 
         /// <summary>
         /// 23:59:59 of the terminal day, as UTC; the point is a UTC time whatever its Kind.
         /// </summary>
-        public DateTime GetEndOfTerminalDayinUtc(DateTime t)
+        public DateTime GetEndOfTerminalDayInUtc(DateTime t)
         {
-            return ToUniversalTime(GetStartOfTerminalDayinLocal(DateTime.SpecifyKind(t, DateTimeKind.Utc)).EndOfDay());
+            return ToUniversalTime(GetStartOfTerminalDayInLocal(DateTime.SpecifyKind(t, DateTimeKind.Utc)).EndOfDay());
         }
 
         private void SetAllEnabled(bool enabled)

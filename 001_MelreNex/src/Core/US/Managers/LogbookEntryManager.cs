@@ -40,7 +40,7 @@ namespace MelreNex.Core.US.Managers
 
         private long? DriverId => _driverManager.CurrentDriver?.DepotId;
 
-        private DateTime RollingListStart => _timeManager.GetStartOfTerminalDayinUtc(_timeManager.CurrentDateTimeUtc).AddDays(-RollingDays);
+        private DateTime RollingListStart => _timeManager.GetStartOfTerminalDayInUtc(_timeManager.CurrentDateTimeUtc).AddDays(-RollingDays);
 
         #region Rolling list
 
@@ -281,7 +281,7 @@ namespace MelreNex.Core.US.Managers
         public bool IsCertifiedEntry(LogbookEntry entry, DateTime toCheckDate)
         {
             return entry.EventType == LogbookEventType.Certified && entry.RevisionType != RevisionType.Remove
-                && _timeManager.GetStartOfTerminalDayinUtc(entry.EntryTimeStamp) == _timeManager.GetStartOfTerminalDayinUtc(toCheckDate);
+                && _timeManager.GetStartOfTerminalDayInUtc(entry.EntryTimeStamp) == _timeManager.GetStartOfTerminalDayInUtc(toCheckDate);
         }
 
         public bool IsDayAlreadyCertified(List<LogbookEntry> entries, DateTime toCheckDate)
@@ -295,9 +295,9 @@ namespace MelreNex.Core.US.Managers
         public List<DateTime> GetUncertifiedDays()
         {
             var entries = RollingList.ToList();
-            var today = _timeManager.GetStartOfTerminalDayinUtc(_timeManager.CurrentDateTimeUtc);
+            var today = _timeManager.GetStartOfTerminalDayInUtc(_timeManager.CurrentDateTimeUtc);
             return entries.Where(e => e.EventType.IsDutyStatus() && e.EntryTimeStamp < today)
-                .Select(e => _timeManager.GetStartOfTerminalDayinUtc(e.EntryTimeStamp))
+                .Select(e => _timeManager.GetStartOfTerminalDayInUtc(e.EntryTimeStamp))
                 .Distinct()
                 .Where(day => !IsDayAlreadyCertified(entries, day))
                 .ToList();
@@ -337,7 +337,7 @@ namespace MelreNex.Core.US.Managers
 
         public List<LogbookEntry> GetEntriesForDay(DateTime dayTerminal)
         {
-            return FilterEntriesForDay(RollingList, _timeManager.ToUniversalTime(_timeManager.GetStartOfTerminalDayinLocal(dayTerminal)));
+            return FilterEntriesForDay(RollingList, _timeManager.ToUniversalTime(_timeManager.GetStartOfTerminalDayInLocal(dayTerminal)));
         }
 
         public List<LogbookSegment> GetEntriesForDayAsSegments(DateTime dayTerminal)
@@ -352,7 +352,7 @@ namespace MelreNex.Core.US.Managers
 
         public List<LogbookSegment> GetFilteredLogbookEntries(DateTime date, bool includeEndTime = false)
         {
-            var segments = ToSegments(_databaseManager.GetLogbookEntriesByDay(_timeManager.GetStartOfTerminalDayinUtc(date), DriverId)
+            var segments = ToSegments(_databaseManager.GetLogbookEntriesByDay(_timeManager.GetStartOfTerminalDayInUtc(date), DriverId)
                 .Where(e => e.RevisionSupersededTimeStamp == null).ToList());
             if (!includeEndTime)
             {
@@ -390,7 +390,7 @@ namespace MelreNex.Core.US.Managers
         {
             var result = entries.OrderBy(e => e.EntryTimeStamp).ToList();
             var end = shouldCreateSyntheticsUpToToday || result.Count == 0 ? _timeManager.CurrentDateTimeUtc : result.Last().EntryTimeStamp;
-            for (var day = _timeManager.GetStartOfTerminalDayinUtc(startOfRangeUtc); day <= end; day = _timeManager.GetStartOfTerminalDayinUtc(day.AddHours(25)))
+            for (var day = _timeManager.GetStartOfTerminalDayInUtc(startOfRangeUtc); day <= end; day = _timeManager.GetStartOfTerminalDayInUtc(day.AddHours(25)))
             {
                 var state = result.LastOrDefault(e => e.EntryTimeStamp < day && e.EventType.IsDutyStatus());
                 if (state != null && !result.Any(e => e.EntryTimeStamp == day))

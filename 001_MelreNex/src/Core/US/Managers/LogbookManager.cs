@@ -83,7 +83,7 @@ namespace MelreNex.Core.US.Managers
         public DateTime? GetMostRecentDayCertified(List<LogbookEntry> entries)
         {
             var certified = entries.Where(e => e.EventType == LogbookEventType.Certified && e.RevisionType != RevisionType.Remove).ToList();
-            return certified.Any() ? _timeManager.GetStartOfTerminalDayinUtc(certified.Max(e => e.EntryTimeStamp)) : (DateTime?)null;
+            return certified.Any() ? _timeManager.GetStartOfTerminalDayInUtc(certified.Max(e => e.EntryTimeStamp)) : (DateTime?)null;
         }
 
         /// <summary>

@@ -92,7 +92,7 @@ namespace MelreNex.Core.US.Managers
                 var violations = _logbookViolationManager.GetViolationsFromDate(entries.FirstOrDefault()?.EntryTimeStamp ?? _timeManager.StartDateTime);
                 _violationMarkersList = LogbookEntryConverter.Convert(violations, false, _timeManager);
 
-                var today = _timeManager.GetStartOfTerminalDayinLocal(_timeManager.CurrentDateTimeUtc);
+                var today = _timeManager.GetStartOfTerminalDayInLocal(_timeManager.CurrentDateTimeUtc);
                 _timelines = Enumerable.Range(0, PeriodDays).Select(i => Timeline(today.AddDays(-i), entries)).ToList();
             }
         }

@@ -213,7 +213,7 @@ namespace MelreNex.Core.US.Repository
 
         public IList<LogbookEntry> GetLogbookEntriesVersionSnapshot(DateTime? entryDateTime, DateTime? snapshotVersionDateTime)
         {
-            var day = Mvx.Resolve<ITimeManager>().GetStartOfTerminalDayinUtc(entryDateTime ?? DateTime.MinValue);
+            var day = Mvx.Resolve<ITimeManager>().GetStartOfTerminalDayInUtc(entryDateTime ?? DateTime.MinValue);
             var version = snapshotVersionDateTime ?? DateTime.MaxValue;
             return Select<LogbookEntry>("\"EntryTimeStamp\" >= ? and \"EntryTimeStamp\" < ?" + ByTime(true), day, day.AddDays(1))
                 .Where(e => (e.TimeStamp ?? DateTime.MinValue) <= version && (e.RevisionSupersededTimeStamp ?? DateTime.MaxValue) > version)

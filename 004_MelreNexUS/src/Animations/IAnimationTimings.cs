@@ -11,6 +11,6 @@ namespace MelreNex.US.Animations
 
         int ProgressWheelDelayPostLoading { get; }
 
-        int LimitCountersDelayWaitingForAnimatonsToComplete { get; }
+        int LimitCountersDelayWaitingForAnimationsToComplete { get; }
     }
 }

@@ -61,7 +61,7 @@ namespace MelreNex.US.Time
             return new DateTime(dateTime.Year, dateTime.Month, dateTime.Day, 0, 0, 0);
         }
 
-        public static DateTime StartOfTodayMinuSevenDays(this DateTime dateTime)
+        public static DateTime StartOfDayMinusSevenDays(this DateTime dateTime)
         {
             return StartOfDay(dateTime).AddDays(-7);
         }

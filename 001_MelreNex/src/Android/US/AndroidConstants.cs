@@ -179,6 +179,6 @@ namespace MelreNex.Android.US
 		public const string ResetBackoffExtraTag = "GARROTODriver.ResetBackoff";
 
 		//Preference Tags
-		public const string RunningsServicesCountStoreKey = "GARROTODriver.RunningServicesCount";
+		public const string RunningServicesCountStoreKey = "GARROTODriver.RunningServicesCount";
 	}
 }

@@ -13,13 +13,13 @@ namespace MelreNex.Android.US
         /// <summary>
         /// 800 ms wait before the limit counters continue, while their animations complete.
         /// </summary>
-        private int _limitCountersDelayWaitingForAnimatonsToComplete = 800;
+        private int _limitCountersDelayWaitingForAnimationsToComplete = 800;
 
         public int DefaultDelayBetweenAnimations => _defaultDelayBetweenAnimations;
 
         public int DefaultDelayPostLoading => _defaultDelayPostLoading;
 
-        public int LimitCountersDelayWaitingForAnimatonsToComplete => _limitCountersDelayWaitingForAnimatonsToComplete;
+        public int LimitCountersDelayWaitingForAnimationsToComplete => _limitCountersDelayWaitingForAnimationsToComplete;
 
         public int ProgressWheelDelayPostLoading => _progressWheelDelayPostLoading;
     }

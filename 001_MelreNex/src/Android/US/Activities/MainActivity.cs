@@ -157,7 +157,7 @@ namespace MelreNex.Android.US.Activities
 				case Resource.Id.nav_help:
 					return ShowFragmentViewModel(new MvxViewModelRequest(typeof(HelpViewModel), null, null, null));
 				case Resource.Id.nav_device_information:
-					StartActivity(typeof(DeviceInfomationScreenActivity));
+					StartActivity(typeof(DeviceInformationScreenActivity));
 					return true;
 				case Resource.Id.AppSettings:
 					StartActivity(typeof(AppSettingsScreenActivity));

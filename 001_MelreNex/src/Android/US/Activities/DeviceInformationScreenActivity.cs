@@ -14,7 +14,7 @@ using System.Reflection;
 namespace MelreNex.Android.US.Activities
 {
     [Activity(Label = "DEVICE INFORMATION", Theme = "@style/eroaddialog")]
-    public class DeviceInfomationScreenActivity : AbstractActivity
+    public class DeviceInformationScreenActivity : AbstractActivity
     {
         protected override void OnCreate(Bundle bundle)
         {

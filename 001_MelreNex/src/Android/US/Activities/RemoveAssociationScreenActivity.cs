@@ -78,7 +78,7 @@ namespace MelreNex.Android.US.Activities
         /// Same steps as ClearAppData but flags the removal as unauthorised, so the association
         /// itself is removed.
         /// </summary>
-        public static void RemoveAssocation(Context context)
+        public static void RemoveAssociation(Context context)
         {
             Main.CancelAllNotifications(context);
             ClearKeyStore();

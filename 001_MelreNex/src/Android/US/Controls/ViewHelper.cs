@@ -68,9 +68,9 @@ namespace MelreNex.Android.US.Controls
 				ms.Flush();
 				// Returns a read-only copy of the PNG bytes, positioned at the start. On any
 				// failure it returns null.
-				MemoryStream memStraemCopy = new MemoryStream(ms.ToArray(), false);
+				MemoryStream memStreamCopy = new MemoryStream(ms.ToArray(), false);
 				ms.Close();
-				return memStraemCopy;
+				return memStreamCopy;
 			}
 			catch (Exception) { }
 			return null;
@@ -128,7 +128,7 @@ namespace MelreNex.Android.US.Controls
 		/// Checks the typed odometer value. It reports through proceed, distanceConfirmed and
 		/// message, and the caller uses distanceConfirmed so a warning is shown only once.
 		/// </summary>
-		public static void ValidateOdometerValue(Context context, double lastOdoReading, string odoText, ref bool proceed, ref bool distanceConfirmed, ref string message, bool isNonDepoVehicle = false, bool isToDrive = false, bool isNewVehicle = false)
+		public static void ValidateOdometerValue(Context context, double lastOdoReading, string odoText, ref bool proceed, ref bool distanceConfirmed, ref string message, bool isNonDepotVehicle = false, bool isToDrive = false, bool isNewVehicle = false)
 		{
 			var commonFunctions = Mvx.Resolve<ICommonFunctions>();
 			var vehicleManager = Mvx.Resolve<IVehicleManager>();
@@ -173,7 +173,7 @@ namespace MelreNex.Android.US.Controls
 				proceed = false;
 				distanceConfirmed = true;
             }
-			else if (isNonDepoVehicle && distance == lastOdoReading)
+			else if (isNonDepotVehicle && distance == lastOdoReading)
             {
 				proceed = false;
 				message = "Please check Distance Reading is accurate.";
@@ -376,8 +376,8 @@ namespace MelreNex.Android.US.Controls
             }
 			else
 			{
-				var formmat = "MM/dd h:mm tt";
-                info.FromToDurationTextWithDate = item.StartTime.ToString(formmat) + " - " + item.EndTime.Value.ToString(formmat);
+				var format = "MM/dd h:mm tt";
+                info.FromToDurationTextWithDate = item.StartTime.ToString(format) + " - " + item.EndTime.Value.ToString(format);
             }
 
 			// The short form puts the end time on a second line.

@@ -39,9 +39,9 @@ namespace MelreNex.Android.US.Fragments
 			_appSettingsManager = Mvx.Resolve<IAppSettingsManager>();
 		}
 
-		public override View OnCreateView(LayoutInflater inflator, ViewGroup container, Bundle savedInstanceState)
+		public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
 		{
-			var view = inflator.Inflate(Resource.Layout.fragment_device_information, container, false);
+			var view = inflater.Inflate(Resource.Layout.fragment_device_information, container, false);
 			var association = _assocMan.GetActiveAssociation();
 
 			var connectionStatus = view.FindViewById<TextView>(Resource.Id.ConnectionStatusTextView);

@@ -9,9 +9,9 @@ namespace MelreNex.Android.US.Fragments
     /// </summary>
     public class NumericPadFragment : BaseFragment
     {
-        public override View OnCreateView(LayoutInflater inflator, ViewGroup container, Bundle savedInstanceState)
+        public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
         {
-            View view = inflator.Inflate(Resource.Layout.NumericPad_Layout, container, false);
+            View view = inflater.Inflate(Resource.Layout.NumericPad_Layout, container, false);
 
             return view;
         }

@@ -24,12 +24,12 @@ namespace MelreNex.Android.US.Http
             WebServiceHelpers.HandleWebServiceResponse(Application.Context, result, intent, retryIfOffline);
         }
 
-        public void HandleWebServiceResponseForBroadcastRecievers(SyncType retryType, WebServiceResultModel result, bool retryIfOffline)
+        public void HandleWebServiceResponseForBroadcastReceivers(SyncType retryType, WebServiceResultModel result, bool retryIfOffline)
         {
             // The enum member name becomes the action string, so renaming a SyncType member
             // changes the action.
             var intent = new Intent(retryType.ToString());
-            WebServiceHelpers.HandleWebServiceResponseForBroadcastRecievers(Application.Context, result, intent, retryIfOffline);
+            WebServiceHelpers.HandleWebServiceResponseForBroadcastReceivers(Application.Context, result, intent, retryIfOffline);
         }
 
         public void HandleWebServiceForceLogout(DriverLoginResponse loginResponse)

@@ -31,7 +31,7 @@ namespace MelreNex.Android.US.Location
         enum NonGmsLocationUpdateType
         {
             Single,
-            Reoccuring,
+            Recurring,
         }
 
         GoogleApiClient _googleApiClient;
@@ -83,7 +83,7 @@ namespace MelreNex.Android.US.Location
             if (_isServicesAvailable)
                 SetUpGoogleApiClientIfNeeded();
             else
-                RetrieveLocationWithoutGms(NonGmsLocationUpdateType.Reoccuring);
+                RetrieveLocationWithoutGms(NonGmsLocationUpdateType.Recurring);
 
             // Subscribe to Messages
             _gpsRequestUpdateMessageToken = _mvxMessenger.SubscribeOnMainThread<GpsRequestUpdateMessage>(OnRequestUpdate);
@@ -178,7 +178,7 @@ namespace MelreNex.Android.US.Location
         {
 
             if (msg.UpdateType == GpsRequestUpdateMessage.GpsUpdateType.LastKnown)
-                RetrieveLastKnownLoaction();
+                RetrieveLastKnownLocation();
 
             if (msg.UpdateType == GpsRequestUpdateMessage.GpsUpdateType.Now)
                 RequestImmediateUpdate();
@@ -250,7 +250,7 @@ namespace MelreNex.Android.US.Location
             }
             else
             {
-                RetrieveLocationWithoutGms(NonGmsLocationUpdateType.Reoccuring);
+                RetrieveLocationWithoutGms(NonGmsLocationUpdateType.Recurring);
             }
         }
 
@@ -276,12 +276,12 @@ namespace MelreNex.Android.US.Location
             }
             else
             {
-                RetrieveLocationWithoutGms(NonGmsLocationUpdateType.Reoccuring);
+                RetrieveLocationWithoutGms(NonGmsLocationUpdateType.Recurring);
             }
         }
 
         // Criteria Requested Last Location
-        private void RetrieveLastKnownLoaction()
+        private void RetrieveLastKnownLocation()
         {
             if (_isServicesAvailable && _googleApiClient != null && _googleApiClient.IsConnected)
             {
@@ -293,7 +293,7 @@ namespace MelreNex.Android.US.Location
             }
             else
             {
-                RetrieveLocationWithoutGms(NonGmsLocationUpdateType.Reoccuring);
+                RetrieveLocationWithoutGms(NonGmsLocationUpdateType.Recurring);
             }
         }
 

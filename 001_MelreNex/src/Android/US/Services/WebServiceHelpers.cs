@@ -22,7 +22,7 @@ namespace MelreNex.Android.US.Services
 			}
 		}
 
-		public static void HandleWebServiceResponseForBroadcastRecievers(Context context, WebServiceResultModel result, Intent retryIntent, bool retryIfOffline)
+		public static void HandleWebServiceResponseForBroadcastReceivers(Context context, WebServiceResultModel result, Intent retryIntent, bool retryIfOffline)
 		{
 			if (Handle(context, result, retryIfOffline))
 			{
@@ -44,7 +44,7 @@ namespace MelreNex.Android.US.Services
 					context.StartActivity(intent);
 					return false;
 				case WebServiceResultStatus.Unauthorized:
-					RemoveAssociationScreenActivity.RemoveAssocation(context);
+					RemoveAssociationScreenActivity.RemoveAssociation(context);
 					return false;
 				case WebServiceResultStatus.DeviceOffline:
 				case WebServiceResultStatus.ServerDowntime:

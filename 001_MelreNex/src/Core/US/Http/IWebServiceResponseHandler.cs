@@ -16,7 +16,7 @@ namespace MelreNex.Core.US.Http
 		/// The broadcast receiver variant takes a SyncType where the other takes a string retry
 		/// type.
 		/// </summary>
-		void HandleWebServiceResponseForBroadcastRecievers(SyncType retryType, WebServiceResultModel result,
+		void HandleWebServiceResponseForBroadcastReceivers(SyncType retryType, WebServiceResultModel result,
 			bool retryIfOffline);
 
 		/// <summary>

@@ -78,7 +78,7 @@ namespace MelreNex.Core.US.ViewModels
             _timelineHaveBeenUpdatedMessageToken = _timelineHaveBeenUpdatedMessageToken ?? _mvxMessenger.SubscribeOnThreadPoolThread<TimelineHaveBeenUpdatedMessage>(OnTimelineUpdated);
             // Certification reloads the period timelines rather than just re-reading them, since
             // certified entries change the segments.
-            _entriesCertifiedMessageToken        = _entriesCertifiedMessageToken ?? _mvxMessenger.SubscribeOnThreadPoolThread<EntriesCertifiedMessage>(mdg => UpdateDutyPeriodSegments());
+            _entriesCertifiedMessageToken        = _entriesCertifiedMessageToken ?? _mvxMessenger.SubscribeOnThreadPoolThread<EntriesCertifiedMessage>(msg => UpdateDutyPeriodSegments());
         }
 
         public void Destroy()

@@ -83,9 +83,9 @@ namespace MelreNex.Core.US.ViewModels
                 }
 
                 var card = new RuleSetCardItemDetail();
-                // Despite its name, first turns true after the first UI parameter is handled;
+                // cardCreated turns true after the first UI parameter is handled;
                 // false means the card still needs creating.
-                bool first = false;
+                bool cardCreated = false;
 
                 foreach (var value in rule.Parameters)
                 {
@@ -94,7 +94,7 @@ namespace MelreNex.Core.US.ViewModels
                         continue;
                     }
 
-                    if (!first)
+                    if (!cardCreated)
                         card = new RuleSetCardItemDetail
                         {
                             RuleSetDetailRowName = rule.RuleDisplayName,
@@ -104,7 +104,7 @@ namespace MelreNex.Core.US.ViewModels
                     else
                         card.RuleSetDetailRowValue += String.Format("-{0}", value.Value.ToSimpleTimeString());
 
-                    first = true;
+                    cardCreated = true;
                 }
                 // A rule shown in the UI but with no UI parameters still adds a card, with name,
                 // description and value all null.

@@ -32,7 +32,7 @@ namespace MelreNex.Core.US.ViewModels
 
         private ICommand _resetCommand;
         public ICommand AddTwentyFourHoursCommand => _addTwentyFourHoursCommand ?? (_addTwentyFourHoursCommand = new MvxCommand(AddTwentyFourHoursToTime));
-        public ICommand ResetCommand => _resetCommand ?? (_resetCommand = new MvxCommand(ResetToOrignialTime));
+        public ICommand ResetCommand => _resetCommand ?? (_resetCommand = new MvxCommand(ResetToOriginalTime));
 
         private bool _initialised;
         public bool Initialised
@@ -111,7 +111,7 @@ namespace MelreNex.Core.US.ViewModels
             for (int i = 0; i < 30; i++) AddMinutesToTime();
         }
 
-        void ResetToOrignialTime()
+        void ResetToOriginalTime()
         {
             // The counters reset, and Time and Date are read again from the current app clock.
             AddMinutes = 0;

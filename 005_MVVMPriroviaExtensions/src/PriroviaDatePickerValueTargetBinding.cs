@@ -38,10 +38,10 @@ namespace MVVMPriroviaExtensions
             base.Dispose(isDisposing);
             if (isDisposing)
             {
-                var timePicker = View;
-                if (timePicker != null)
+                var datePicker = View;
+                if (datePicker != null)
                 {
-                    timePicker.ValueChanged -= DatePickerOnValueChanged;
+                    datePicker.ValueChanged -= DatePickerOnValueChanged;
                 }
             }            
         }

@@ -12,14 +12,14 @@ namespace MVVMPriroviaExtensions
     {
         public PriroviaTimePickerValueTargetBinding(object target, PropertyInfo targetPropertyInfo): base(target, targetPropertyInfo)
         {
-            var datePicker = this.View;
-            if (datePicker == null)
+            var timePicker = this.View;
+            if (timePicker == null)
             {
-                MvxBindingTrace.Trace("Error - datePicker is null in PriroviaTimePickerValueTargetBinding");
+                MvxBindingTrace.Trace("Error - timePicker is null in PriroviaTimePickerValueTargetBinding");
                 return;
             }
             // Without a view, no handler is attached and user changes never reach the view model.
-            datePicker.ValueChanged += TimePickerOnValueChanged;
+            timePicker.ValueChanged += TimePickerOnValueChanged;
         }
         
         private void TimePickerOnValueChanged(object sender, EventArgs args)

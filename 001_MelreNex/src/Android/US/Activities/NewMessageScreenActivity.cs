@@ -66,7 +66,7 @@ namespace MelreNex.Android.US.Activities
 						};
 						// Sending runs on a new thread because the message manager call is not
 						// done on the UI thread.
-						ThreadStart methodToCallWhero = delegate
+						ThreadStart sendNewMessage = delegate
                         {
                             // Reads the text from the thread after Finish has been called, so it
                             // relies on the view still holding the text.
@@ -81,7 +81,7 @@ namespace MelreNex.Android.US.Activities
                             StartService(intent);							
 						};
 
-						var methodCaller = new Thread(methodToCallWhero);
+						var methodCaller = new Thread(sendNewMessage);
 						methodCaller.Start();
 						// Closes the screen without waiting for the send to complete.
 						Finish();

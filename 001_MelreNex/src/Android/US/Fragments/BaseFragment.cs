@@ -32,7 +32,7 @@ namespace MelreNex.Android.US.Fragments
 			}
 			else
 			{
-				textView.ErrorFormatted = (ICharSequence)FormatMessage(message);
+				textView.ErrorFormatted = FormatMessage(message);
 				// Focus moves to the field so the error popup is shown immediately.
 				textView.RequestFocus();
 			}

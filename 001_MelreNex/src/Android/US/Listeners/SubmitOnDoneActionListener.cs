@@ -21,7 +21,7 @@ namespace MelreNex.Android.US.Listeners
             // stops the default Done handling.
             if (actionId == ImeAction.Done)
             {
-                ((View) submitButton).PerformClick();
+                submitButton.PerformClick();
                 return true;
             }
             return false;

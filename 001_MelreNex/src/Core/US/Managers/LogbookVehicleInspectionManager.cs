@@ -58,7 +58,7 @@ namespace MelreNex.Core.US.Managers
             var result = webServiceManager.SyncInspectionData(inspection, inspectionItems);
             inspection.Status = result.Success ? InspectionSendingStatus.Received : InspectionSendingStatus.New;
             inspection.AttemptsAtUpdatingServer += result.Success ? 0 : 1;
-            _databaseManager.SaveItem((IBaseUuidModel)inspection);
+            _databaseManager.SaveItem(inspection);
             _logger.LogMessage($"Inspection {inspection.Id} sent: {result.WebServiceResultStatus}", LogLevel.Info, nameof(LogbookVehicleInspectionManager));
         }
     }

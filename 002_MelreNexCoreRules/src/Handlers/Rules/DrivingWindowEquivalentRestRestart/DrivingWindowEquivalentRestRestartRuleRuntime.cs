@@ -265,7 +265,7 @@ namespace MelreNex.Core.Rules.Handlers.Rules.DrivingWindowEquivalentRestRestart
             // When there is no pair, the counter with the smallest limit is reported, copied and
             // zeroed. This shows the shortest rest still needed without changing the real
             // counters.
-            var counterWithBestCounterLimit = AllCounters.OrderBy(c => c.CounterLimit).First() as IWriteableCounter;
+            var counterWithBestCounterLimit = AllCounters.OrderBy(c => c.CounterLimit).First();
             counterWithBestCounterLimit = counterWithBestCounterLimit.DeepCopy() as IWriteableCounter;
             counterWithBestCounterLimit.Reset();
             _mainCounter.ApplyInternalCounter(counterWithBestCounterLimit);

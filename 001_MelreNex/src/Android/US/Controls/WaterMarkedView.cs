@@ -75,7 +75,7 @@ namespace MelreNex.Android.US.Controls
 		 	 
 			// Scales the image so its longer side is Scaling times the view's longer side. For
 			// example, a 1000x600 view, a 300-pixel image and Scaling 0.3 give 1000*0.3/300 = 1.0.
-			float scale =  (float)(((float)max) * Scaling / maxImage);
+			float scale =  (float)(max * Scaling / maxImage);
 			matrix = new Matrix();
 			matrix.PostScale(scale, scale);
 

@@ -425,11 +425,9 @@ namespace MelreNex.Core.Rules
 
         private static void Run(ProcessingState processingState, Func<EventProcessingResult> executFunc)
         {
-            var eventProcessingResult = executFunc();
-            
             // Signals accumulate in Result across steps for the current time, and CheckSignal
             // reevaluates them all.
-            processingState.Result.Merge(eventProcessingResult);
+            processingState.Result.Merge(executFunc());
             
             processingState.CheckSignal();
         }

@@ -23,8 +23,7 @@ namespace MelreNex.Core.Rules.DomainObjects
             // A memberwise clone is enough here because the only field is a canonical name
             // reference, which is shared rather than copied; both copies point at the same name
             // instance.
-            var aad = (AllowedBaseline) MemberwiseClone();
-            return aad;
+            return (AllowedBaseline) MemberwiseClone();
         }
     }
 }

@@ -61,8 +61,7 @@ namespace MelreNex.Core.Rules.DomainObjects
             {
                 return null;
             }
-            var param = rule.Parameters.Get(parameterName);
-            return param;
+            return rule.Parameters.Get(parameterName);
         }
 
         private TimeSpan ToTimeSpan(string time)
@@ -89,12 +88,10 @@ namespace MelreNex.Core.Rules.DomainObjects
             }
 
             // Example: "1.02:00:00|14:00:00" gives 1 day 2 hours and 14 hours.
-            var constructedTimeSpanTuple = new Tuple<TimeSpan, TimeSpan>(
+            return new Tuple<TimeSpan, TimeSpan>(
                 timespanArray[0].AsCustomTimeSpan(), 
                 timespanArray[1].AsCustomTimeSpan()
             );
-
-            return constructedTimeSpanTuple;
         }
     }
 }

@@ -138,14 +138,13 @@ namespace MelreNex.Core.Rules.EventStream
         {
             // Captures all three stream positions together with the time, so ResetToMarker can
             // restore them as one consistent point.
-            var marker = new TimeBlockStreamMarker
+            return new TimeBlockStreamMarker
             {
                 EntryStreamMarker = _entryStream.GetMarker(),
                 RuleSetSystemStreamMarker = _systemEventStream.GetMarker(),
                 RuleSetUserStreamMarker = _ruleSetUserEventStream.GetMarker(),
                 TimeInStream = _timeInStream,
             };
-            return marker;
         }
 
         public void ResetToMarker(TimeBlockStreamMarker marker)
@@ -162,22 +161,16 @@ namespace MelreNex.Core.Rules.EventStream
         public ILogbookEvent GetEarliestEvent()
         {
             // Searches all three streams, and returns null when they are all empty.
-            var earliestEvent =
-                _entryStream.All.Cast<ILogbookEvent>().Concat(_ruleSetUserEventStream.All).Concat(_systemEventStream.All).
+            return _entryStream.All.Cast<ILogbookEvent>().Concat(_ruleSetUserEventStream.All).Concat(_systemEventStream.All).
                     OrderBy(e => e.EventTimeStamp)
                     .FirstOrDefault();
-
-            return earliestEvent;
         }
 
         public ILogbookEvent GetLatestUserEvent()
         {
-            var latestEvent =
-                _entryStream.All.Cast<ILogbookEvent>().Concat(_ruleSetUserEventStream.All).Concat(_entryStream.All).
+            return _entryStream.All.Cast<ILogbookEvent>().Concat(_ruleSetUserEventStream.All).Concat(_entryStream.All).
                     OrderByDescending(e => e.EventTimeStamp)
                     .FirstOrDefault();
-
-            return latestEvent;
         }
 
         public void ResetToEarliest()

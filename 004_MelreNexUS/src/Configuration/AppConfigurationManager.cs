@@ -68,12 +68,10 @@ namespace MelreNex.US.Configuration
 
         private List<CountryData> GetSupportedCountries()
         {
-            var countries = new List<CountryData>
+            return new List<CountryData>
             {
                 _prodCountry
             };
-
-            return countries;
         }
     }
 

@@ -220,14 +220,13 @@ namespace MelreNex.Core.US
         }
         IEnumerable<LogbookCounter> CreateDrivingCounters()
         {
-            var counterList = new List<LogbookCounter>
+            return new List<LogbookCounter>
             {
                 _currentCounters.DrivingWindow,
                 _currentCounters.DrivingTime,
                 _currentCounters.DrivingWithoutRestWindowCounterKey,
                 _currentCounters.DutyPeriodDurationLeft
             };
-            return counterList;
         }
         protected void AddFillerInfographics()
         {

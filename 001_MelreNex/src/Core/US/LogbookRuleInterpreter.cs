@@ -87,8 +87,7 @@ namespace MelreNex.Core.US
                     } );
                 }
 
-                var results = _ruleExecutor.Execute(request, state);
-                return results;
+                return _ruleExecutor.Execute(request, state);
             }
         }
 
@@ -304,12 +303,10 @@ namespace MelreNex.Core.US
             // Violations are tied to the start of the current driving window in the new state.
             var windowStartForViolations = result.NewState.Runtime.DrivingWindowLimitRuleRuntime.Counter.WhenStarted;
 
-            var message = new RuleViolationsHaveBeenAddedMessage(this, violations, windowStartForViolations)
+            return new RuleViolationsHaveBeenAddedMessage(this, violations, windowStartForViolations)
             {
                 Violations = violations
             };
-
-            return message;
         }
 
         public List<LogbookViolation> InterpretViolations(RuleExecutorExecuteResult result)

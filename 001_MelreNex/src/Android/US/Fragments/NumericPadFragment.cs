@@ -11,9 +11,7 @@ namespace MelreNex.Android.US.Fragments
     {
         public override View OnCreateView(LayoutInflater inflator, ViewGroup container, Bundle savedInstanceState)
         {
-            View view = inflator.Inflate(Resource.Layout.NumericPad_Layout, container, false);
-
-            return view;
+            return inflator.Inflate(Resource.Layout.NumericPad_Layout, container, false);
         }
 
         public override void OnDetach()

@@ -175,7 +175,7 @@ namespace MelreNex.Core.US.Managers
         {
 			// An empty list with Success status lets vehicle selection proceed with no vehicles
 			// instead of showing a server error.
-			var results = new WebServiceResultDataSetModel<VehicleModel>
+			return new WebServiceResultDataSetModel<VehicleModel>
 			{
 				DataSet = new List<VehicleModel>(),
 				WebServiceResult =
@@ -183,8 +183,6 @@ namespace MelreNex.Core.US.Managers
 					WebServiceResultStatus = WebServiceResultStatus.Success
 				}
 			};
-
-            return results;
         }
 
         /// <summary>

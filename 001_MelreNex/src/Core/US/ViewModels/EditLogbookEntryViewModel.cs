@@ -991,9 +991,7 @@ namespace MelreNex.Core.US.ViewModels
         {
             get
             {
-                var allNotes = _entryNotes.Concat(NewNotes);
-              
-                return allNotes.ToList();
+                return _entryNotes.Concat(NewNotes).ToList();
             }
             set
             {

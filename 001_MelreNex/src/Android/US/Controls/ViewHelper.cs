@@ -400,8 +400,7 @@ namespace MelreNex.Android.US.Controls
 					info.BackgroundResourceId = item.EntryType == LogbookEntryType.Manual ? Resource.Drawable.row_cell_manual_background : Resource.Drawable.row_cell_automatic_background;
 					break;
 				case LogbookEventType.ViolationNew:
-					var violationTypeText = "";
-					violationTypeText = Mvx.Resolve<ILogbookViolationManager>().GetViolationTypeText(Mvx.Resolve<ILogbookRuleManager>().CurrentRule, item.LogbookViolationType);
+					var violationTypeText = Mvx.Resolve<ILogbookViolationManager>().GetViolationTypeText(Mvx.Resolve<ILogbookRuleManager>().CurrentRule, item.LogbookViolationType);
 					info.EventTypeWithDurationText = violationTypeText;
 					info.EventTypeText = violationTypeText;
 					info.ImageResourceId = Resource.Drawable.List_Icon_Violation;

@@ -89,7 +89,6 @@ namespace MelreNex.Core.US.ViewModels
         void ApplyDateTime()
         {
 
-            var orignalDate = _timeManager.CurrentDateTimeLocal;
             // Time can exceed 24 h after repeated adds. Reading it through DateTime wraps the
             // hour, so 25 h gives 01:00. Date.Kind is kept.
             var timeDate = new DateTime(Date.Year, Date.Month, Date.Day, new DateTime(Time.Ticks).Hour, new DateTime(Time.Ticks).Minute, new DateTime(Time.Ticks).Second, Date.Kind);

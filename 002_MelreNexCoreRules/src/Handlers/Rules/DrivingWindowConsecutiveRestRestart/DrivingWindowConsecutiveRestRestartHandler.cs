@@ -36,7 +36,6 @@ namespace MelreNex.Core.Rules.Handlers.Rules.DrivingWindowConsecutiveRestRestart
             RuleExecutorAccumulatedOutput accumulatedOutput
         )
         {
-            var ruleRunOutput = accumulatedOutput;
             var ruleHandlerResult = RuleHandlerResult.Create(this);
 
             //restart must due to completion of its own counter in-tandem with the driving window

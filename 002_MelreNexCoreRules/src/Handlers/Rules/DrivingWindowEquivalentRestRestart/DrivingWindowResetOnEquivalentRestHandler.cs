@@ -28,11 +28,9 @@ namespace MelreNex.Core.Rules.Handlers.Rules.DrivingWindowEquivalentRestRestart
         {
             //require runtime and handler request parameters
             var runtime = request.State.Runtime.DrivingWindowEquivalentRestRestartRuleRuntime;
-            var drivingWindowMain = request.State.Runtime.DrivingWindowLimitRuleRuntime;
 
             //get handler request typecast
             var logbookEvent = (LogbookEntryEvent)request.LogbookEvent;
-            var ruleRunOutput = request.AccumulatedOutput;
             var ruleHandlerResult = RuleHandlerResult.Create(this);
             //Check whether any counter for equivalent rest has satisfied, if so, reset
             var equivalenceMatchingCounters = runtime.DetermineEquivalenceMatchingCounters();

@@ -56,9 +56,6 @@ namespace MelreNex.Core.Rules.Handlers.Rules.DrivingWithoutRestLimit
 
             if (drivingWithoutRestWindowRuleRuntime.ShouldIncrement(logbookEntryEvent))
             {
-                // This value is never read. The increment below does not depend on it.
-                var drivingWithoutRestTimeRunning = drivingWithoutRestWindowRuleRuntime.Counter.TimeRemaining;
-
                 // Increment the driving window without rest counter
                 drivingWithoutRestWindowRuleRuntime.IncrementCounter(logbookEntryEvent, endTimeForRequest, drivingWindowRuleRuntime.WindowId);
             }

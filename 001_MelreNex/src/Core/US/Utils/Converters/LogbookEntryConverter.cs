@@ -158,9 +158,7 @@ namespace MelreNex.Core.US.Utils.Converters
                 return null;
             }
 
-            // This value is overwritten by the out parameter and never read afterwards.
-            var nextEventTimeStamp = DateTime.Now;
-            var next = entryManager.GetNextLogbookEntry(entryToConvert, out nextEventTimeStamp);
+            var next = entryManager.GetNextLogbookEntry(entryToConvert, out _);
             return new LogbookSegment(entryToConvert, next);
         }
 

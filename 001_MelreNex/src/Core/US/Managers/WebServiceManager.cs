@@ -159,7 +159,7 @@ namespace MelreNex.Core.US.Managers
             return Wait(GetDataSetAsync<VehicleModel>("GET", "vehicles?" + query, null, timeout));
         }
 
-        public override Task<HttpResponseMessage> HttpClientRequestAsync(string url, string method, string jsonString = "", Dictionary<string, string> extraHeaders = null, int timeout = 60000)
+        public override Task<HttpResponseMessage> HttpClientRequestAsync(string url, string method, string jsonString = "", Dictionary<string, string> extraHeaders = null, int timeout = DefaultTimeout)
         {
             return RequestManager.ExecuteGarrotoAPIRequestAsync(url, method, jsonString, extraHeaders, timeout, AuthInfo, AppVersion);
         }

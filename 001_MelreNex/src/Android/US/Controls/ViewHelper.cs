@@ -159,7 +159,7 @@ namespace MelreNex.Android.US.Controls
 			}
 
 			//odometer is not realistic
-			if (distance > 9999999)
+			if (distance > ValidationUtil.MaxOdometerKm)
 			{
 				message = context.GetString(Resource.String.ToDrive_DistanceLimitationMessage);
 				proceed = false;
@@ -212,7 +212,7 @@ namespace MelreNex.Android.US.Controls
 					error = context.GetString(Resource.String.ToDrive_NoDistanceWarningMessage);
 				}
 				//odometer is not realistic
-				else if (distance > 9999999)
+				else if (distance > ValidationUtil.MaxOdometerKm)
 				{
 					error = context.GetString(Resource.String.ToDrive_DistanceLimitationMessage);
 				}

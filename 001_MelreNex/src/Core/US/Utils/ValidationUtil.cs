@@ -5,7 +5,7 @@ namespace MelreNex.Core.US.Utils
     /// </summary>
     public static class ValidationUtil
     {
-        private const double MaxOdometerKm = 9999999;
+        public const double MaxOdometerKm = 9999999;
 
         public static string ValidateOdometerValue(double? odometerKm)
         {

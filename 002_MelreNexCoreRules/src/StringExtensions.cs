@@ -29,7 +29,7 @@ namespace MelreNex.Core.Rules
             return TimeSpan.TryParse(s, out val) ? val : defaultValue;
         }
 
-        // Default `TryParse` method for TimeSpan does not work in the format we want. Create a custom handling (defecttracker #13538). Format => [days.]hh:mm:ss
+        // Default `TryParse` method for TimeSpan does not work in the format we want. Create a custom handling. Format => [days.]hh:mm:ss
         public static TimeSpan AsCustomTimeSpan(this string s, TimeSpan defaultValue = default(TimeSpan))
         {
             if (!string.IsNullOrEmpty(s))

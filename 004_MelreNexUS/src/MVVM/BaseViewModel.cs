@@ -13,7 +13,9 @@ namespace MelreNex.US.MVVM
         public ICommand BackCommand => _backCommand ?? (_backCommand = new TrackedCommand(() => Close(this), "BackCommand"));
 
         /*
-         * https://github.com/MvvmCross/MvvmCross/issues/223
+         * MvvmCross has no way to show a view model with the back stack cleared, so this sends a
+         * hint that the Android presenter handles by starting the view as the only activity in a
+         * new task.
          */
         public void ShowViewModelWithoutBackStack<T>()
         {

@@ -159,7 +159,7 @@ namespace MelreNex.Android.US.Controls
 			}
 
 			//odometer is not realistic
-			if (distance > 9999999)
+			if (distance > ValidationUtil.MaxOdometerKm)
 			{
 				message = context.GetString(Resource.String.ToDrive_DistanceLimitationMessage);
 				proceed = false;
@@ -212,7 +212,7 @@ namespace MelreNex.Android.US.Controls
 					error = context.GetString(Resource.String.ToDrive_NoDistanceWarningMessage);
 				}
 				//odometer is not realistic
-				else if (distance > 9999999)
+				else if (distance > ValidationUtil.MaxOdometerKm)
 				{
 					error = context.GetString(Resource.String.ToDrive_DistanceLimitationMessage);
 				}
@@ -400,8 +400,7 @@ namespace MelreNex.Android.US.Controls
 					info.BackgroundResourceId = item.EntryType == LogbookEntryType.Manual ? Resource.Drawable.row_cell_manual_background : Resource.Drawable.row_cell_automatic_background;
 					break;
 				case LogbookEventType.ViolationNew:
-					var violationTypeText = "";
-					violationTypeText = Mvx.Resolve<ILogbookViolationManager>().GetViolationTypeText(Mvx.Resolve<ILogbookRuleManager>().CurrentRule, item.LogbookViolationType);
+					var violationTypeText = Mvx.Resolve<ILogbookViolationManager>().GetViolationTypeText(Mvx.Resolve<ILogbookRuleManager>().CurrentRule, item.LogbookViolationType);
 					info.EventTypeWithDurationText = violationTypeText;
 					info.EventTypeText = violationTypeText;
 					info.ImageResourceId = Resource.Drawable.List_Icon_Violation;

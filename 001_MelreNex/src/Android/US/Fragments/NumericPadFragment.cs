@@ -11,9 +11,7 @@ namespace MelreNex.Android.US.Fragments
     {
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
         {
-            View view = inflater.Inflate(Resource.Layout.NumericPad_Layout, container, false);
-
-            return view;
+            return inflater.Inflate(Resource.Layout.NumericPad_Layout, container, false);
         }
 
         public override void OnDetach()

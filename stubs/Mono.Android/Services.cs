@@ -4,7 +4,7 @@
 // host through AndroidDevice.DeliverPush; the instance ID token is kept in the data folder),
 // network and telephony state, media playback and text-to-speech written to the output.
 // Also Plugin.CurrentActivity (the activity on top, set by the device) and the two classes of
-// the SuperToasts Java library that 006's generated binding names.
+// the SuperToasts Java library that JavaInterop's generated binding names.
 using System;
 using System.Collections.Generic;
 using System.Linq;

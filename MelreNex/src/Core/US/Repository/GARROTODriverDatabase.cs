@@ -75,7 +75,7 @@ namespace MelreNex.Core.US.Repository
         }
 
         /// <summary>
-        /// Whether the table of the stored model (of 004 or the core) with this class name exists.
+        /// Whether the table of the stored model (of MelreNex.US or the core) with this class name exists.
         /// </summary>
         public static bool TableExists(string tableName)
         {

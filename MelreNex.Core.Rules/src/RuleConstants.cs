@@ -8,10 +8,6 @@ namespace MelreNex.Core.Rules
     {
         public const string ApplicableStatesParameter = "ApplicableStates";
         public const string LimitParameter = "Limit";
-        /// <summary>
-        /// The name is misspelt, but its value is the string that gets looked up, so the value must
-        /// stay as it is.
-        /// </summary>
         public const string LimitExtensionParameter = "LimitExtension";
         public const string StartStatesParameter = "StartStates";
         public const string RestartPeriod1MinParameter = "RestartPeriod1Min";

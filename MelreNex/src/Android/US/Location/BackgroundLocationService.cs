@@ -225,8 +225,6 @@ namespace MelreNex.Android.US.Location
                 _isServicesAvailable = IsGoogleApiServiceAvailable();
                 if (_isServicesAvailable)
                 {
-                    // Build the client if needed, then connect it.
-                    SetUpGoogleApiClientIfNeeded();
                     RetryConnecting();
                     return;
                 }
@@ -262,7 +260,6 @@ namespace MelreNex.Android.US.Location
                 _isServicesAvailable = IsGoogleApiServiceAvailable();
                 if (_isServicesAvailable)
                 {
-                    SetUpGoogleApiClientIfNeeded();
                     RetryConnecting();
                     return;
                 }
@@ -379,10 +376,12 @@ namespace MelreNex.Android.US.Location
         // This resets the Api Client and RE-calls Connect() only if we are not already trying to reconnect.
         private void RetryConnecting()
         {
+            SetUpGoogleApiClientIfNeeded();
+
             // Calls Connect() when not connected, or when connected but idle. Connecting while
             // already connected does nothing.
-            if (_googleApiClient != null && (!_googleApiClient.IsConnected ||
-                (!_googleApiClient.IsConnecting && !_isInProgress)))
+            if (!_googleApiClient.IsConnected ||
+                (!_googleApiClient.IsConnecting && !_isInProgress))
             {
                 _isInProgress = true;
                 _googleApiClient.Connect();

@@ -48,6 +48,19 @@ namespace MelreNex.Tests
         }
 
         [Fact]
+        public async Task MigrationLeavesAnInProgressPeriodAndEntryPendingSoTheyAreSentAgain()
+        {
+            _database.SaveItem(new LogbookPeriodModel { ID = 8, DriverId = 42, StartDate = Utc(2, 6), Status = LogbookStatus.InProgress });
+            _database.SaveItem(new LogbookModel { ID = 4, PeriodId = 8, EventType = LogbookEventType.Work, StartTime = Utc(2, 8), Status = LogbookStatus.InProgress });
+            Plugin.Settings.CrossSettings.Current.AddOrUpdateValue("database_version_number_key", 0);
+
+            await Mvx.Resolve<IDataMigrationManager>().Migrate();
+
+            Assert.Equal(SyncStatus.Pending, _database.GetAllItems<LogbookPeriod>().Single().SyncStatus);
+            Assert.Equal(SyncStatus.Pending, _database.GetAllItems<LogbookEntry>().Single().SyncStatus);
+        }
+
+        [Fact]
         public void CertifiedDaySnapshotIsStoredAndReadBack()
         {
             var timeManager = Mvx.Resolve<ITimeManager>();

@@ -378,8 +378,8 @@ namespace MelreNex.Core.US.Managers
             {
                 case LogbookStatus.NotStarted:
                 case LogbookStatus.Pending:
-                    return SyncStatus.Pending;
                 case LogbookStatus.InProgress:
+                    return SyncStatus.Pending;
                 case LogbookStatus.Verified:
                     return SyncStatus.Complete;
                 case LogbookStatus.AwaitingSync:
